@@ -1,0 +1,118 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+using SOLMERIO.LIB;
+using SOLMERIO.Entities;
+using SOLMERIO.Controller;
+
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Spreadsheet;
+
+using System.Threading;
+using System.ComponentModel;
+
+namespace SOLMERIO.Contents
+{
+    public partial class ucCodeCommonUnit : UserControl
+    {
+        BackgroundWorker bw;
+
+        /// <summary>
+        /// The worker only waits 300 ms; GetData clears the grid and shows the loading panel before
+        /// starting it.
+        /// </summary>
+        public ucCodeCommonUnit()
+        {
+            InitializeComponent();
+            bw = new BackgroundWorker();
+            bw.DoWork += Bw_DoWork;
+            bw.RunWorkerCompleted += Bw_RunWorkerCompleted;
+
+            GetData();
+        }
+
+        private void Bw_DoWork(object sender, DoWorkEventArgs e) { Thread.Sleep(300); }
+        private void Bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) { }
+
+        /// <summary>
+        /// Filters the tree already loaded on each change of the text, without reloading.
+        /// </summary>
+        private void txtSearch_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e) { _tv.SearchString = this.txtSearch.Text.ToString(); }
+
+        private void GetData()
+        {
+            this._grid.ItemsSource = null;
+            this._grid.ShowLoadingPanel = true;
+            // RunWorkerAsync throws while the worker is still busy, so GetData must not run again
+            // within the 300 ms wait.
+            bw.RunWorkerAsync();
+        }
+
+        private void btnAdd_Click(object sender, EventArgs e) { }
+
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // Moving across rows and cells makes the view post any cell still being edited
+                // before GetData clears the grid.
+                this._tv.MoveFirstRow();
+                this._tv.MoveLastRow();
+                this._tv.MoveNextCell();
+                this._tv.MovePrevCell();
+            }
+            catch { }
+            finally { GetData(); }
+        }
+
+        private void btnDelete_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Boolean bConfirm = true;
+                // Only top-level nodes are visited, so children of a checked node are not deleted.
+                for (int i=0; i < _tv.Nodes.Count; i++)
+                {
+                    if (_tv.Nodes[i].IsChecked == true)
+                    {
+                        if((_tv.Nodes[i].Content as XPCCODE).COM_Idx != 0)
+                        {
+                            XPCCODE x = _tv.Nodes[i].Content as XPCCODE;
+                            // A result of 0 stops the loop at the first failure, and deletes
+                            // already done stay done.
+                            if (XProc.SetProc<XPCCODE>(eSP.XPCCODE_DEL, x) == 0)
+                            {
+                                DXMessageBox.Show(DialogMessage.DeleteErrorMsg, DialogCaption.DeleteCaption, MessageBoxButton.OK, MessageBoxImage.Hand);
+                                bConfirm = false;
+                                break;
+                            }
+                        }
+                    }
+                }
+
+                if (bConfirm == true)
+                {
+                    DXMessageBox.Show(DialogMessage.DeleteMsg, DialogCaption.DeleteCaption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                }
+            }
+            catch { }
+            finally { GetData(); }
+        }
+
+        private void btnExcel_Click(object sender, EventArgs e) { }
+
+        private void btnSearch_Click(object sender, EventArgs e)
+        {
+            GetData();
+        }
+
+        private void _tv_CellValueChanging(object sender, DevExpress.Xpf.Grid.TreeList.TreeListCellValueChangedEventArgs e)
+        {
+            // Any edit checks its node, so edited rows are also deleted when Delete is pressed.
+            e.Node.IsChecked = true;
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Editors;
+
+namespace SOLMERIO.Contents.WorkOrder
+{
+    /// <summary>
+    /// ucKIOSKRecordStop.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class ucKIOSKRecordStop : UserControl
+    {
+
+        // -- Semi-Global Variable --
+        Entities.XMESWORKORDER workOrder;
+        List<ucKIOSKRecordStop_Item> ucStopItem = new List<ucKIOSKRecordStop_Item>();
+        Entities.FromMs _fms = new Entities.FromMs();
+
+        public ucKIOSKRecordStop()
+        {
+            InitializeComponent();
+            deDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
+
+        }
+        public ucKIOSKRecordStop(Entities.XMESWORKORDER _workOrder)
+        {
+            InitializeComponent();
+            workOrder = _workOrder;
+            deDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
+            lbWoNo.Content = _workOrder.wo_no;
+            GetOperInfo();
+        }
+
+        private void btnAddItem_Click(object sender, EventArgs e)
+        {
+            ucKIOSKRecordStop_Item m = new ucKIOSKRecordStop_Item();
+
+            m.lbNo.Content = (ucStopItem.Count + 1).ToString();
+            // The newest row goes on top of the panel but to the end of the list, so the list
+            // stays in creation order. A third row is labelled "3" and shown above 2 and 1.
+            _sp.Children.Insert(0, m);
+            ucStopItem.Add(m);
+        }
+        private void btnClose_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (DXMessageBox.Show("창을 닫으시겠습니까?\n입력한 정보는 저장되지 않습니다.", "알림", MessageBoxButton.YesNo, MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
+
+                Window.GetWindow(this).Close();
+        }
+        private void GetOperInfo()
+        {
+            // Any load failure is silent and keeps the rows already added.
+            try
+            {
+                Entities.XPCUNOPER d = new Entities.XPCUNOPER()
+                {
+                    UOP_WoNo = workOrder.wo_no,
+                    UOP_PwNo = workOrder.sPwNo
+                };
+                List<Entities.XPCUNOPER> EquipMents = _fms.GetStop(d);
+                if (EquipMents != null)
+                {
+                    foreach (Entities.XPCUNOPER _ld in EquipMents)
+                    {
+                        ucKIOSKRecordStop_Item des = new ucKIOSKRecordStop_Item();
+
+                        // Loaded rows are numbered in load order, so the last one loaded shows on
+                        // top.
+                        des.lbNo.Content = (ucStopItem.Count + 1).ToString();
+                        des.cbStopItem.Text = _ld.UOP_StopCdName;
+                        des.deStartTime.Text = Convert.ToDateTime(_ld.UOP_StartDt).ToString("yyyy-MM-dd HH:mm");
+                        des.deEndTime.Text = Convert.ToDateTime(_ld.UOP_EndDt).ToString("yyyy-MM-dd HH:mm");
+                        _sp.Children.Insert(0, des);
+                        ucStopItem.Add(des);
+                    }
+                }
+            }
+            catch
+            {
+
+            }
+        }
+
+        private void btnSaveItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // With no rows at all, nothing is deleted or written and no message appears.
+                if (ucStopItem.Count > 0)
+                {
+                    // Saving replaces the order's stops. Every stored stop for this work order and
+                    // PwNo is removed first, then each row that was not deleted is written back.
+                    _fms.DelStop(workOrder.wo_no, workOrder.sPwNo);
+                    foreach (ucKIOSKRecordStop_Item des in ucStopItem)
+                    {
+                        // Rows removed with their delete button stay in the list, flagged and
+                        // collapsed. They must be skipped here so they are not saved again.
+                        if (!des.bDeleted)
+                        {
+                            TimeSpan ts = des.deEndTime.DateTime - des.deStartTime.DateTime;
+
+                            // This truncates to whole minutes, for example 09:00 to 10:30 gives
+                            // 90. A negative value means the end is before the start.
+                            int iST = (int)ts.TotalMinutes;
+                            if (iST < 0)
+                            {
+                                DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", System.Windows.MessageBoxButton.OK, MessageBoxImage.Stop);
+                                return;
+                            }
+
+
+
+                            Entities.XPCUNOPER d = new Entities.XPCUNOPER();
+                            // Tag carries the stop code and Content its name, as filled in by
+                            // GetStopCode. With no selection this cast throws and ends in the
+                            // catch below.
+                            d.UOP_StopCd = ((ComboBoxEditItem)des.cbStopItem.SelectedItem).Tag.ToString();
+                            d.UOP_StopCdName = ((ComboBoxEditItem)des.cbStopItem.SelectedItem).Content.ToString();
+                            d.UOP_StartDt = des.deStartTime.DateTime.ToString("yyyy-MM-dd HH:mm");
+                            d.UOP_EndDt = des.deEndTime.DateTime.ToString("yyyy-MM-dd HH:mm");
+                            d.UOP_StopMin = iST;
+                            d.UOP_SeqCd = 0;
+                            d.UOP_WcCd = workOrder.wc_cd;
+                            d.UOP_FacCd = workOrder.fac_cd;
+                            d.UOP_DnBc = workOrder.dn_bc;
+                            d.UOP_WoNo = workOrder.wo_no;
+                            d.UOP_PwNo = workOrder.sPwNo;
+                            // The stop date is the day of saving, not the start time.
+                            d.UOP_StopDt = DateTime.Now.ToString("yyyy-MM-dd");
+                            d.UOP_RegID = Entities.UserInfo.ID;
+                            _fms.SetStop(d);
+                        }
+                    }
+                    DXMessageBox.Show("저장하였습니다.", "알림", System.Windows.MessageBoxButton.OK, MessageBoxImage.Warning);
+                }
+            }
+            catch (Exception)
+            {
+                DXMessageBox.Show("[SVAE ERROR].", "알림", System.Windows.MessageBoxButton.OK, MessageBoxImage.Stop);
+            }
+        }
+    }    
+}

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Editors;
+using SOLMERIO.Entities;
+
+namespace SOLMERIO.Contents
+{
+    /// <summary>
+    /// ucKIOSKRecordBad.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class ucKIOSKRecordBad : UserControl
+    {
+        private XMESWORKORDER workOrder = null;
+
+        private List<ucKIOSKRecordBad_Item> ucBadItem = new List<ucKIOSKRecordBad_Item>();
+        private FromMs _fms = new FromMs();
+
+        public ucKIOSKRecordBad()
+        {
+            InitializeComponent();
+
+            deDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
+
+            GetBadInfo();
+        }
+
+        public ucKIOSKRecordBad(XMESWORKORDER _workOrder)
+        {
+            InitializeComponent();
+
+            deDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
+
+            workOrder = _workOrder;
+            lbWoNo.Content = _workOrder.wo_no;
+
+            GetBadInfo();
+        }
+
+        /// <summary>
+        /// target data bad 조회
+        /// </summary>
+        private void GetBadInfo()
+        {
+            XPCBAD xBad = new XPCBAD()
+            {
+                XBD_WoNo = lbWoNo.Content.ToString(),
+                XBD_PwNo = workOrder.sPwNo
+            };
+
+            List<XPCBAD> badList = _fms.GetBadInfo(xBad);
+            if (badList != null)
+            {
+                foreach (XPCBAD item in badList)
+                {
+                    ucKIOSKRecordBad_Item item2 = new ucKIOSKRecordBad_Item(workOrder);
+                    item2.lbNo.Content = (ucBadItem.Count + 1).ToString();
+                    item2.cbBadItem.Text = item.XBD_Name;
+                    item2.lbBadCount.Content = item.XBD_Qty.ToString();
+                    _sp.Children.Insert(0, item2);
+
+                    ucBadItem.Add(item2);
+                }
+            }
+        }
+
+        private void AddItem()
+        {
+            ucKIOSKRecordBad_Item item = new ucKIOSKRecordBad_Item(workOrder);
+            item.lbNo.Content = (ucBadItem.Count + 1).ToString();
+            _sp.Children.Insert(0, item);
+
+            ucBadItem.Add(item);
+        }
+
+        private void btnAddItem_Click(object sender, EventArgs e)
+        {
+            AddItem();
+        }
+
+        private void btnClose_Click(object sender, MouseButtonEventArgs e)
+        {
+            if (DevExpress.Xpf.Core.DXMessageBox.Show("창을 닫으시겠습니까?\n입력한 정보는 저장되지 않습니다.", "알림",
+                MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+            {
+                Window.GetWindow(this).Close();
+            }
+
+        }
+
+        private void SaveBad()
+        {
+            try
+            {
+                if (ucBadItem.Count > 0)
+                {
+                    //삭제 후 저장
+                    _fms.DelBad(lbWoNo.Content.ToString(), workOrder.sPwNo);
+
+                    foreach (ucKIOSKRecordBad_Item item in ucBadItem)
+                    {
+                        if (item.bDeleted == false)
+                        {
+                            // 불량 등록
+                            _fms.SetBad(lbWoNo.Content.ToString(), deDate.DateTime.ToString("yyyy-MM-dd"),
+                                        (item.cbBadItem.SelectedItem as ComboBoxEditItem).Content.ToString(),
+                                        (item.cbBadItem.SelectedItem as ComboBoxEditItem).Tag.ToString(),
+                                        Convert.ToInt32(item.lbBadCount.Content.ToString()),
+                                        workOrder.fac_cd, workOrder.wc_cd, workOrder.sPwNo);
+                        }
+                    }
+                    ucBadItem.Clear();                    
+                    DevExpress.Xpf.Core.DXMessageBox.Show("저장하였습니다.", "알림",
+                                                          MessageBoxButton.OK, MessageBoxImage.Question);
+                    
+                }
+                else
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show("추가할 항목이 없습니다.?\n" +
+                                                          "불량내역을 추가후 저장을 누르세요.", "알림",
+                                                          MessageBoxButton.OK, MessageBoxImage.Question);
+                }
+            }
+            catch (Exception)
+            {
+                DevExpress.Xpf.Core.DXMessageBox.Show("[SAVE ERROR]", "알림",
+                                                      MessageBoxButton.OK, MessageBoxImage.Warning);
+
+            }
+            finally
+            {
+                _sp.Children.Clear();
+                GetBadInfo();
+            }
+        }
+
+        private void btnSaveItem_Click(object sender, EventArgs e)
+        {
+
+            SaveBad();
+        }
+    }
+}
