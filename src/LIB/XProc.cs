@@ -17,7 +17,7 @@ namespace SOLMERIO.LIB
                 int? err = 0;
                 string outMessage = String.Empty;
                 Common com = new Common();
-                var dt = DBMsSQL.mProcDT(esp, item, com, out outMessage, out err);
+                var dt = DBMsSQL.mProcDT(esp, item, com, ref outMessage, ref err);
                 if (dt == null)
                 {
                     return null;
@@ -45,7 +45,7 @@ namespace SOLMERIO.LIB
                 int? err = 0;
                 string outMessage = String.Empty;
                 Common com = new Common();
-                var dt = DBMsSQL.mProcDT(esp, item, com, out outMessage,out err);
+                var dt = DBMsSQL.mProcDT(esp, item, com, ref outMessage, ref err);
                 // Success is judged only by an empty outMessage; the returned table and err are
                 // not examined.
                 if (outMessage != "")
@@ -78,7 +78,7 @@ namespace SOLMERIO.LIB
                 int? err = 0;
                 string outMessage = String.Empty;
                 Common com = new Common();
-                var dt = DBMsSQL.mProcDT(esp, item, com, out outMessage,out err);
+                var dt = DBMsSQL.mProcDT(esp, item, com, ref outMessage, ref err);
                 if (outMessage != "")
                 {
                     return 0;
