@@ -1,4 +1,3 @@
-using SOLMERIO.Resource;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Editors;
 using System.Windows;
 using SOLMERIO.LIB;
-using SOLMERIO.ViewModels;
 using DevExpress.Xpf.Grid;
 using SOLMERIO.Controller;
 

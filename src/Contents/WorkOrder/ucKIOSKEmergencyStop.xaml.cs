@@ -21,7 +21,7 @@ namespace SOLMERIO.Contents.WorkOrder
             item.IOT_Type = "SPC";
             // The device query runs inside the constructor, so the panel is built only after this
             // call returns.
-            LIB.XProc.GetProc<XPCIOT>(Lib.EntityContents.eSP.XPCIOT_GET, item);
+            LIB.XProc.GetProc<XPCIOT>(eSP.XPCIOT_GET, item);
         }
         private void btnClose_Click(object sender, MouseButtonEventArgs e)
         {

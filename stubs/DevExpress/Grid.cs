@@ -1,0 +1,221 @@
+// Stand-in for DevExpress.Xpf.Grid (no registry serves DevExpress): the grid is a WPF DataGrid that shows
+// ItemsSource; a TreeListView keeps one TreeListNode per row, and a selected row is a checked node.
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using DevExpress.Xpf.Grid.TreeList;
+
+namespace DevExpress.Xpf.Grid
+{
+    public enum AutoGenerateColumnsMode { None, AddNew, KeepOld }
+
+    public class GridColumn : DataGridTextColumn
+    {
+        string fieldName;
+        public string FieldName { get { return fieldName; } set { fieldName = value; Binding = new Binding(value) { Converter = new DisplayTextConverter(this) }; } }
+
+        /// <summary>Shows a cell's value as the grid's CustomColumnDisplayText handlers make it.</summary>
+        class DisplayTextConverter : IValueConverter
+        {
+            readonly GridColumn column;
+            public DisplayTextConverter(GridColumn column) { this.column = column; }
+
+            public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                GridControl grid = column.DataGridOwner as GridControl;
+                return grid == null ? value : grid.DisplayText(column, value);
+            }
+
+            public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture) { return value; }
+        }
+    }
+
+    public class CustomColumnDisplayTextEventArgs : System.EventArgs
+    {
+        public GridColumn Column { get; internal set; }
+        public object Value { get; internal set; }
+        public string DisplayText { get; set; }
+    }
+
+    public class CanSelectRowEventArgs : System.EventArgs
+    {
+        public object Row { get; internal set; }
+        public bool CanSelectRow { get; set; }
+    }
+
+    public class GridControl : DataGrid
+    {
+        object itemsSource;
+        DataViewBase view;
+
+        public GridControl()
+        {
+            base.AutoGenerateColumns = true;
+            AutoGeneratingColumn += (s, e) =>
+                e.Cancel = AutoGenerateColumns == AutoGenerateColumnsMode.None
+                    || Columns.OfType<GridColumn>().Any(c => c.FieldName == e.PropertyName);
+            SelectionChanged += (s, e) => { if (view != null) view.OnSelectionChanged(e); };
+            CellEditEnding += (s, e) => { if (view != null) view.OnCellEditEnding(e); };
+        }
+
+        public new AutoGenerateColumnsMode AutoGenerateColumns { get; set; } = AutoGenerateColumnsMode.AddNew;
+
+        public DataViewBase View { get { return view; } set { view = value; view.Attach(this); } }
+
+        public new object ItemsSource
+        {
+            get { return itemsSource; }
+            set { itemsSource = value; base.ItemsSource = view != null ? view.Show(value as IEnumerable) : value as IEnumerable; }
+        }
+
+        public event System.EventHandler<CustomColumnDisplayTextEventArgs> CustomColumnDisplayText;
+
+        internal object DisplayText(GridColumn column, object value)
+        {
+            if (CustomColumnDisplayText == null) return value;
+            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs { Column = column, Value = value, DisplayText = System.Convert.ToString(value) };
+            CustomColumnDisplayText(this, e);
+            return e.DisplayText;
+        }
+
+        public bool ShowLoadingPanel { get { return Cursor == Cursors.Wait; } set { Cursor = value ? Cursors.Wait : null; } }
+    }
+
+    public abstract class DataViewBase : DependencyObject
+    {
+        protected GridControl Grid { get; private set; }
+        string searchString;
+
+        /// <summary>The grid's PreviewMouseDown, raised with the view as sender.</summary>
+        public event MouseButtonEventHandler PreviewMouseDown;
+
+        internal virtual void Attach(GridControl grid)
+        {
+            Grid = grid;
+            grid.PreviewMouseDown += (s, e) => { if (PreviewMouseDown != null) PreviewMouseDown(this, e); };
+        }
+
+        internal virtual IEnumerable Show(IEnumerable items) { return items; }
+
+        internal virtual void OnSelectionChanged(SelectionChangedEventArgs e) { }
+
+        internal virtual void OnCellEditEnding(DataGridCellEditEndingEventArgs e) { }
+
+        /// <summary>Keeps the rows of which some property's text contains the string.</summary>
+        public string SearchString
+        {
+            get { return searchString; }
+            set
+            {
+                searchString = value;
+                if (Grid == null || Grid.Items == null) return;
+                Grid.Items.Filter = string.IsNullOrEmpty(value) ? null : new System.Predicate<object>(item =>
+                    TypeDescriptor.GetProperties(item).Cast<PropertyDescriptor>()
+                        .Any(p => (System.Convert.ToString(p.GetValue(item)) ?? "").Contains(value)));
+            }
+        }
+
+        void CommitEdit() { if (Grid != null) Grid.CommitEdit(DataGridEditingUnit.Row, true); }
+        public void MoveFirstRow() { CommitEdit(); }
+        public void MoveLastRow() { CommitEdit(); }
+        public void MoveNextCell() { CommitEdit(); }
+        public void MovePrevCell() { CommitEdit(); }
+    }
+
+    public class TableView : DataViewBase
+    {
+        bool allowEditing = true, autoWidth;
+
+        /// <summary>Asked for each row the user selects; a row it refuses is unselected.</summary>
+        public event System.EventHandler<CanSelectRowEventArgs> CanSelectRow;
+
+        internal override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            if (CanSelectRow == null) return;
+            foreach (object item in e.AddedItems)
+            {
+                CanSelectRowEventArgs args = new CanSelectRowEventArgs { Row = item, CanSelectRow = true };
+                CanSelectRow(this, args);
+                if (!args.CanSelectRow) Grid.SelectedItems.Remove(item);
+            }
+        }
+
+        public bool ShowGroupPanel { get; set; }
+        public bool AllowEditing { get { return allowEditing; } set { allowEditing = value; Apply(); } }
+        public bool AutoWidth { get { return autoWidth; } set { autoWidth = value; Apply(); } }
+
+        internal override void Attach(GridControl grid) { base.Attach(grid); Apply(); }
+
+        void Apply()
+        {
+            if (Grid == null) return;
+            Grid.IsReadOnly = !allowEditing;
+            Grid.ColumnWidth = autoWidth ? new DataGridLength(1, DataGridLengthUnitType.Star) : DataGridLength.Auto;
+        }
+    }
+
+    public class TreeListView : DataViewBase
+    {
+        readonly ObservableCollection<object> rows = new ObservableCollection<object>();
+
+        public TreeListView()
+        {
+            Nodes = new ObservableCollection<TreeListNode>();
+            Nodes.CollectionChanged += (s, e) =>
+            {
+                rows.Clear();
+                foreach (TreeListNode node in Nodes) rows.Add(node.Content);
+            };
+        }
+
+        public bool ShowCheckboxes { get; set; }
+        public ObservableCollection<TreeListNode> Nodes { get; private set; }
+
+        public event TreeListCellValueChangedEventHandler CellValueChanging;
+
+        internal override IEnumerable Show(IEnumerable items)
+        {
+            Nodes.Clear();
+            if (items != null) foreach (object item in items) Nodes.Add(new TreeListNode(item));
+            return rows;
+        }
+
+        TreeListNode NodeOf(object content) { return Nodes.FirstOrDefault(n => ReferenceEquals(n.Content, content)); }
+
+        internal override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            foreach (object item in e.RemovedItems) { TreeListNode node = NodeOf(item); if (node != null) node.IsChecked = false; }
+            foreach (object item in e.AddedItems) { TreeListNode node = NodeOf(item); if (node != null) node.IsChecked = true; }
+        }
+
+        internal override void OnCellEditEnding(DataGridCellEditEndingEventArgs e)
+        {
+            TreeListNode node = NodeOf(e.Row.Item);
+            if (node != null && CellValueChanging != null) CellValueChanging(this, new TreeListCellValueChangedEventArgs(node));
+        }
+    }
+
+    public class TreeListNode
+    {
+        public TreeListNode() { }
+        public TreeListNode(object content) { Content = content; }
+        public object Content { get; set; }
+        public bool? IsChecked { get; set; }
+    }
+}
+
+namespace DevExpress.Xpf.Grid.TreeList
+{
+    public class TreeListCellValueChangedEventArgs : System.EventArgs
+    {
+        public TreeListCellValueChangedEventArgs(TreeListNode node) { Node = node; }
+        public TreeListNode Node { get; private set; }
+    }
+
+    public delegate void TreeListCellValueChangedEventHandler(object sender, TreeListCellValueChangedEventArgs e);
+}
