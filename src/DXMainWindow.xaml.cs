@@ -99,6 +99,7 @@ namespace SOLMERIO
     new SOLMERIO.Controller.MyDXMessageBoxLocalizer();
             _menuButtonList = new List<Border>(){
                 btnCode,
+                btnAnalysis,
                 btnSetting,
             };
             // The shared group starts with one collapsed panel, so it is never empty when it is
@@ -202,6 +203,8 @@ namespace SOLMERIO
                 menu.AddSubMenu("라인 정보", new Contents.WorkCode.ucComLine());
                 menu.AddSubMenu("설비 정보", new Contents.WorkCode.Images.ucComEquip());
                 menu.AddSubMenu("IOT 장비 정보", new Contents.WorkCode.ucComDevice());
+                menu.AddSubMenu("품목 정보", new Contents.WorkCode.ucComItem());
+                menu.AddSubMenu("공통 코드", new Contents.ucCodeCommonUnit());
                 // The navigation column holds one menu at a time, so the previous menu is removed
                 // before the new one is added.
                 _Navigation.Children.Clear();
@@ -217,6 +220,11 @@ namespace SOLMERIO
             {
                 // 차트 분석
                 Menu.MenuControl menu = new Menu.MenuControl("차트 분석", "Control Chart Analysis");
+                menu.AddMenu("관리도");
+                menu.AddSubMenu("X 관리도", new Contents.ucAnalysisXChart());
+                menu.AddSubMenu("R 관리도", new Contents.ucAnalysisRChart());
+                menu.AddSubMenu("X-R 관리도", new Contents.ucAnalysisXRChart());
+                menu.AddSubMenu("공정능력(Cpk)", new Contents.ucAnalysisCPKChart());
                 _Navigation.Children.Clear();
                 _Navigation.Children.Add(menu);
             }
@@ -233,6 +241,7 @@ namespace SOLMERIO
                 Menu.MenuControl menu = new Menu.MenuControl("관리자", "Setting");
                 menu.AddMenu("시스템 관리");
                 menu.AddSubMenu("데이터베이스 관리", new Contents.ucSettingDatabase());
+                menu.AddSubMenu("사용자 관리", new Contents.ucSettingUser());
                 _Navigation.Children.Clear();
                 _Navigation.Children.Add(menu);
             }
