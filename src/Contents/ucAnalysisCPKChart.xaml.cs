@@ -52,7 +52,26 @@ namespace SOLMERIO.Contents
 
         private void btnSearch_Click(object sender, EventArgs e)
         {
-   
+            // 선택한 스펙의 기간 내 측정값으로 공정능력(Cpk) 계산
+            XPCSPEC spec = cbSpec.SelectedItem as XPCSPEC;
+            if (spec == null)
+            {
+                DXMessageBox.Show("스펙을 선택하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+            var list = new FromMs().GetChartData(spec, deStart_DateTime.DateTime, deEnd_DateTime.DateTime);
+            _seriesBar.Points.Clear();
+            _seriesLine.Points.Clear();
+            _grid.ItemsSource = null;
+            if (list == null)
+            {
+                DXMessageBox.Show("데이터가 존재하지 않습니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+            SPCCPK cpk = new SPCCPK();
+            cpk.InsertData(list.Select(m => m.DAT_Value1).ToList());
+            cpk.CalcCPK(ceIsUSL.IsChecked == true, ceIsLSL.IsChecked == true, spec.SPC_USL, spec.SPC_LSL);
+            DrawChart(cpk);
         }
 
         // SPC CPK 생성

@@ -56,8 +56,45 @@ namespace SOLMERIO.Contents
 
         private void btnSearch_Click(object sender, EventArgs e)
         {
-            
-            
+            // 측정값을 조회 순서대로 Group Count 개씩 묶어 구간별 최소, 최대, 범위(R)를 표시
+            XPCSPEC spec = cbSpec.SelectedItem as XPCSPEC;
+            int groupCount;
+            if (spec == null || !int.TryParse(txtSPC_GroupCount.Text, out groupCount) || groupCount < 1)
+            {
+                DXMessageBox.Show("스펙과 Group Count(1 이상)를 입력하세요.", "알림", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                return;
+            }
+            var list = new FromMs().GetChartData(spec, deStart_DateTime.DateTime, deEnd_DateTime.DateTime);
+            _series.Points.Clear();
+            _grid.ItemsSource = null;
+            if (list == null)
+            {
+                DXMessageBox.Show("데이터가 존재하지 않습니다.", "알림", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                return;
+            }
+            var ret = new List<XPCDATA_RCHART>();
+            for (int i = 0; i < list.Count; i += groupCount)
+            {
+                var values = list.Skip(i).Take(groupCount).Select(m => m.DAT_Value1).ToList();
+                ret.Add(new XPCDATA_RCHART
+                {
+                    No = (ret.Count + 1).ToString(),
+                    Gugan = (ret.Count + 1).ToString(),
+                    Gugan_Min = values.Min(),
+                    Gugan_Max = values.Max(),
+                    Gugan_R = values.Max() - values.Min(),
+                    LCL = spec.SPC_LCL,
+                    UCL = spec.SPC_UCL,
+                    LSL = spec.SPC_LSL,
+                    USL = spec.SPC_USL,
+                });
+            }
+            LCLValue.Value = spec.SPC_LCL;
+            UCLValue.Value = spec.SPC_UCL;
+            CenterValue.Value = spec.SPC_Standard;
+            LSLValue.Value = RangeValue.MinValue = spec.SPC_LSL;
+            USLValue.Value = RangeValue.MaxValue = spec.SPC_USL;
+            DrawChart(ret);
         }
 
         /// <summary>

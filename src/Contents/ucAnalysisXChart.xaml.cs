@@ -51,7 +51,27 @@ namespace SOLMERIO.Contents
 
         private void btnSearch_Click(object sender, EventArgs e)
         {
-
+            // 선택한 스펙의 기간 내 측정값을 조회하여 관리선과 함께 표시
+            XPCSPEC spec = cbSpec.SelectedItem as XPCSPEC;
+            if (spec == null)
+            {
+                DXMessageBox.Show("스펙을 선택하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+            var list = new FromMs().GetChartData(spec, deStart_DateTime.DateTime, deEnd_DateTime.DateTime);
+            _series.Points.Clear();
+            _grid.ItemsSource = null;
+            if (list == null)
+            {
+                DXMessageBox.Show("데이터가 존재하지 않습니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+            LCLValue.Value = spec.SPC_LCL;
+            UCLValue.Value = spec.SPC_UCL;
+            CenterValue.Value = spec.SPC_Standard;
+            LSLValue.Value = RangeValue.MinValue = spec.SPC_LSL;
+            USLValue.Value = RangeValue.MaxValue = spec.SPC_USL;
+            DrawChart(list);
         }
 
         /// <summary>

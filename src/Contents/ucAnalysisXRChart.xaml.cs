@@ -53,7 +53,35 @@ namespace SOLMERIO.Contents
 
         private void btnSearch_Click(object sender, EventArgs e)
         {
-            
+            // 측정값을 일자별로 묶어 평균(X)과 범위(R)를 표시
+            XPCSPEC spec = cbSpec.SelectedItem as XPCSPEC;
+            if (spec == null)
+            {
+                DevExpress.Xpf.Core.DXMessageBox.Show("스펙을 선택하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+            var list = new FromMs().GetChartData(spec, deStart_DateTime.DateTime, deEnd_DateTime.DateTime);
+            _seriesX.Points.Clear();
+            _seriesR.Points.Clear();
+            _gridX.ItemsSource = null;
+            _gridR.ItemsSource = null;
+            if (list == null)
+            {
+                DevExpress.Xpf.Core.DXMessageBox.Show("데이터가 존재하지 않습니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+            var days = list.GroupBy(m => Convert.ToDateTime(m.DAT_CreateDT).ToString("yyyy-MM-dd")).ToList();
+            List<XRList> listX = days.Select((g, i) => new XRList { No = (i + 1).ToString(), Argument = g.Key, Value = g.Average(m => m.DAT_Value1), Count = g.Count() }).ToList();
+            List<XRList> listR = days.Select((g, i) => new XRList { No = (i + 1).ToString(), Argument = g.Key, Value = g.Max(m => m.DAT_Value1) - g.Min(m => m.DAT_Value1), Count = g.Count() }).ToList();
+
+            LCLValue.Value = spec.SPC_LCL;
+            UCLValue.Value = spec.SPC_UCL;
+            CenterValue.Value = spec.SPC_Standard;
+            LSLValue.Value = RangeValue.MinValue = spec.SPC_LSL;
+            USLValue.Value = RangeValue.MaxValue = spec.SPC_USL;
+            CenterValueR.Value = listR.Average(m => m.Value);
+            DrawChartX(listX);
+            DrawChartR(listR);
         }
 
         /// <summary>

@@ -143,6 +143,21 @@ CREATE TABLE dbo.XPCDATA (
     DAT_StartDT DATETIME NULL
 );
 GO
+-- Measurements of the inspection equipment per model, item and spec, written by the equipment;
+-- the SPC chart screens read them through XPCDATA_TC_CHART_GET.
+CREATE TABLE dbo.XPCDATA_TC (
+    DAT_Idx INT IDENTITY(1,1) PRIMARY KEY,
+    EQU_Idx INT NULL,
+    MDL_Idx INT NULL,
+    ITM_Idx INT NULL,
+    SPC_Idx INT NULL,
+    DAT_Value1 FLOAT NULL,
+    DAT_NGOK1 NVARCHAR(10) NULL,
+    DAT_Value2 FLOAT NULL,
+    DAT_NGOK2 NVARCHAR(10) NULL,
+    DAT_CreateDT DATETIME NOT NULL DEFAULT GETDATE()
+);
+GO
 CREATE TABLE dbo.XPCFACTORY (
     FAC_Idx INT IDENTITY(1,1) PRIMARY KEY,
     FAC_Cd NVARCHAR(200) NULL,
@@ -913,6 +928,49 @@ BEGIN
             AND ((@DAT_IP <> '' AND d.DAT_IP = @DAT_IP)
                 OR d.DAT_IP IN (SELECT i.IOT_IP FROM dbo.XPCIOT i LEFT JOIN dbo.XPCEQUIP e ON e.EQU_No = i.EQU_No
                                 WHERE i.IOT_Code = @IOT_Code OR e.EQU_WcCd = @IOT_Code));
+        SET @TotalQuery = @@ROWCOUNT;
+    END TRY
+    BEGIN CATCH
+        SET @sVal = ERROR_MESSAGE();
+    END CATCH
+END
+GO
+CREATE PROCEDURE dbo.XPCDATA_TC_CHART_GET
+    @No NVARCHAR(200) = NULL,
+    @EQU_Idx INT = NULL,
+    @MDL_Idx INT = NULL,
+    @ITM_Idx INT = NULL,
+    @SPC_Idx INT = NULL,
+    @SPC_Type INT = NULL,
+    @SPC_Standard FLOAT = NULL,
+    @SPC_LCL FLOAT = NULL,
+    @SPC_UCL FLOAT = NULL,
+    @SPC_LSL FLOAT = NULL,
+    @SPC_USL FLOAT = NULL,
+    @DAT_Value1 FLOAT = NULL,
+    @DAT_NGOK1 NVARCHAR(10) = NULL,
+    @DAT_Value2 FLOAT = NULL,
+    @DAT_NGOK2 NVARCHAR(10) = NULL,
+    @Start_DateTime DATETIME = NULL,
+    @End_DateTime DATETIME = NULL,
+    @DAT_CreateDT DATETIME = NULL,
+    @TotalQuery INT = NULL OUTPUT,
+    @sVal VARCHAR(200) = NULL OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @sVal = '';
+    BEGIN TRY
+        -- The period runs from the start day to the end of the end day.
+        SELECT d.EQU_Idx, d.MDL_Idx, d.ITM_Idx, d.SPC_Idx, s.SPC_Standard, s.SPC_LCL, s.SPC_UCL, s.SPC_LSL, s.SPC_USL,
+            d.DAT_Value1, d.DAT_NGOK1, d.DAT_Value2, d.DAT_NGOK2, d.DAT_CreateDT
+        FROM dbo.XPCDATA_TC d
+        JOIN dbo.XPCSPEC s ON s.SPC_Idx = d.SPC_Idx
+        WHERE (ISNULL(@EQU_Idx, 0) = 0 OR d.EQU_Idx = @EQU_Idx) AND (ISNULL(@MDL_Idx, 0) = 0 OR d.MDL_Idx = @MDL_Idx)
+            AND (ISNULL(@ITM_Idx, 0) = 0 OR d.ITM_Idx = @ITM_Idx) AND (ISNULL(@SPC_Idx, 0) = 0 OR d.SPC_Idx = @SPC_Idx)
+            AND (@Start_DateTime IS NULL OR d.DAT_CreateDT >= CAST(@Start_DateTime AS DATE))
+            AND (@End_DateTime IS NULL OR d.DAT_CreateDT < DATEADD(DAY, 1, CAST(@End_DateTime AS DATE)))
+        ORDER BY d.DAT_CreateDT, d.DAT_Idx;
         SET @TotalQuery = @@ROWCOUNT;
     END TRY
     BEGIN CATCH

@@ -949,6 +949,20 @@ namespace SOLMERIO.Entities
         }
 
         /// <summary>
+        /// SPC 측정값: 선택한 스펙의 start 일부터 end 일까지
+        /// </summary>
+        public List<XPCDATA_CHART> GetChartData(XPCSPEC spec, DateTime start, DateTime end)
+        {
+            XPCDATA_CHART _dat = new XPCDATA_CHART();
+            _dat.MDL_Idx = spec.MDL_Idx;
+            _dat.ITM_Idx = spec.ITM_Idx;
+            _dat.SPC_Idx = spec.SPC_Idx;
+            _dat.Start_DateTime = start;
+            _dat.End_DateTime = end;
+            return XProc.GetProc<XPCDATA_CHART>(eSP.XPCDATA_TC_CHART_GET, _dat);
+        }
+
+        /// <summary>
         /// 공장코드
         /// </summary>
         /// <returns></returns>

@@ -81,6 +81,7 @@ namespace SOLMERIO.Tests
                 new object[] { eSP.XPCSYS_SET, new XPCSYSTEMUSER { SYS_Cd = "", SYS_Name = "", SYS_Pwd = "", SYS_CoCd = "", SYS_FacCd = "" } }, new object[] { eSP.XPCSYS_DEL, new XPCSYSTEMUSER() },
                 new object[] { eSP.XPCNONWORK_GET, new XPCNONWORK { XNW_CD = "" } }, new object[] { eSP.XPCNONWORK_SET, new XPCNONWORK { XNW_CD = "", XNW_NM = "", XNW_GRPCD = "", XNW_CID = "" } },
                 new object[] { eSP.XPCNONWORK_DEL, new XPCNONWORK() },
+                new object[] { eSP.XPCDATA_TC_CHART_GET, new XPCDATA_CHART { MDL_Idx = 1, ITM_Idx = 2, SPC_Idx = 3, Start_DateTime = DateTime.Today, End_DateTime = DateTime.Today } },
             };
             return calls;
         }
