@@ -51,6 +51,8 @@ namespace DevExpress.Utils.Localization
         protected abstract void PopulateStringTable();
 
         protected void AddString(T id, string text) { strings[id] = text; }
+
+        public string GetLocalizedString(T id) { string text; return strings.TryGetValue(id, out text) ? text : id.ToString(); }
     }
 }
 

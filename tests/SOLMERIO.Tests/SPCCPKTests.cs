@@ -30,5 +30,31 @@ namespace SOLMERIO.Tests
             Assert.Equal(11.1, cpk.SIGRangeEnd[0], 9);
             Assert.Equal(new[] { 1, 1, 1 }, new[] { cpk.HistoCnt[12], cpk.HistoCnt[13], cpk.HistoCnt[14] });
         }
+
+        [Fact]
+        public void CpkOfAShiftedProcessWithBothLimitsAndWithLslAlone()
+        {
+            // LSL 4, USL 16: centre 10, bin width 0.6; 15 values at 11.8 (level 3) and 15 at 9.4
+            // (level -1) give a mean level of 1 and a level spread of 2, so XBAR 10.6 and SIG 1.2.
+            List<double> data = new List<double>();
+            for (int i = 0; i < 15; i++) { data.Add(11.8); data.Add(9.4); }
+
+            SPCCPK both = new SPCCPK();
+            both.InsertData(new List<double>(data));
+            both.CalcCPK(true, true, 16, 4);
+            // K = (10 - 10.6) / 6 = -0.1, CP = 12 / 7.2, Cpk = 0.9 * CP = 1.5.
+            Assert.Equal(10.6, both.XBAR, 9);
+            Assert.Equal(1.2, both.SIG, 9);
+            Assert.Equal(12 / 7.2, both.CP, 9);
+            Assert.Equal(1.5, both.CPK, 9);
+            Assert.Equal("3 등급", both.CPKClass);
+
+            // With the lower limit alone, Cpk = (10.6 - 4) / 3.6.
+            SPCCPK lslOnly = new SPCCPK();
+            lslOnly.InsertData(new List<double>(data));
+            lslOnly.CalcCPK(false, true, 16, 4);
+            Assert.Equal(6.6 / 3.6, lslOnly.CPK, 9);
+            Assert.Equal("2 등급", lslOnly.CPKClass);
+        }
     }
 }
