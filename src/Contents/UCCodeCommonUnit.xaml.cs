@@ -35,7 +35,20 @@ namespace SOLMERIO.Contents
         }
 
         private void Bw_DoWork(object sender, DoWorkEventArgs e) { Thread.Sleep(300); }
-        private void Bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) { }
+        private void Bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            try
+            {
+                //공통코드 조회
+                this._grid.ItemsSource = XProc.GetProc<XPCCODE>(eSP.XPCCODE_GET, new XPCCODE());
+                this._grid.ShowLoadingPanel = false;
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                this._grid.ShowLoadingPanel = false;
+            }
+        }
 
         /// <summary>
         /// Filters the tree already loaded on each change of the text, without reloading.
@@ -51,7 +64,11 @@ namespace SOLMERIO.Contents
             bw.RunWorkerAsync();
         }
 
-        private void btnAdd_Click(object sender, EventArgs e) { }
+        private void btnAdd_Click(object sender, EventArgs e)
+        {
+            // The new row is checked, so Save sends it.
+            _tv.Nodes.Insert(0, new TreeListNode(new XPCCODE()) { IsChecked = true });
+        }
 
         private void btnSave_Click(object sender, EventArgs e)
         {
@@ -63,6 +80,17 @@ namespace SOLMERIO.Contents
                 this._tv.MoveLastRow();
                 this._tv.MoveNextCell();
                 this._tv.MovePrevCell();
+
+                // Checked nodes are the added and edited rows.
+                for (int i = 0; i < _tv.Nodes.Count; i++)
+                {
+                    if (_tv.Nodes[i].IsChecked == true && XProc.SetProc<XPCCODE>(eSP.XPCCODE_SET, _tv.Nodes[i].Content as XPCCODE) == 0)
+                    {
+                        DXMessageBox.Show(DialogMessage.SaveErrorMsg, DialogCaption.SaveCaption, MessageBoxButton.OK, MessageBoxImage.Hand);
+                        return;
+                    }
+                }
+                DXMessageBox.Show(DialogMessage.SaveMsg, DialogCaption.SaveCaption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             catch { }
             finally { GetData(); }

@@ -191,6 +191,16 @@ namespace SOLMERIO.Contents
 
         private void GetComboBoxListProcess()
         {
+            try
+            {
+                cbProcess.ItemsSource = null;
+                cbProcess.ItemsSource = XProc.GetProc<XPCPROCESS>(eSP.XPCPROCESS_GET, new XPCPROCESS { LIN_Idx = (cbLine.SelectedItem as XPCLINE).LIN_Idx });
+                cbProcess.SelectedIndex = 0;
+            }
+            catch
+            {
+
+            }
         }
 
         private void GetComboBoxListEquip()
