@@ -6,7 +6,11 @@ namespace DevExpress.Xpf.Docking
 {
     public class DockLayoutManager : ContentControl { }
 
-    public class LayoutGroup : ItemsControl { }
+    /// <summary>Its items fill the group's area, as the document group fills the main window's right side.</summary>
+    public class LayoutGroup : ItemsControl
+    {
+        public LayoutGroup() { ItemsPanel = new ItemsPanelTemplate(new System.Windows.FrameworkElementFactory(typeof(System.Windows.Controls.Grid))); }
+    }
 
     public class DocumentGroup : TabControl
     {
