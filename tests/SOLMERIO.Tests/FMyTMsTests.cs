@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using SOLMERIO.Entities;
+using SOLMERIO.LIB;
 using Xunit;
 
 namespace SOLMERIO.Tests
@@ -98,7 +100,28 @@ namespace SOLMERIO.Tests
             MesDatabase.Execute("INSERT INTO product_worktime_off (start_tm, end_tm) VALUES (SUBTIME(CURTIME(), '00:10'), ADDTIME(CURTIME(), '00:10'))");
             Assert.Equal(1, mes.GetProdCount(DateTime.Now.ToString()).Single().work_off);
             System.Data.DataTable count = MesDatabase.CallProcedure("sp_ProdCount", new XMESRESTCOUNT { startDate = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss") });
-            Assert.Equal(14, SOLMERIO.LIB.DBMsSQL.mDT2List<XMESRESTCOUNT>(count)[0].CNT);
+            Assert.Equal(14, DBMsSQL.mDT2List<XMESRESTCOUNT>(count)[0].CNT);
+        }
+
+        [Fact]
+        public void DailyCopyReadsTheUsableReferenceData()
+        {
+            // The MES half of the daily copy: the queries FMyTMs runs before it writes the POP tables.
+            MesDatabase.Execute("INSERT INTO basic_factory (fac_cd, fac_nm, bUsable) VALUES ('H10','1공장',1), ('H90','폐쇄',0)");
+            MesDatabase.Execute("INSERT INTO basic_dept VALUES ('D1','생산')");
+            MesDatabase.Execute("INSERT INTO basic_employee (cCode, sName, Basic_Dept_cCode) VALUES ('E01','Kim','D1'), ('E02','Lee','D9')");
+            MesDatabase.Execute("INSERT INTO system_user (cUsr, sUsr, sPWD, bUsable) VALUES ('U1','op','pw',1), ('U2','gone','pw',0)");
+            MesDatabase.Execute("INSERT INTO facility_management (fa_no, bEnabled) VALUES ('M02', 0)");
+            Func<string, System.Data.DataTable> query = name => DBMySQL.mGetDT((string)typeof(FMyTMs)
+                .GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mes));
+
+            Assert.Equal("H10", Assert.Single(DBMySQL.mDT2List<XMESFACTORY>(query("strFactoryQuery"))).fac_cd);
+            List<XMESEMPLOYEE> employees = DBMySQL.mDT2List<XMESEMPLOYEE>(query("strEmpQuery"));
+            Assert.Equal(new[] { "생산", null }, employees.OrderBy(e => e.cCode).Select(e => e.DeptName));
+            Assert.Equal("U1", Assert.Single(DBMySQL.mDT2List<XMESSYSTEMUSER>(query("strSystemUserQuery"))).cUsr);
+            Assert.Equal("M01", Assert.Single(DBMySQL.mDT2List<XMESFACILITY>(query("strFacility"))).fa_no);
+            Assert.Equal(2, DBMySQL.mDT2List<XMESLINE>(query("strLineQuery")).Count);
+            Assert.Equal(4, DBMySQL.mDT2List<XMESCODE>(query("strComCodeQuery")).Count);
         }
 
         [Fact]
