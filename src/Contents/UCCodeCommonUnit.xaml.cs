@@ -130,7 +130,15 @@ namespace SOLMERIO.Contents
             finally { GetData(); }
         }
 
-        private void btnExcel_Click(object sender, EventArgs e) { }
+        private void btnExcel_Click(object sender, EventArgs e)
+        {
+            //공통코드 목록을 엑셀 파일로 저장
+            Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog() { Filter = "Excel Workbook (*.xlsx)|*.xlsx", FileName = "공통코드" };
+            if (dialog.ShowDialog() == true)
+            {
+                _tv.ExportToXlsx(dialog.FileName);
+            }
+        }
 
         private void btnSearch_Click(object sender, EventArgs e)
         {

@@ -180,7 +180,12 @@ namespace SOLMERIO.Contents
 
         private void btnExcel_Click(object sender, EventArgs e)
         {
-
+            //사용자 목록을 엑셀 파일로 저장
+            Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog() { Filter = "Excel Workbook (*.xlsx)|*.xlsx", FileName = "사용자" };
+            if (dialog.ShowDialog() == true)
+            {
+                _tv.ExportToXlsx(dialog.FileName);
+            }
         }
 
         private void btnSearch_Click(object sender, EventArgs e)

@@ -205,6 +205,15 @@ namespace SOLMERIO.Contents
 
         private void GetComboBoxListEquip()
         {
+            try
+            {
+                cbEquip.ItemsSource = null;
+                cbEquip.ItemsSource = XProc.GetProc<XPCEQUIP>(eSP.XPCEQUIP_GET, new XPCEQUIP());
+            }
+            catch
+            {
+
+            }
         }
 
         private void GetComboBoxListItem()

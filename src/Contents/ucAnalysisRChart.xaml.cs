@@ -206,6 +206,15 @@ namespace SOLMERIO.Contents
         }
         private void GetComboBoxListEquip()
         {
+            try
+            {
+                this.cbEquip.ItemsSource = null;
+                this.cbEquip.ItemsSource = XProc.GetProc<XPCEQUIP>(eSP.XPCEQUIP_GET, new XPCEQUIP());
+            }
+            catch
+            {
+
+            }
         }
         private void GetComboBoxListItem()
         {

@@ -178,6 +178,15 @@ namespace SOLMERIO.Contents
         }
         private void GetComboBoxListEquip()
         {
+            try
+            {
+                cbEquip.ItemsSource = null;
+                cbEquip.ItemsSource = XProc.GetProc<XPCEQUIP>(eSP.XPCEQUIP_GET, new XPCEQUIP());
+            }
+            catch
+            {
+
+            }
         }
         private void GetComboBoxListItem()
         {
@@ -222,6 +231,7 @@ namespace SOLMERIO.Contents
 
         private void cbProcess_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
+            GetComboBoxListEquip();
         }
 
         private void cbModel_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)

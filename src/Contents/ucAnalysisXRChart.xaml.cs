@@ -206,7 +206,15 @@ namespace SOLMERIO.Contents
 
         private void GetComboBoxListEquip()
         {
+            try
+            {
+                cbEquip.ItemsSource = null;
+                cbEquip.ItemsSource = LIB.XProc.GetProc<XPCEQUIP>(eSP.XPCEQUIP_GET, new XPCEQUIP());
+            }
+            catch
+            {
 
+            }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Xpf.Grid (no registry serves DevExpress): the grid is a WPF DataGrid that shows
-// ItemsSource; a TreeListView keeps one TreeListNode per row, and a selected row is a checked node.
+// ItemsSource; a TreeListView keeps one TreeListNode per row, and a selected row is a checked node. A view's
+// export to .xlsx hands on to ClosedXML.
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -8,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using ClosedXML.Excel;
 using DevExpress.Xpf.Grid.TreeList;
 
 namespace DevExpress.Xpf.Grid
@@ -117,6 +119,30 @@ namespace DevExpress.Xpf.Grid
                 Grid.Items.Filter = string.IsNullOrEmpty(value) ? null : new System.Predicate<object>(item =>
                     TypeDescriptor.GetProperties(item).Cast<PropertyDescriptor>()
                         .Any(p => (System.Convert.ToString(p.GetValue(item)) ?? "").Contains(value)));
+            }
+        }
+
+        /// <summary>Writes the visible columns' captions, then one row per shown item with the value of each
+        /// column's field, to an .xlsx file.</summary>
+        public void ExportToXlsx(string filePath)
+        {
+            DataGridBoundColumn[] columns = Grid.Columns.OfType<DataGridBoundColumn>()
+                .Where(c => c.Visibility == Visibility.Visible && c.Binding is Binding).OrderBy(c => c.DisplayIndex).ToArray();
+            object[] items = Grid.Items.Cast<object>().Where(i => i != CollectionView.NewItemPlaceholder).ToArray();
+            using (XLWorkbook book = new XLWorkbook())
+            {
+                IXLWorksheet sheet = book.AddWorksheet("Sheet1");
+                for (int c = 0; c < columns.Length; c++)
+                {
+                    sheet.Cell(1, c + 1).Value = System.Convert.ToString(columns[c].Header);
+                    string field = ((Binding)columns[c].Binding).Path.Path;
+                    for (int r = 0; r < items.Length; r++)
+                    {
+                        PropertyDescriptor prop = TypeDescriptor.GetProperties(items[r])[field];
+                        sheet.Cell(r + 2, c + 1).Value = XLCellValue.FromObject(prop == null ? null : prop.GetValue(items[r]));
+                    }
+                }
+                book.SaveAs(filePath);
             }
         }
 
