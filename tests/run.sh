@@ -9,6 +9,6 @@ if ! mysqladmin -uroot status >/dev/null 2>&1; then
   for i in $(seq 30); do mysqladmin -uroot status >/dev/null 2>&1 && break; sleep 1; done
 fi
 mysql -uroot -e "CREATE DATABASE IF NOT EXISTS mes CHARACTER SET utf8mb4;
-  CREATE USER IF NOT EXISTS 'pop'@'localhost' IDENTIFIED BY 'pop';
-  GRANT ALL ON mes.* TO 'pop'@'localhost';"
+  CREATE USER IF NOT EXISTS 'pop'@'127.0.0.1' IDENTIFIED BY 'pop';
+  GRANT ALL ON mes.* TO 'pop'@'127.0.0.1';"
 dotnet test SOLMERIO.sln

@@ -59,7 +59,7 @@ namespace SOLMERIO.Contents
                 DXMessageBox.Show("스펙을 선택하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
-            var list = new FromMs().GetChartData(spec, deStart_DateTime.DateTime, deEnd_DateTime.DateTime);
+            var list = new FromMs().GetChartData(spec, (cbEquip.SelectedItem as XPCEQUIP)?.EQU_Idx ?? 0, deStart_DateTime.DateTime, deEnd_DateTime.DateTime);
             _seriesBar.Points.Clear();
             _seriesLine.Points.Clear();
             _grid.ItemsSource = null;

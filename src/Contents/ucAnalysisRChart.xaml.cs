@@ -64,7 +64,7 @@ namespace SOLMERIO.Contents
                 DXMessageBox.Show("스펙과 Group Count(1 이상)를 입력하세요.", "알림", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 return;
             }
-            var list = new FromMs().GetChartData(spec, deStart_DateTime.DateTime, deEnd_DateTime.DateTime);
+            var list = new FromMs().GetChartData(spec, (cbEquip.SelectedItem as XPCEQUIP)?.EQU_Idx ?? 0, deStart_DateTime.DateTime, deEnd_DateTime.DateTime);
             _series.Points.Clear();
             _grid.ItemsSource = null;
             if (list == null)

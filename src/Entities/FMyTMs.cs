@@ -949,11 +949,12 @@ namespace SOLMERIO.Entities
         }
 
         /// <summary>
-        /// SPC 측정값: 선택한 스펙의 start 일부터 end 일까지
+        /// SPC 측정값: 선택한 스펙의 start 일부터 end 일까지 (equIdx 0: 모든 설비)
         /// </summary>
-        public List<XPCDATA_CHART> GetChartData(XPCSPEC spec, DateTime start, DateTime end)
+        public List<XPCDATA_CHART> GetChartData(XPCSPEC spec, int equIdx, DateTime start, DateTime end)
         {
             XPCDATA_CHART _dat = new XPCDATA_CHART();
+            _dat.EQU_Idx = equIdx;
             _dat.MDL_Idx = spec.MDL_Idx;
             _dat.ITM_Idx = spec.ITM_Idx;
             _dat.SPC_Idx = spec.SPC_Idx;

@@ -77,7 +77,7 @@ namespace SOLMERIO.Login
                 if (_param.ToString() == "1")
                 {
                     GetDBConnectInfo();
-                    isFirst = false;
+                    isFirst = true;
                 }
                 else
                 {

@@ -13,7 +13,7 @@ namespace SOLMERIO.Tests
     /// </summary>
     public static class MesDatabase
     {
-        public const string Host = "localhost", Port = "3306", User = "pop", Password = "pop", Name = "mes";
+        public const string Host = "127.0.0.1", Port = "3306", User = "pop", Password = "pop", Name = "mes";
 
         public static void Reset()
         {

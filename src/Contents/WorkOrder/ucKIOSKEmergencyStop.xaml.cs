@@ -20,8 +20,11 @@ namespace SOLMERIO.Contents.WorkOrder
             var item = new XPCIOT();
             item.IOT_Type = "SPC";
             // The device query runs inside the constructor, so the panel is built only after this
-            // call returns.
-            LIB.XProc.GetProc<XPCIOT>(eSP.XPCIOT_GET, item);
+            // call returns: one entry per SPC device.
+            var list = LIB.XProc.GetProc<XPCIOT>(eSP.XPCIOT_GET, item);
+            if (list != null)
+                foreach (XPCIOT iot in list)
+                    _sp.Children.Add(new Label() { Content = iot.IOT_Name, FontSize = 20, Margin = new Thickness(10) });
         }
         private void btnClose_Click(object sender, MouseButtonEventArgs e)
         {

@@ -103,8 +103,9 @@ namespace SOLMERIO.Contents.WorkCode.Images
         //라인별 설비 조회
         private void _tvLine_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            // Preview event: it runs before the grid handles the press.
-            SearchFacility();
+            // Preview event: it runs before the grid handles the press, so the search waits until
+            // the press has selected the clicked line.
+            Dispatcher.BeginInvoke(new Action(SearchFacility), System.Windows.Threading.DispatcherPriority.Background);
         }
 
         //설비 정보 저장
