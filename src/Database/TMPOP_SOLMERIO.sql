@@ -4,7 +4,7 @@
 -- parameter has a default), answers with the entity's columns, and returns @TotalQuery (rows
 -- touched) and @sVal ('' on success, else the error that XProc.SetProc shows).
 -- An index of 0 (or an empty text) reads, and deletes, every row: the daily copy from the MES
--- clears a table that way before it writes it again.
+-- clears a table that way before it writes it again. A delete sent with no index deletes nothing.
 -- Create: sqlcmd -S <server> -Q "CREATE DATABASE TMPOP_SOLMERIO" ; sqlcmd -S <server> -d TMPOP_SOLMERIO -i src/Database/TMPOP_SOLMERIO.sql
 
 CREATE TABLE dbo.XPCUSER (
@@ -226,6 +226,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -256,6 +257,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -281,6 +283,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -305,6 +308,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -332,6 +336,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -349,11 +354,12 @@ BEGIN
     SET NOCOUNT ON;
     SET @sVal = '';
     BEGIN TRY
-        DELETE FROM dbo.XPCLINE WHERE (ISNULL(@LIN_Idx, 0) = 0 OR LIN_Idx = @LIN_Idx);
+        DELETE FROM dbo.XPCLINE WHERE (@LIN_Idx = 0 OR LIN_Idx = @LIN_Idx);
         SET @TotalQuery = @@ROWCOUNT;
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -379,6 +385,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -424,6 +431,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -467,6 +475,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -500,11 +509,12 @@ BEGIN
     SET NOCOUNT ON;
     SET @sVal = '';
     BEGIN TRY
-        DELETE FROM dbo.XPCEQUIP WHERE (ISNULL(@EQU_Idx, 0) = 0 OR EQU_Idx = @EQU_Idx);
+        DELETE FROM dbo.XPCEQUIP WHERE (@EQU_Idx = 0 OR EQU_Idx = @EQU_Idx);
         SET @TotalQuery = @@ROWCOUNT;
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -545,6 +555,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -572,6 +583,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -592,6 +604,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -629,6 +642,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -657,6 +671,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -684,6 +699,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -705,11 +721,12 @@ BEGIN
     SET NOCOUNT ON;
     SET @sVal = '';
     BEGIN TRY
-        DELETE FROM dbo.XPCIOT WHERE (ISNULL(@IOT_Idx, 0) = 0 OR IOT_Idx = @IOT_Idx);
+        DELETE FROM dbo.XPCIOT WHERE (@IOT_Idx = 0 OR IOT_Idx = @IOT_Idx);
         SET @TotalQuery = @@ROWCOUNT;
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -732,6 +749,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -759,6 +777,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -776,11 +795,12 @@ BEGIN
     SET NOCOUNT ON;
     SET @sVal = '';
     BEGIN TRY
-        DELETE FROM dbo.XPCCODE WHERE (ISNULL(@COM_Idx, 0) = 0 OR COM_Idx = @COM_Idx);
+        DELETE FROM dbo.XPCCODE WHERE (@COM_Idx = 0 OR COM_Idx = @COM_Idx);
         SET @TotalQuery = @@ROWCOUNT;
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -812,6 +832,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -844,6 +865,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -875,6 +897,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -907,6 +930,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -927,11 +951,13 @@ BEGIN
         WHERE d.DAT_StartDT >= @DAT_StartDT
             AND ((@DAT_IP <> '' AND d.DAT_IP = @DAT_IP)
                 OR d.DAT_IP IN (SELECT i.IOT_IP FROM dbo.XPCIOT i LEFT JOIN dbo.XPCEQUIP e ON e.EQU_No = i.EQU_No
-                                WHERE i.IOT_Code = @IOT_Code OR e.EQU_WcCd = @IOT_Code));
+                                WHERE i.IOT_Code = @IOT_Code OR i.EQU_No = @IOT_Code OR e.EQU_WcCd = @IOT_Code))
+        HAVING COUNT(d.DAT_Idx) > 0;
         SET @TotalQuery = @@ROWCOUNT;
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -975,6 +1001,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -997,6 +1024,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1024,6 +1052,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1041,11 +1070,12 @@ BEGIN
     SET NOCOUNT ON;
     SET @sVal = '';
     BEGIN TRY
-        DELETE FROM dbo.XPCFACTORY WHERE (ISNULL(@FAC_Idx, 0) = 0 OR FAC_Idx = @FAC_Idx);
+        DELETE FROM dbo.XPCFACTORY WHERE (@FAC_Idx = 0 OR FAC_Idx = @FAC_Idx);
         SET @TotalQuery = @@ROWCOUNT;
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1072,6 +1102,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1099,6 +1130,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1125,6 +1157,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1152,6 +1185,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1172,6 +1206,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1193,6 +1228,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1213,6 +1249,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1234,6 +1271,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1256,6 +1294,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1277,6 +1316,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1297,6 +1337,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1318,6 +1359,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
@@ -1338,6 +1380,7 @@ BEGIN
     END TRY
     BEGIN CATCH
         SET @sVal = ERROR_MESSAGE();
+        SET @TotalQuery = 0;
     END CATCH
 END
 GO
