@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Xpf.Core and DevExpress.Utils (no registry serves DevExpress): plain WPF underneath.
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Utils.Localization;
@@ -22,13 +23,46 @@ namespace DevExpress.Xpf.Core
         }
     }
 
-    /// <summary>Shows the system message box; the button texts of the active localizer are not drawn by it.</summary>
+    /// <summary>
+    /// A small modal window with the caption, the text and the buttons that MessageBoxButton asks for (OK, or Yes
+    /// and No), captioned by the active localizer. Closing it answers OK, or No for Yes/No.
+    /// </summary>
     public static class DXMessageBox
     {
-        public static MessageBoxResult Show(string text) { return MessageBox.Show(text); }
-        public static MessageBoxResult Show(string text, string caption) { return MessageBox.Show(text, caption); }
-        public static MessageBoxResult Show(string text, string caption, MessageBoxButton button) { return MessageBox.Show(text, caption, button); }
-        public static MessageBoxResult Show(string text, string caption, MessageBoxButton button, MessageBoxImage icon) { return MessageBox.Show(text, caption, button, icon); }
+        public static MessageBoxResult Show(string text) { return Show(text, ""); }
+        public static MessageBoxResult Show(string text, string caption) { return Show(text, caption, MessageBoxButton.OK); }
+        public static MessageBoxResult Show(string text, string caption, MessageBoxButton button) { return Show(text, caption, button, MessageBoxImage.None); }
+
+        public static MessageBoxResult Show(string text, string caption, MessageBoxButton button, MessageBoxImage icon)
+        {
+            Application app = Application.Current;
+            if (app != null && !app.Dispatcher.CheckAccess()) return app.Dispatcher.Invoke(() => Show(text, caption, button, icon));
+            XtraLocalizer<DXMessageBoxStringId> texts = XtraLocalizer<DXMessageBoxStringId>.Active ?? new DXMessageBoxLocalizer();
+            bool yesNo = button == MessageBoxButton.YesNo;
+            MessageBoxResult result = yesNo ? MessageBoxResult.No : MessageBoxResult.OK;
+            Window owner = app == null ? null : app.Windows.OfType<Window>().FirstOrDefault(w => w.IsActive);
+            Window window = new Window
+            {
+                Title = caption, Owner = owner, SizeToContent = SizeToContent.WidthAndHeight, ResizeMode = ResizeMode.NoResize,
+                ShowInTaskbar = false, MinWidth = 260, MaxWidth = 600,
+                WindowStartupLocation = owner != null ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
+            };
+            StackPanel buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+            void Add(DXMessageBoxStringId id, MessageBoxResult answer)
+            {
+                Button b = new Button { Content = texts.GetLocalizedString(id), MinWidth = 80, Margin = new Thickness(5, 0, 0, 0), Padding = new Thickness(10, 4, 10, 4) };
+                b.Click += (s, e) => { result = answer; window.Close(); };
+                buttons.Children.Add(b);
+            }
+            if (yesNo) { Add(DXMessageBoxStringId.Yes, MessageBoxResult.Yes); Add(DXMessageBoxStringId.No, MessageBoxResult.No); }
+            else Add(DXMessageBoxStringId.Ok, MessageBoxResult.OK);
+            StackPanel panel = new StackPanel { Margin = new Thickness(15) };
+            panel.Children.Add(new TextBlock { Text = text, TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 0, 0, 15) });
+            panel.Children.Add(buttons);
+            window.Content = panel;
+            window.ShowDialog();
+            return result;
+        }
     }
 
     /// <summary>Themes are drawn by DevExpress; the stand-in keeps the plain WPF look.</summary>
