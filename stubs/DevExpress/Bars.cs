@@ -1,5 +1,8 @@
 // Stand-in for DevExpress.Xpf.Bars and DevExpress.Xpf.Ribbon (no registry serves DevExpress): the bar manager
-// holds its items and content; a ribbon link is a button that runs the command of the item it names.
+// holds its items in its logical tree (so their bindings resolve names) and its content; a ribbon link is a button
+// that runs the command of the item it names.
+using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
@@ -14,7 +17,27 @@ namespace DevExpress.Xpf.Bars
 
     public class BarManager : ContentControl
     {
-        public Collection<BarButtonItem> Items { get; } = new Collection<BarButtonItem>();
+        public BarManager()
+        {
+            Items.CollectionChanged += (s, e) =>
+            {
+                if (e.OldItems != null) foreach (object item in e.OldItems) RemoveLogicalChild(item);
+                if (e.NewItems != null) foreach (object item in e.NewItems) AddLogicalChild(item);
+            };
+        }
+
+        public ObservableCollection<BarButtonItem> Items { get; } = new ObservableCollection<BarButtonItem>();
+
+        protected override IEnumerator LogicalChildren
+        {
+            get
+            {
+                List<object> children = new List<object>(Items);
+                IEnumerator content = base.LogicalChildren;
+                while (content != null && content.MoveNext()) children.Add(content.Current);
+                return children.GetEnumerator();
+            }
+        }
     }
 
     public class BarButtonItemLink : Button

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.Xpf.Grid (no registry serves DevExpress): the grid is a WPF DataGrid that shows
-// ItemsSource; a TreeListView keeps one TreeListNode per row, and a selected row is a checked node. A view's
-// export to .xlsx hands on to ClosedXML.
+// ItemsSource and writes an edited cell to its row as the value changes; a TreeListView keeps one TreeListNode
+// per row, shows its nodes as soon as it is attached, and with ShowCheckboxes a check box per row for the node's
+// IsChecked. A view's export to .xlsx hands on to ClosedXML.
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -9,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Media;
 using ClosedXML.Excel;
 using DevExpress.Xpf.Grid.TreeList;
 
@@ -19,7 +21,11 @@ namespace DevExpress.Xpf.Grid
     public class GridColumn : DataGridTextColumn
     {
         string fieldName;
-        public string FieldName { get { return fieldName; } set { fieldName = value; Binding = new Binding(value) { Converter = new DisplayTextConverter(this) }; } }
+        public string FieldName
+        {
+            get { return fieldName; }
+            set { fieldName = value; Binding = new Binding(value) { Converter = new DisplayTextConverter(this), UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged }; }
+        }
 
         /// <summary>Shows a cell's value as the grid's CustomColumnDisplayText handlers make it.</summary>
         class DisplayTextConverter : IValueConverter
@@ -58,9 +64,14 @@ namespace DevExpress.Xpf.Grid
         public GridControl()
         {
             base.AutoGenerateColumns = true;
+            CanUserAddRows = CanUserDeleteRows = false;
             AutoGeneratingColumn += (s, e) =>
+            {
                 e.Cancel = AutoGenerateColumns == AutoGenerateColumnsMode.None
                     || Columns.OfType<GridColumn>().Any(c => c.FieldName == e.PropertyName);
+                Binding binding = (e.Column as DataGridBoundColumn)?.Binding as Binding;
+                if (binding != null) binding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+            };
             SelectionChanged += (s, e) => { if (view != null) view.OnSelectionChanged(e); };
             CellEditEnding += (s, e) => { if (view != null) view.OnCellEditEnding(e); };
         }
@@ -86,6 +97,8 @@ namespace DevExpress.Xpf.Grid
         }
 
         public bool ShowLoadingPanel { get { return Cursor == Cursors.Wait; } set { Cursor = value ? Cursors.Wait : null; } }
+
+        internal void ShowRows(IEnumerable rows) { base.ItemsSource = rows; }
     }
 
     public abstract class DataViewBase : DependencyObject
@@ -202,6 +215,13 @@ namespace DevExpress.Xpf.Grid
         public bool ShowCheckboxes { get; set; }
         public ObservableCollection<TreeListNode> Nodes { get; private set; }
 
+        internal override void Attach(GridControl grid)
+        {
+            base.Attach(grid);
+            if (ShowCheckboxes) grid.Columns.Insert(0, new DataGridTemplateColumn { CellTemplate = new DataTemplate { VisualTree = new FrameworkElementFactory(typeof(NodeCheckBox)) } });
+            grid.ShowRows(rows);
+        }
+
         public event TreeListCellValueChangedEventHandler CellValueChanging;
 
         internal override IEnumerable Show(IEnumerable items)
@@ -211,13 +231,7 @@ namespace DevExpress.Xpf.Grid
             return rows;
         }
 
-        TreeListNode NodeOf(object content) { return Nodes.FirstOrDefault(n => ReferenceEquals(n.Content, content)); }
-
-        internal override void OnSelectionChanged(SelectionChangedEventArgs e)
-        {
-            foreach (object item in e.RemovedItems) { TreeListNode node = NodeOf(item); if (node != null) node.IsChecked = false; }
-            foreach (object item in e.AddedItems) { TreeListNode node = NodeOf(item); if (node != null) node.IsChecked = true; }
-        }
+        internal TreeListNode NodeOf(object content) { return Nodes.FirstOrDefault(n => ReferenceEquals(n.Content, content)); }
 
         internal override void OnCellEditEnding(DataGridCellEditEndingEventArgs e)
         {
@@ -226,12 +240,42 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
-    public class TreeListNode
+    /// <summary>A row's check box, bound to the IsChecked of the row's node in the grid's TreeListView.</summary>
+    class NodeCheckBox : CheckBox
     {
+        public NodeCheckBox()
+        {
+            HorizontalAlignment = HorizontalAlignment.Center;
+            VerticalAlignment = VerticalAlignment.Center;
+            DataContextChanged += (s, e) => Bind();
+            Loaded += (s, e) => Bind();
+        }
+
+        void Bind()
+        {
+            DependencyObject parent = this;
+            while (parent != null && !(parent is GridControl)) parent = VisualTreeHelper.GetParent(parent);
+            TreeListView view = parent == null ? null : ((GridControl)parent).View as TreeListView;
+            TreeListNode node = view == null ? null : view.NodeOf(DataContext);
+            if (node == null) BindingOperations.ClearBinding(this, IsCheckedProperty);
+            else SetBinding(IsCheckedProperty, new Binding("IsChecked") { Source = node, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+        }
+    }
+
+    public class TreeListNode : INotifyPropertyChanged
+    {
+        bool? isChecked;
+
         public TreeListNode() { }
         public TreeListNode(object content) { Content = content; }
         public object Content { get; set; }
-        public bool? IsChecked { get; set; }
+        public bool? IsChecked
+        {
+            get { return isChecked; }
+            set { isChecked = value; if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("IsChecked")); }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
     }
 }
 
