@@ -102,8 +102,9 @@ namespace SOLMERIO
                 btnAnalysis,
                 btnSetting,
             };
-            // The shared group starts with one collapsed panel, so it is never empty when it is
-            // added to the layout.
+            // Each main window gets its own group, which starts with one collapsed panel, so it is
+            // never empty when it is added to the layout.
+            _documentGroup = new DocumentGroup();
             DocumentPanel _pnl = new DocumentPanel() { Visibility = Visibility.Collapsed };
             _documentGroup.Add(_pnl);
             _layoutGroup.Items.Add(_documentGroup);
@@ -177,8 +178,7 @@ namespace SOLMERIO
         {
             try
             {
-                // Every click opens a new window and keeps only the latest reference, so MainClose
-                // closes only that one.
+                // Every click opens a new window; MainClose closes all of them.
                 _wWorkOrder = new Contents.WorkOrder.wWorkOrder();
                 _wWorkOrder.Show();
             }
@@ -318,10 +318,10 @@ namespace SOLMERIO
         */
         private void MainClose()
         {
-            // This is null until the work-order screen has been opened once.
-            if (_wWorkOrder != null)
+            // Every work-order window opened from the menu is closed, not only the latest.
+            foreach (Window w in Application.Current.Windows)
             {
-                _wWorkOrder.Close();
+                if (w is wWorkOrder) w.Close();
             }
             Close();
         }

@@ -109,6 +109,10 @@ namespace SOLMERIO.Controller
         {
             try
             {
+                // A second click while the worker is busy is dropped, so the screen already
+                // requested opens as asked.
+                if (bw.IsBusy) return;
+
                 //로딩화면 활성화 
                 DXMainWindow._loadingPanel.Visibility = Visibility.Visible;
 
@@ -116,8 +120,6 @@ namespace SOLMERIO.Controller
                 _name = name;
                 _content = content;
 
-                // A second click while the worker is busy throws; the catch hides it and the
-                // loading panel stays visible.
                 bw.RunWorkerAsync();
             }
             catch

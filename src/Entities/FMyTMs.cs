@@ -308,8 +308,7 @@ namespace SOLMERIO.Entities
             // wc_cd and dn_bc are matched with LIKE '%…%', so an empty string matches every value.
             // fac_cd must match exactly. Orders with status 300 or 400 are left out. Rows in
             // production sort first, completed ones last, and all others in between. The PPC100
-            // join keeps only results that are not finished (end_yn=0). The facility join can
-            // repeat an order once per facility on its work center.
+            // join keeps only results that are not finished (end_yn=0).
             DataTable dt = DBMySQL.mGetDT(string.Format(@"
                       SELECT 
                         a.*
@@ -324,7 +323,6 @@ namespace SOLMERIO.Entities
                       LEFT JOIN basic_workcenter c ON a.wc_cd = c.wc_cd
                       LEFT JOIN basic_item d 		ON a.itm_id = d.cCode
                       LEFT JOIN PPC100 e 	ON a.wo_no = e.wo_no AND e.end_yn = 0
-                      LEFT JOIN facility_management f ON c.wc_cd = f.wc_cd
                       WHERE 
                       	1 = 1 
                       	AND a.fac_cd  = '{0}' 
@@ -524,24 +522,25 @@ namespace SOLMERIO.Entities
         public void StartOrder(string strDate, string strWono)
         {
             string PwNo = GetPwNo(strDate, "PPC100");
-            // The first attempt is retried only when it comes back empty. The loop always runs all
-            // five times and keeps the last result, so one empty last attempt shows the error even
-            // when an earlier retry succeeded.
+            // The first attempt is retried only when it comes back empty, up to five times, and the
+            // retries stop at the first number. After five empty retries the error is shown and no
+            // result row is written.
             if (PwNo == null || PwNo == "")
             {
                 for (int i = 0; i < 5; i++)
                 {
                     PwNo = GetPwNo(strDate, "PPC100");
-                    if (i == 4 && PwNo == "")
+                    if (PwNo != "") break;
+                    if (i == 4)
                     {
                         DevExpress.Xpf.Core.DXMessageBox.Show("실적번호 채번에 실패하였습니다.\n작업취소후 다시 시도해주세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
                     }
                 }
             }
 
-            // The insert runs even after all retries fail, so the PPC100 row can be written with
-            // an empty pw_no. The new row has end_yn=0, which is what GetWorkOrder joins on to
-            // show the running result number and start time.
+            // The new row has end_yn=0, which is what GetWorkOrder joins on to show the running
+            // result number and start time.
             DBMySQL.mDML(string.Format("INSERT INTO PPC100(pw_no, wo_no, cdt, start_dt, end_yn ) VALUES('{0}','{1}',now(),now(),0);", Esc(PwNo), Esc(strWono)), false, "");
         }
 
@@ -623,9 +622,9 @@ namespace SOLMERIO.Entities
         /// <returns></returns>
         public bool SetWorkStart(string strWono)
         {
-            // This compares the return of mDML, not the COUNT value, against "-1". The start goes
-            // ahead only when mDML reports -1 for this SELECT.
-            if (DBMySQL.mDML("SELECT COUNT(*) as Exist FROM PPC100 WHERE wo_no = '" + Esc(strWono) + "' AND end_yn <> 1;",false,"").ToString() == "-1")
+            // The start goes ahead only when the order has no open result row (COUNT 0); a failed
+            // query counts as not startable.
+            if (Convert.ToString(DBMySQL.mScalar("SELECT COUNT(*) as Exist FROM PPC100 WHERE wo_no = '" + Esc(strWono) + "' AND end_yn <> 1;")) == "0")
             {
                 // A PPC100 row is created only when exactly one PPB100 row was switched to '200'.
                 // The method returns true even when no row matched and nothing was started.
@@ -686,12 +685,11 @@ namespace SOLMERIO.Entities
 
         /// <summary>
         /// The query text runs exactly as given, so the caller is responsible for escaping the
-        /// values in it.
+        /// values in it. False when the statement failed (DBMySQL.mGetLastError tells why).
         /// </summary>
         public bool SetWorkers(string query)
         {
-            DBMySQL.mDML(query, false, "");
-            return true;
+            return DBMySQL.mDML(query, false, "") != null;
         }
 
         /// <summary>
@@ -788,12 +786,11 @@ namespace SOLMERIO.Entities
 
         public List<XMESCHART_MONTH> GetMonthData(string strYear)
         {
-            // Rows are grouped by month number alone and then filtered by year with LIKE. sdate in
-            // each group comes from an arbitrary row, so months from different years can be
-            // merged, and a group can be dropped if its sdate holds another year.
+            // Rows are grouped by year-month, so each row is one calendar month, and then filtered
+            // by year with LIKE.
             DataTable dt = DBMySQL.mGetDT($@"SELECT * FROM (SELECT DATE_FORMAT(start_dt, '%Y-%m') as sdate,DATE_FORMAT(start_dt, '%m') as sday,SUM(wo_qty) AS tCnt,
                                             SUM(prd_qty) AS pCnt,SUM(ok_qty) AS oCnt,SUM(bad_qty) AS bCnt FROM PPC100 WHERE  not wrk_dt IS NULL 
-                                            GROUP BY sday)a WHERE a.sdate LIKE CONCAT('%', '" + Esc(strYear) + "','%');");
+                                            GROUP BY sdate,sday)a WHERE a.sdate LIKE CONCAT('%', '" + Esc(strYear) + "','%');");
 
             if (dt != null)
             {

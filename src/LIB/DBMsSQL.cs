@@ -41,10 +41,10 @@ namespace SOLMERIO.LIB
 
         public static DataSet mProcDS(eSP procedure, object ModelField, object CommonField, ref string strError,ref int? TotalQuery)
         {
+            System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection();
             try
             {
                 _mSqlErrorMsg = "";
-                System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection();
                 conn.ConnectionString = _mConString;
 
                 conn.Open();
@@ -69,8 +69,6 @@ namespace SOLMERIO.LIB
                 var querySum = adapterData.SelectCommand.Parameters["@TotalQuery"].Value;
                 TotalQuery = Convert.ToInt32(querySum);
 
-                conn.Close();
-
                 return dataset;
             }
             catch (Exception ex)
@@ -78,6 +76,11 @@ namespace SOLMERIO.LIB
                 strError = "Exception :" + ex.Message;
                 _mSqlErrorMsg = "Exception :"+ ex.Message;
                 return null;
+            }
+            finally
+            {
+                // The connection goes back to the pool on failure as well.
+                conn.Close();
             }
         }
 

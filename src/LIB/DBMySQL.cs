@@ -88,10 +88,10 @@ namespace SOLMERIO.LIB
                 return null;
             }
 
+            MySqlConnection CON = new MySqlConnection();
             try
             {
                 _mSqlErrorMsg = "";
-                MySqlConnection CON = new MySqlConnection();
                 CON.ConnectionString = _mConString;
                 CON.Open();
 
@@ -129,17 +129,17 @@ namespace SOLMERIO.LIB
                 }
 
 
-                // An exception before this line skips Close, leaving the connection to be
-                // collected rather than closed here.
-                CON.Close();
-
-
                 return obj;
             }
             catch (Exception ex)
             {
                 _mSqlErrorMsg = ex.Message;
                 return null;
+            }
+            finally
+            {
+                // The connection goes back to the pool on failure as well.
+                CON.Close();
             }
         }
 
@@ -155,17 +155,16 @@ namespace SOLMERIO.LIB
                 return null;
             }
 
+            MySqlConnection CON = new MySqlConnection();
             try
             {
                 _mSqlErrorMsg = "";
-                MySqlConnection CON = new MySqlConnection();
                 CON.ConnectionString = _mConString;
                 CON.Open();
 
                 MySqlCommand CMD = new MySqlCommand(qry, CON);
 
                 object obj = CMD.ExecuteScalar();
-                CON.Close();
                 return obj;
             }
             catch (Exception ex)
@@ -173,12 +172,18 @@ namespace SOLMERIO.LIB
                 _mSqlErrorMsg = ex.Message;
                 return null;
             }
+            finally
+            {
+                CON.Close();
+            }
         }
 
 
         public static List<T> mGetList<T>(string qry)
         {
-            return mDT2List<T>(mGetDT(qry));
+            // A failed query gives null and keeps its own error message.
+            DataTable dt = mGetDT(qry);
+            return dt == null ? null : mDT2List<T>(dt);
         }
 
 
@@ -302,10 +307,10 @@ namespace SOLMERIO.LIB
                 return null;
             }
 
+            MySqlConnection CON = new MySqlConnection();
             try
             {
                 _mSqlErrorMsg = "";
-                MySqlConnection CON = new MySqlConnection();
                 CON.ConnectionString = _mConString;
                 CON.Open();
                 dynamic ADPT = new MySqlDataAdapter(qry, CON);
@@ -314,14 +319,16 @@ namespace SOLMERIO.LIB
 
                 ADPT.Fill(tmpds);
 
-                CON.Close();
-
                 return tmpds;
             }
             catch (Exception ex)
             {
                 _mSqlErrorMsg = ex.Message;
                 return null;
+            }
+            finally
+            {
+                CON.Close();
             }
         }
 
@@ -346,10 +353,10 @@ namespace SOLMERIO.LIB
         /// </summary>
         public static bool CallProcedure(string strCmd, object ModelField)
         {
+            MySqlConnection myConnection = new MySqlConnection();
             try
             {
                 MySqlCommand cmd = new MySqlCommand();
-                MySqlConnection myConnection = new MySqlConnection();
                 myConnection.ConnectionString = _mConString;
 
                 myConnection.Open();//디비 연동하기
@@ -388,6 +395,10 @@ namespace SOLMERIO.LIB
                     , "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
+            finally
+            {
+                myConnection.Close();
+            }
             return true;
         }
 
@@ -397,10 +408,10 @@ namespace SOLMERIO.LIB
         /// </summary>
         public static DataTable CallProcedureCount(string strCmd, object ModelField)
         {
+            MySqlConnection myConnection = new MySqlConnection();
             try
             {
                 MySqlCommand Cmd = new MySqlCommand();
-                MySqlConnection myConnection = new MySqlConnection();
                 myConnection.ConnectionString = _mConString;
 
                 myConnection.Open();
@@ -417,8 +428,6 @@ namespace SOLMERIO.LIB
                 DataSet tmpds = new DataSet();
 
                 adpt.Fill(tmpds);
-
-                myConnection.Close();
 
                 if (tmpds != null)
                 {
@@ -437,6 +446,10 @@ namespace SOLMERIO.LIB
                 MessageBox.Show("Error" + ex.Number + "has occurred : " + ex.Message
                     , "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 return null;
+            }
+            finally
+            {
+                myConnection.Close();
             }
             return null;
         }

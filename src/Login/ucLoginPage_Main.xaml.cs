@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -31,7 +32,7 @@ namespace SOLMERIO.Login
 
         private void GetDBConnectInfo()
         {
-            StringBuilder _param = new StringBuilder(100);
+            StringBuilder _param = new StringBuilder(255);
             string ip;
             string port;
             string id;
@@ -103,8 +104,11 @@ namespace SOLMERIO.Login
                 Env.GetEnv("AUTOLOGIN", "ID", s);
                 txtID.Text = s.ToString();
 
+                // The password is kept encrypted for this Windows user (DPAPI); a value that does
+                // not decrypt leaves the box empty.
                 Env.GetEnv("AUTOLOGIN", "PWD", s);
-                txtPassword.Password = s.ToString();
+                try { txtPassword.Password = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(s.ToString()), null, DataProtectionScope.CurrentUser)); }
+                catch { txtPassword.Password = ""; }
 
                 cbAutoLogin.IsChecked = true;
             }
@@ -157,7 +161,7 @@ namespace SOLMERIO.Login
                     if (cbAutoLogin.IsChecked == true)
                     {
                         Env.SetEnv("AUTOLOGIN", "ID", txtID.Text);
-                        Env.SetEnv("AUTOLOGIN", "PWD", txtPassword.Password);
+                        Env.SetEnv("AUTOLOGIN", "PWD", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(txtPassword.Password), null, DataProtectionScope.CurrentUser)));
                         Env.SetEnv("AUTOLOGIN", "IsAuto", "1");
                     }
                     else
@@ -196,7 +200,7 @@ namespace SOLMERIO.Login
                             if (cbAutoLogin.IsChecked == true)
                             {
                                 Env.SetEnv("AUTOLOGIN", "ID", txtID.Text);
-                                Env.SetEnv("AUTOLOGIN", "PWD", txtPassword.Password);
+                                Env.SetEnv("AUTOLOGIN", "PWD", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(txtPassword.Password), null, DataProtectionScope.CurrentUser)));
                                 Env.SetEnv("AUTOLOGIN", "IsAuto", "1");
                             }
                             else

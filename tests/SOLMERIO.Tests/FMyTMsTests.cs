@@ -23,6 +23,8 @@ namespace SOLMERIO.Tests
         [Fact]
         public void WorkOrderListForLineAndShift()
         {
+            // A second facility on the line does not list its orders twice.
+            MesDatabase.Execute("INSERT INTO facility_management (fa_no, fa_nm, fac_cd, wc_cd) VALUES ('M03','Press 3','H10','EJT01')");
             List<XMESWORKORDER> orders = mes.GetWorkOrder("H10", "EJT01", "D");
 
             // WO2 is another line and shift, WO3 is completed (300).
@@ -46,6 +48,8 @@ namespace SOLMERIO.Tests
             Assert.Equal("생산중", started.sName);
             Assert.Equal(pwNo, started.sPwNo);
             Assert.Equal("200", mes.GetAlreadyWork("WO1"));
+            // An order with an open result row is not started again.
+            Assert.False(mes.SetWorkStart("WO1"));
 
             Assert.True(mes.SetWorkCancel("WO1", pwNo));
             Assert.Equal("100", mes.GetAlreadyWork("WO1"));
@@ -84,6 +88,10 @@ namespace SOLMERIO.Tests
             Assert.Equal(100, saved.wo_qty);
             Assert.Equal(60L, Convert.ToInt64(MesDatabase.Scalar("SELECT rem_qty FROM PPB100 WHERE wo_no='WO1'")));
             Assert.Equal(15L, Convert.ToInt64(MesDatabase.Scalar("SELECT stop_tm FROM PPC140 WHERE pw_no=@p0", pwNo)));
+
+            // A worker insert that fails is reported, so the finish screen does not complete the order.
+            Assert.True(mes.SetWorkers("insert into PPC150(pw_no, pw_sq, worker_id, worker_qty, bUsable) values ('" + pwNo + "',1,'E01',40,1)"));
+            Assert.False(mes.SetWorkers("insert into PPC150(pw_no, no_such_column) values ('" + pwNo + "',2)"));
         }
 
         [Fact]
@@ -101,6 +109,12 @@ namespace SOLMERIO.Tests
             Assert.Equal(1, mes.GetProdCount(DateTime.Now.ToString()).Single().work_off);
             System.Data.DataTable count = MesDatabase.CallProcedure("sp_ProdCount", new XMESRESTCOUNT { startDate = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss") });
             Assert.Equal(14, DBMsSQL.mDT2List<XMESRESTCOUNT>(count)[0].CNT);
+
+            // Months are summed per year: March 2023 is not added to March 2024.
+            MesDatabase.Execute("INSERT INTO PPC100 (pw_no, wo_no, wrk_dt, start_dt, prd_qty) VALUES ('A', 'WO1', '2023-03-02', '2023-03-02', 5), ('B', 'WO1', '2024-03-02', '2024-03-02', 7)");
+            XMESCHART_MONTH march = Assert.Single(mes.GetMonthData("2024"));
+            Assert.Equal("2024-03", march.sdate);
+            Assert.Equal(7, Convert.ToInt32(march.pCnt));
         }
 
         [Fact]

@@ -42,7 +42,7 @@ namespace SOLMERIO.Contents.WorkFinish
             lbRemainQty.Content = _resOrder.rem_qty.ToString( );
             lbPwNo.Content = _resOrder.sPwNo.ToString( );
             deRegDate.Text = DateTime.Now.ToString( "yyyy-MM-dd" ).ToString( );
-            lbRegWorkId.Content = UserInfo.PWD;
+            lbRegWorkId.Content = UserInfo.ID;
             // The collected count seeds both the editable count and the good count. CalcCount
             // later reads lbUpdateCount, so this must come first.
             lbGatheringCount.Content = GetCount( );
@@ -54,7 +54,7 @@ namespace SOLMERIO.Contents.WorkFinish
             CalcCount( );
 
             lbRegDate.Content = deRegDate.Text.ToString( );
-            lbRegId.Content = UserInfo.PWD;
+            lbRegId.Content = UserInfo.ID;
             lbRegItemCd.Content = _resOrder.itm_id.ToString( );
         }
 
@@ -287,8 +287,9 @@ namespace SOLMERIO.Contents.WorkFinish
                 int _seq = 0;
                 foreach (var itm in tmBadList)
                 {
-                    // An empty result means nothing was linked, so the bad row is not marked.
-                    string is_res = _fmt.SetResultBad( _pr.p_pw_no, _seq, itm.XBD_Bc, itm.XBD_Qty );
+                    // Each bad row gets the next sequence number, starting at 0. An empty result
+                    // means nothing was linked, so the bad row is not marked.
+                    string is_res = _fmt.SetResultBad( _pr.p_pw_no, _seq++, itm.XBD_Bc, itm.XBD_Qty );
                     if (is_res != "") _fms.SetBadResult( _pr.p_wo_no, itm.XBD_Bc, is_res, _pr.p_pw_no );
                 }
             }
@@ -317,9 +318,9 @@ namespace SOLMERIO.Contents.WorkFinish
 
         private void deRegDate_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            // Convert.ToDateTime throws if the editor text cannot be parsed as a date.
-            DateTime sudt = Convert.ToDateTime( deRegDate.Text );
-            lbRegDate.Content = sudt.ToString( "yyyy-MM-dd" );
+            // A cleared or unparsable date leaves the label as it was.
+            if (DateTime.TryParse( deRegDate.Text, out DateTime sudt ))
+                lbRegDate.Content = sudt.ToString( "yyyy-MM-dd" );
         }
 
         private void btnShowTouchPad_Click(object sender, RoutedEventArgs e)
@@ -331,10 +332,10 @@ namespace SOLMERIO.Contents.WorkFinish
         private void cbProdPerson_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
             // The worker count is the number of checked people. The worker id comes only from the
-            // single SelectedItem.
+            // single SelectedItem; with nobody checked it falls back to the logged-in user.
             g_ProdCnt = cbProdPerson.SelectedItems.Count;
             lbRegWorkCnt.Content = g_ProdCnt.ToString( );
-            lbRegWorkId.Content = ((cbProdPerson.SelectedItem as ComboBoxEditItem)).Tag.ToString( );
+            lbRegWorkId.Content = (cbProdPerson.SelectedItem as ComboBoxEditItem)?.Tag.ToString( ) ?? UserInfo.ID;
         }
 
         private void btnAddBadItems_Click(object s, MouseButtonEventArgs e)
@@ -465,11 +466,18 @@ namespace SOLMERIO.Contents.WorkFinish
         {
             try
             {
+                // Every row is checked before anything is deleted, so a row without a bad type
+                // keeps the saved rows in place.
+                if (badList.Exists( b => !b.bDeleted && !(b.cbBadItems.SelectedItem is ComboBoxEditItem) ))
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show( "불량유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning );
+                    return;
+                }
+                // This is delete-then-rewrite, as for stops. The listed rows replace everything
+                // saved for this order and work number, so removing every row clears them too.
+                _fms.DelBad( lbOrderNum.Content.ToString( ), _resOrder.sPwNo );
                 if (badList.Count > 0)
                 {
-                    // This is delete-then-rewrite, as for stops. The listed rows replace
-                    // everything saved for this order and work number.
-                    _fms.DelBad( lbOrderNum.Content.ToString( ), _resOrder.sPwNo );
                     foreach (var itm in badList)
                     {
                         if (!itm.bDeleted)
@@ -492,32 +500,46 @@ namespace SOLMERIO.Contents.WorkFinish
                 }
                 else
                 {
+                    CalcCount( );
                     DevExpress.Xpf.Core.DXMessageBox.Show( "추가할 항목이 없습니다.?\n불량내역을 추가후 저장을 누르세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Question );
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DevExpress.Xpf.Core.DXMessageBox.Show( "[불량저장] " + ex.Message, "알림", MessageBoxButton.OK, MessageBoxImage.Error );
+            }
         }
 
         private void btnStopSave_MouseLeftButtonUp(object sender, RoutedEventArgs e)
         {
             try
             {
+                // Every row is checked before anything is deleted, so a wrong time or a row
+                // without a stop type keeps the saved rows in place.
+                foreach (var item in unoperList)
+                {
+                    if ((int)(item.deEndTime.DateTime - item.deStartTime.DateTime).TotalMinutes < 0)
+                    {
+                        DevExpress.Xpf.Core.DXMessageBox.Show( "시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand );
+                        return;
+                    }
+                    if (!item.bDeleted && !(item.cbUnoperItems.SelectedItem is ComboBoxEditItem))
+                    {
+                        DevExpress.Xpf.Core.DXMessageBox.Show( "비가동유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning );
+                        return;
+                    }
+                }
+                // All saved stop rows for this order are deleted first, then every row still
+                // listed is written again. The on-screen list therefore becomes the full record,
+                // and removing every row clears it.
+                _fms.DelStop( _resOrder.wo_no, _resOrder.sPwNo ); //정지시간과 비가동 시간 삭제
                 if (unoperList.Count > 0)
                 {
-                    // All saved stop rows for this order are deleted first, then every row still
-                    // listed is written again. The on-screen list therefore becomes the full
-                    // record.
-                    _fms.DelStop( _resOrder.wo_no, _resOrder.sPwNo ); //정지시간과 비가동 시간 삭제
                     foreach (var item in unoperList)
                     {
                         TimeSpan ts = (item.deEndTime.DateTime) - (item.deStartTime.DateTime);
                         // Minutes are truncated, so an 89.9-minute stop is stored as 89.
                         int diffMin = (int)ts.TotalMinutes;
-                        if(diffMin < 0)
-                        {
-                            DevExpress.Xpf.Core.DXMessageBox.Show( "시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand );
-                            return;
-                        }
                         if (!item.bDeleted)
                         {
                             XPCUNOPER uop = new XPCUNOPER( )
@@ -544,8 +566,9 @@ namespace SOLMERIO.Contents.WorkFinish
                     DevExpress.Xpf.Core.DXMessageBox.Show( "추가할 항목이 없습니다.?\n불량내역을 추가후 저장을 누르세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Question );
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DevExpress.Xpf.Core.DXMessageBox.Show( "[정지저장] " + ex.Message, "알림", MessageBoxButton.OK, MessageBoxImage.Error );
             }
             finally
             {

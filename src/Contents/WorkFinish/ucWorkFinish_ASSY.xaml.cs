@@ -52,7 +52,7 @@ namespace SOLMERIO.Contents.WorkFinish
             lbPwNo.Content = _resOrder.sPwNo.ToString();
 
             deRegDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
-            lbRegWorkId.Content = SOLMERIO.Entities.UserInfo.PWD;
+            lbRegWorkId.Content = SOLMERIO.Entities.UserInfo.ID;
 
             lbUpdateCount.Content = lbGatheringCount.Content;
             lbOkqty.Content = lbGatheringCount.Content;
@@ -67,7 +67,7 @@ namespace SOLMERIO.Contents.WorkFinish
             // This copies the date set above. Later edits reach it through
             // deRegDate_EditValueChanged.
             lbRegDate.Content = deRegDate.Text.ToString();
-            lbRegId.Content = SOLMERIO.Entities.UserInfo.PWD;
+            lbRegId.Content = SOLMERIO.Entities.UserInfo.ID;
             lbRegItemCd.Content = _resOrder.itm_id.ToString();
 
 
@@ -127,8 +127,8 @@ namespace SOLMERIO.Contents.WorkFinish
         /// </summary>
         private void GetBadInof()
         {
-            // There is no try here. An exception goes to the caller's handler, and both
-            // GetInitInfo and btnBadSave_Click swallow it.
+            // There is no try here. An exception goes to the caller's handler: GetInitInfo
+            // swallows it and btnBadSave_Click shows it.
             if (badList.Count > 0)
             {
                 badList.Clear();
@@ -249,8 +249,8 @@ namespace SOLMERIO.Contents.WorkFinish
                         }
 
                         // These steps run only after SetProductResult returns true, and their
-                        // results are not checked. An exception in any of them skips the rest and
-                        // leaves the window open. CompleteWorker swallows its own exceptions.
+                        // results are not checked. An exception in any of them, a failed worker
+                        // insert among them, skips the rest and leaves the window open.
                         CompleteWorker(_pr);
                         CompleteBad(_pr);
                         CompleteUnoper(_pr);
@@ -333,27 +333,20 @@ namespace SOLMERIO.Contents.WorkFinish
         /// <param name="_pr"></param>
         private void CompleteWorker(XMESPRODUCTRESULT _pr)
         {
-            // An exception stops the loop and is swallowed. Later workers are not written, and the
-            // caller is not told.
-            try
+            // A failed insert throws to the caller, so the order is not completed without its
+            // workers.
+            for (int i = 0; i < _tv.Nodes.Count; i++)
             {
-
-                for (int i = 0; i < _tv.Nodes.Count; i++)
-                {
-                    string _sqlSt = string.Empty;
-                    XPCWORKER _wk = (_tv.Nodes[i] as TreeListNode).Content as XPCWORKER;
-                    // pw_sq follows the tree row order, starting at 1. Quotes are doubled so
-                    // values with apostrophes stay inside the SQL string literals. worker_qty is
-                    // an int and goes in unquoted.
-                    _sqlSt = string.Format(@"insert into PPC150(pw_no, pw_sq, worker_id, worker_qty, bUsable) values ('{0}',{1},'{2}',{3},1)",
-                                        lbPwNo.Content.ToString().Replace("'", "''"), (i + 1).ToString(),
-                                        (_wk.worker_id ?? string.Empty).Replace("'", "''"), _wk.worker_qty);
-                    _fmt.SetWorkers(_sqlSt);
-                }
-            }
-            catch
-            {
-
+                string _sqlSt = string.Empty;
+                XPCWORKER _wk = (_tv.Nodes[i] as TreeListNode).Content as XPCWORKER;
+                // pw_sq follows the tree row order, starting at 1. Quotes are doubled so
+                // values with apostrophes stay inside the SQL string literals. worker_qty is
+                // an int and goes in unquoted.
+                _sqlSt = string.Format(@"insert into PPC150(pw_no, pw_sq, worker_id, worker_qty, bUsable) values ('{0}',{1},'{2}',{3},1)",
+                                    lbPwNo.Content.ToString().Replace("'", "''"), (i + 1).ToString(),
+                                    (_wk.worker_id ?? string.Empty).Replace("'", "''"), _wk.worker_qty);
+                if (!_fmt.SetWorkers(_sqlSt))
+                    throw new Exception("[작업자저장] " + DBMySQL.mGetLastError());
             }
         }
         /// <summary>
@@ -436,9 +429,10 @@ namespace SOLMERIO.Contents.WorkFinish
 
         private void deRegDate_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            // This date is for display only. The saved result uses today's date.
-            DateTime _rg = Convert.ToDateTime(deRegDate.Text);
-            lbRegDate.Content = _rg.ToString("yyyy-MM-dd");
+            // This date is for display only. The saved result uses today's date. A cleared or
+            // unparsable date leaves the label as it was.
+            if (DateTime.TryParse(deRegDate.Text, out DateTime _rg))
+                lbRegDate.Content = _rg.ToString("yyyy-MM-dd");
         }
 
         private void btnShowTouchPad_Click(object sender, RoutedEventArgs e)
@@ -646,14 +640,18 @@ namespace SOLMERIO.Contents.WorkFinish
             //기존 항목은 지우고
             try
             {
+                // Every row is checked before the server rows are deleted, so a row with nothing
+                // selected in cbBadItems keeps the saved defects in place.
+                if (badList.Exists(b => !b.bDeleted && !(b.cbBadItems.SelectedItem is ComboBoxEditItem)))
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show("불량유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
+                // Server rows are deleted before the new ones are written. With badList empty
+                // this clears them, so removing every row on screen removes the saved defects.
+                _fms.DelBad(lbOrderNum.Content.ToString(), _resOrder.sPwNo);
                 if (badList.Count > 0)
                 {
-                    // Server rows are deleted before the new ones are written. A row with nothing
-                    // selected in cbBadItems throws inside the loop, and the exception is
-                    // swallowed, leaving the server with the delete and only the earlier rows.
-                    // With badList empty nothing is deleted, so removing every row on screen
-                    // leaves the saved defects in place.
-                    _fms.DelBad(lbOrderNum.Content.ToString(), _resOrder.sPwNo);
                     foreach (ucBadItem _resRst in badList)
                     {
                         if (_resRst.bDeleted == false)
@@ -671,13 +669,14 @@ namespace SOLMERIO.Contents.WorkFinish
                 }
                 else
                 {
+                    CalcCount();
                     DevExpress.Xpf.Core.DXMessageBox.Show("추가할 항목이 없습니다.?\n불량내역을 추가후 저장을 누르세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Question);
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                DevExpress.Xpf.Core.DXMessageBox.Show("[불량저장] " + ex.Message, "알림", MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
 
@@ -688,12 +687,26 @@ namespace SOLMERIO.Contents.WorkFinish
             //기존 항목은 지우고
             try
             {
+                // Every kept row is checked before DelStop, so a negative span or a row without a
+                // stop type leaves the saved stops in place.
+                foreach (ucUnoperItem _resRst in unoperList)
+                {
+                    if (_resRst.bDeleted == false && (int)(_resRst.deEndTime.DateTime - _resRst.deStartTime.DateTime).TotalMinutes < 0)
+                    {
+                        DevExpress.Xpf.Core.DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
+                    }
+                    if (_resRst.bDeleted == false && !(_resRst.cbUnoperItems.SelectedItem is ComboBoxEditItem))
+                    {
+                        DevExpress.Xpf.Core.DXMessageBox.Show("비가동유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        return;
+                    }
+                }
+                // This uses the same delete-then-insert pattern, and with every row removed it
+                // clears the saved stops. The finally block then reloads what the server holds.
+                _fms.DelStop(_resOrder.wo_no, _resOrder.sPwNo);
                 if (unoperList.Count > 0)
                 {
-                    // This uses the same delete-then-insert pattern. The minute check runs after
-                    // DelStop, so returning on a negative span leaves only the rows before it
-                    // saved. The finally block then reloads what the server holds.
-                    _fms.DelStop(_resOrder.wo_no, _resOrder.sPwNo);
                     foreach (ucUnoperItem _resRst in unoperList)
                     {
                         //삭제된건 삭제
@@ -704,11 +717,6 @@ namespace SOLMERIO.Contents.WorkFinish
                             // under one minute gives 0.
                             int _minute = (int)_ts.TotalMinutes;
 
-                            if (_minute < 0)
-                            {
-                                DevExpress.Xpf.Core.DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
-                                return;
-                            }
                             XPCUNOPER _pc = new XPCUNOPER
                             {
                                 UOP_StartDt = _util.lorratixDateTime(_resRst.deStartTime.DateTime),
@@ -737,9 +745,9 @@ namespace SOLMERIO.Contents.WorkFinish
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                DevExpress.Xpf.Core.DXMessageBox.Show("[정지저장] " + ex.Message, "알림", MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {
