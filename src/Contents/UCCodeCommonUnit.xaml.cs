@@ -57,10 +57,11 @@ namespace SOLMERIO.Contents
 
         private void GetData()
         {
+            // A load still waiting in the worker reads the codes when it completes, so a second
+            // request within the 300 ms wait is dropped.
+            if (bw.IsBusy) return;
             this._grid.ItemsSource = null;
             this._grid.ShowLoadingPanel = true;
-            // RunWorkerAsync throws while the worker is still busy, so GetData must not run again
-            // within the 300 ms wait.
             bw.RunWorkerAsync();
         }
 
@@ -126,7 +127,10 @@ namespace SOLMERIO.Contents
                     DXMessageBox.Show(DialogMessage.DeleteMsg, DialogCaption.DeleteCaption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(DialogMessage.DeleteErrorMsg + "\nERROR MSG: " + ex.Message, DialogCaption.DeleteCaption, MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
             finally { GetData(); }
         }
 

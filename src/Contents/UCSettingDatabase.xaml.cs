@@ -311,7 +311,10 @@ namespace SOLMERIO.Contents
                 DXMessageBox.Show(DialogMessage.SaveMsg, DialogCaption.SaveCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 DBMySQL.setConnectString(_IP, _PORT, _ID, _PWD, _Name);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(DialogMessage.SaveErrorMsg + "\nERROR MSG: " + ex.Message, DialogCaption.SaveCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
@@ -377,7 +380,10 @@ namespace SOLMERIO.Contents
                 // Written last, so it is set only when every step above finished without throwing.
                 Env.SetEnv("FIRST_LOGIN", "USER","1");
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(DialogMessage.SaveErrorMsg + "\nERROR MSG: " + ex.Message, DialogCaption.SaveCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
@@ -438,7 +444,10 @@ namespace SOLMERIO.Contents
                 DBMySQL.setConnectString(_IP, _PORT, _ID, _PWD, _Name);
                 Env.SetEnv("FIRST_LOGIN", "USER", "1");
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(DialogMessage.SaveErrorMsg + "\nERROR MSG: " + ex.Message, DialogCaption.SaveCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
         }
     }
 }

@@ -73,6 +73,9 @@ namespace SOLMERIO.Contents
         /// </summary>
         private void GetData()
         {
+            // A load still waiting in the worker reads the users when it completes, so a second
+            // request is dropped.
+            if (bw.IsBusy) return;
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
             bw.RunWorkerAsync();
@@ -132,8 +135,11 @@ namespace SOLMERIO.Contents
                 DevExpress.Xpf.Core.DXMessageBox.Show("정상적으로 저장 되었습니다!", "저장",
                                                       MessageBoxButton.OK, MessageBoxImage.Information);
             }
-            catch
+            catch (Exception ex)
             {
+                DevExpress.Xpf.Core.DXMessageBox.Show("데이터 저장에 실패했습니다.\n" +
+                                                      "ERROR MSG: " + ex.Message, "ERROR",
+                                                      MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {

@@ -36,14 +36,15 @@ namespace SOLMERIO.Contents.WorkCode
         //장치 정보 조회
         private void GetData()
         {
+            // A load still waiting in the worker reads the table when it completes, so a second
+            // request is dropped.
+            if (bw.IsBusy) return;
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
 
             //장치에서 설비 추가
             EQU_No.ItemsSource = LIB.XProc.GetProc<Entities.XPCIOT>(eSP.XPCEQUIP_GET, new Entities.XPCIOT());
 
-            // RunWorkerAsync throws while the worker is busy, so GetData must not run again until
-            // the previous load has completed.
             bw.RunWorkerAsync();
         }
 
@@ -101,6 +102,7 @@ namespace SOLMERIO.Contents.WorkCode
                 _tv.MovePrevCell();
                 // Save writes the whole list: XPCIOT_DEL is called once with a blank entity, then
                 // every row goes to XPCIOT_SET. With no rows, nothing is deleted.
+                bool failed = false;
                 if (_tv.Nodes.Count > 0)
                 {
                     Entities.XPCIOT ss = new Entities.XPCIOT();
@@ -111,17 +113,19 @@ namespace SOLMERIO.Contents.WorkCode
                 {
                     Entities.XPCIOT item = _tv.Nodes[i].Content as Entities.XPCIOT;
 
-                    // A result of 0 counts as failure. The loop stops there, and rows already sent
-                    // stay written.
+                    // A result of 0 counts as failure. The other rows are still sent, so a failing
+                    // row does not lose the rows after it.
                     if (LIB.XProc.SetProc<Entities.XPCIOT>(eSP.XPCIOT_SET, item) == 0)
                     {
-                        DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
-                        break;
+                        failed = true;
                     };
                 }
+                if (failed)
+                    DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DXMessageBox.Show("데이터 저장에 실패했습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {

@@ -111,8 +111,8 @@ namespace SOLMERIO.Contents.WorkCode.Images
         //설비 정보 저장
         private void btnFacility_Click(object sender, EventArgs e)
         {
-            // Needs a selected line, so that ItemsSource holds a List<XPCEQUIP>.
-            foreach (Entities.XPCEQUIP item in _gridEquip.ItemsSource as List<Entities.XPCEQUIP>)
+            // With no selected line (no equipment list) there is nothing to save.
+            foreach (Entities.XPCEQUIP item in _gridEquip.ItemsSource as List<Entities.XPCEQUIP> ?? new List<Entities.XPCEQUIP>())
             {
                 // Each row is sent as a fresh entity with EQU_Idx 0 and only these seven fields
                 // copied.
