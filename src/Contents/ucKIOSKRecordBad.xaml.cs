@@ -45,6 +45,8 @@ namespace SOLMERIO.Contents
         /// </summary>
         private void GetBadInfo()
         {
+            // Built without a work order (designer), there is nothing to load.
+            if (workOrder == null) return;
             XPCBAD xBad = new XPCBAD()
             {
                 XBD_WoNo = lbWoNo.Content.ToString(),
@@ -93,6 +95,14 @@ namespace SOLMERIO.Contents
 
         private void SaveBad()
         {
+            // Every kept row is checked before the stored rows are deleted, so a row without a
+            // bad code leaves them in place.
+            if (ucBadItem.Exists(i => !i.bDeleted && !(i.cbBadItem.SelectedItem is ComboBoxEditItem)))
+            {
+                DevExpress.Xpf.Core.DXMessageBox.Show("불량 항목을 선택하여 주시기 바랍니다.", "알림",
+                                                      MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             try
             {
                 if (ucBadItem.Count > 0)
@@ -112,7 +122,6 @@ namespace SOLMERIO.Contents
                                         workOrder.fac_cd, workOrder.wc_cd, workOrder.sPwNo);
                         }
                     }
-                    ucBadItem.Clear();                    
                     DevExpress.Xpf.Core.DXMessageBox.Show("저장하였습니다.", "알림",
                                                           MessageBoxButton.OK, MessageBoxImage.Question);
                     
@@ -132,7 +141,10 @@ namespace SOLMERIO.Contents
             }
             finally
             {
+                // The list is cleared with the panel, also after a failure, so the reload does
+                // not list rows twice.
                 _sp.Children.Clear();
+                ucBadItem.Clear();
                 GetBadInfo();
             }
         }

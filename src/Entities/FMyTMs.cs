@@ -909,14 +909,14 @@ namespace SOLMERIO.Entities
         public List<XPCLINE> GetLineInfo()
         {
             // The value is read through Env into a 255-character buffer. The first three
-            // characters are used as the line code, and a shorter value throws on Substring.
+            // characters are used as the line code; a shorter value is used whole.
             StringBuilder strFactoryCD = new StringBuilder(255);
                                                                             //STR 저장 장소, INI 위치, 입력할 곳  순서
             Env.GetEnv("FACTORY", "wc_cd", strFactoryCD); //공장코드 가져오기   
             
             XPCLINE _xpcLine = new XPCLINE();
             _xpcLine.LIN_Idx = 0;
-            _xpcLine.LIN_Cd = strFactoryCD.ToString().Substring(0, 3);
+            _xpcLine.LIN_Cd = strFactoryCD.Length >= 3 ? strFactoryCD.ToString().Substring(0, 3) : strFactoryCD.ToString();
             return XProc.GetProc<XPCLINE>(eSP.XPCLINE_GET, _xpcLine);
         }
 

@@ -29,7 +29,8 @@ namespace SOLMERIO.Contents.Monitoring
             lbOCount.Content = string.Format("{0:#,##0}", item.wo_qty);
             lbPCount.Content = string.Format("{0:#,##0}", item.prd_qty);
             lbRCount.Content = string.Format("{0:#,##0}", item.rem_qty);
-            lbPRate.Content = Math.Round((Convert.ToDouble(item.prd_qty) / Convert.ToDouble(item.wo_qty)) * 100, 1) + " %";
+            // An order of 0 shows a rate of 0 %.
+            lbPRate.Content = (item.wo_qty == 0 ? 0 : Math.Round((Convert.ToDouble(item.prd_qty) / Convert.ToDouble(item.wo_qty)) * 100, 1)) + " %";
 
             // Lines whose name contains this marker keep the produced count from the item; only
             // the others are refreshed from the device counter.
@@ -62,7 +63,7 @@ namespace SOLMERIO.Contents.Monitoring
                 // Counter times cavities: for example, 120 cycles with 4 cavities shows 480, and
                 // against 1,000 ordered the rate is 48 %.
                 lbPCount.Content = string.Format("{0:#,##0}", rstPrdCont[0].count * CavityCount);
-                lbPRate.Content = Math.Round((Convert.ToDouble(rstPrdCont[0].count * CavityCount) / Convert.ToDouble(_item.wo_qty)) * 100, 1) + " %";
+                lbPRate.Content = (_item.wo_qty == 0 ? 0 : Math.Round((Convert.ToDouble(rstPrdCont[0].count * CavityCount) / Convert.ToDouble(_item.wo_qty)) * 100, 1)) + " %";
             }
             catch { }
         }

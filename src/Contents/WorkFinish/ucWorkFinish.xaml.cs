@@ -512,23 +512,23 @@ namespace SOLMERIO.Contents.WorkFinish
 
         private void btnStopSave_MouseLeftButtonUp(object sender, RoutedEventArgs e)
         {
+            // Every row is checked before anything is deleted, so a wrong time or a row
+            // without a stop type keeps the saved rows in place.
+            foreach (var item in unoperList)
+            {
+                if ((int)(item.deEndTime.DateTime - item.deStartTime.DateTime).TotalMinutes < 0)
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show( "시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand );
+                    return;
+                }
+                if (!item.bDeleted && !(item.cbUnoperItems.SelectedItem is ComboBoxEditItem))
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show( "비가동유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning );
+                    return;
+                }
+            }
             try
             {
-                // Every row is checked before anything is deleted, so a wrong time or a row
-                // without a stop type keeps the saved rows in place.
-                foreach (var item in unoperList)
-                {
-                    if ((int)(item.deEndTime.DateTime - item.deStartTime.DateTime).TotalMinutes < 0)
-                    {
-                        DevExpress.Xpf.Core.DXMessageBox.Show( "시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand );
-                        return;
-                    }
-                    if (!item.bDeleted && !(item.cbUnoperItems.SelectedItem is ComboBoxEditItem))
-                    {
-                        DevExpress.Xpf.Core.DXMessageBox.Show( "비가동유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning );
-                        return;
-                    }
-                }
                 // All saved stop rows for this order are deleted first, then every row still
                 // listed is written again. The on-screen list therefore becomes the full record,
                 // and removing every row clears it.

@@ -685,23 +685,23 @@ namespace SOLMERIO.Contents.WorkFinish
         private void btnStopSave_Click(object sender, EventArgs e)
         {
             //기존 항목은 지우고
+            // Every kept row is checked before DelStop, so a negative span or a row without a
+            // stop type leaves the saved stops in place.
+            foreach (ucUnoperItem _resRst in unoperList)
+            {
+                if (_resRst.bDeleted == false && (int)(_resRst.deEndTime.DateTime - _resRst.deStartTime.DateTime).TotalMinutes < 0)
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+                if (_resRst.bDeleted == false && !(_resRst.cbUnoperItems.SelectedItem is ComboBoxEditItem))
+                {
+                    DevExpress.Xpf.Core.DXMessageBox.Show("비가동유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
+            }
             try
             {
-                // Every kept row is checked before DelStop, so a negative span or a row without a
-                // stop type leaves the saved stops in place.
-                foreach (ucUnoperItem _resRst in unoperList)
-                {
-                    if (_resRst.bDeleted == false && (int)(_resRst.deEndTime.DateTime - _resRst.deStartTime.DateTime).TotalMinutes < 0)
-                    {
-                        DevExpress.Xpf.Core.DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
-                        return;
-                    }
-                    if (_resRst.bDeleted == false && !(_resRst.cbUnoperItems.SelectedItem is ComboBoxEditItem))
-                    {
-                        DevExpress.Xpf.Core.DXMessageBox.Show("비가동유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning);
-                        return;
-                    }
-                }
                 // This uses the same delete-then-insert pattern, and with every row removed it
                 // clears the saved stops. The finally block then reloads what the server holds.
                 _fms.DelStop(_resOrder.wo_no, _resOrder.sPwNo);

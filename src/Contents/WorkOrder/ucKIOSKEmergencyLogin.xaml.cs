@@ -50,8 +50,10 @@ namespace SOLMERIO.Contents.WorkOrder
 
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                DevExpress.Xpf.Core.DXMessageBox.Show("[EmgLogin ERROR] " + ex.Message, "알림",
+                                      MessageBoxButton.OK, MessageBoxImage.Warning);
             }
 
         }

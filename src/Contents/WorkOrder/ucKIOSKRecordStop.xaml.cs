@@ -19,6 +19,9 @@ namespace SOLMERIO.Contents.WorkOrder
         Entities.XMESWORKORDER workOrder;
         List<ucKIOSKRecordStop_Item> ucStopItem = new List<ucKIOSKRecordStop_Item>();
         Entities.FromMs _fms = new Entities.FromMs();
+        // Set when the stored stops could not all be listed; saving would then replace them with
+        // the partial list, so it is refused.
+        bool bLoadFailed = false;
 
         public ucKIOSKRecordStop()
         {
@@ -53,7 +56,7 @@ namespace SOLMERIO.Contents.WorkOrder
         }
         private void GetOperInfo()
         {
-            // Any load failure is silent and keeps the rows already added.
+            // A load failure keeps the rows already added, tells the user and blocks saving.
             try
             {
                 Entities.XPCUNOPER d = new Entities.XPCUNOPER()
@@ -79,9 +82,10 @@ namespace SOLMERIO.Contents.WorkOrder
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                bLoadFailed = true;
+                DXMessageBox.Show("저장된 비가동 내역을 불러오지 못했습니다.\n" + ex.Message, "알림", System.Windows.MessageBoxButton.OK, MessageBoxImage.Stop);
             }
         }
 
@@ -89,6 +93,27 @@ namespace SOLMERIO.Contents.WorkOrder
         {
             try
             {
+                if (bLoadFailed)
+                {
+                    DXMessageBox.Show("저장된 비가동 내역을 불러오지 못하여 저장할 수 없습니다.", "알림", System.Windows.MessageBoxButton.OK, MessageBoxImage.Stop);
+                    return;
+                }
+                // Every kept row is checked before the stored stops are deleted, so a wrong time or
+                // a row without a stop item leaves them in place.
+                foreach (ucKIOSKRecordStop_Item des in ucStopItem)
+                {
+                    if (des.bDeleted) continue;
+                    if ((int)(des.deEndTime.DateTime - des.deStartTime.DateTime).TotalMinutes < 0)
+                    {
+                        DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", System.Windows.MessageBoxButton.OK, MessageBoxImage.Stop);
+                        return;
+                    }
+                    if (!(des.cbStopItem.SelectedItem is ComboBoxEditItem))
+                    {
+                        DXMessageBox.Show("비가동 항목을 선택하여 주시기 바랍니다.", "알림", System.Windows.MessageBoxButton.OK, MessageBoxImage.Stop);
+                        return;
+                    }
+                }
                 // With no rows at all, nothing is deleted or written and no message appears.
                 if (ucStopItem.Count > 0)
                 {
@@ -104,20 +129,12 @@ namespace SOLMERIO.Contents.WorkOrder
                             TimeSpan ts = des.deEndTime.DateTime - des.deStartTime.DateTime;
 
                             // This truncates to whole minutes, for example 09:00 to 10:30 gives
-                            // 90. A negative value means the end is before the start.
+                            // 90; negative spans were refused above.
                             int iST = (int)ts.TotalMinutes;
-                            if (iST < 0)
-                            {
-                                DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", System.Windows.MessageBoxButton.OK, MessageBoxImage.Stop);
-                                return;
-                            }
-
-
 
                             Entities.XPCUNOPER d = new Entities.XPCUNOPER();
                             // Tag carries the stop code and Content its name, as filled in by
-                            // GetStopCode. With no selection this cast throws and ends in the
-                            // catch below.
+                            // GetStopCode; every kept row was checked to have one above.
                             d.UOP_StopCd = ((ComboBoxEditItem)des.cbStopItem.SelectedItem).Tag.ToString();
                             d.UOP_StopCdName = ((ComboBoxEditItem)des.cbStopItem.SelectedItem).Content.ToString();
                             d.UOP_StartDt = des.deStartTime.DateTime.ToString("yyyy-MM-dd HH:mm");

@@ -61,7 +61,7 @@ namespace SOLMERIO.Contents.WorkOrder
                     cbLine.Items.Add(new ComboBoxEditItem()
                     {
                         Content = "- 전체보기 -",
-                        Tag = sb.ToString().Substring(0, 3)
+                        Tag = sb.Length >= 3 ? sb.ToString().Substring(0, 3) : sb.ToString()
                     });
                     foreach (var a in sl)
                     {
@@ -151,10 +151,12 @@ namespace SOLMERIO.Contents.WorkOrder
                         });
                     }
 
-                    // There is no "show all" entry for factories, so index 0 is the first factory
-                    // returned. If the list is empty, SelectedItem stays null and the search casts
-                    // below would throw.
-                    cbFactory.SelectedIndex = 0;
+                    // There is no "show all" entry for factories. The factory chosen at login is
+                    // selected, else index 0, the first factory returned. If the list is empty,
+                    // SelectedItem stays null and the search casts below would throw.
+                    StringBuilder sb = new StringBuilder(255);
+                    Env.GetEnv("FACTORY", "fac_cd", sb);
+                    cbFactory.SelectedIndex = Math.Max(0, sl.FindIndex(a => a.FAC_Cd == sb.ToString()));
                 }
                 else
                 {
@@ -250,11 +252,9 @@ namespace SOLMERIO.Contents.WorkOrder
                 _grid.ItemsSource = null;
                 var sl = new FMyTMs();
 
-                StringBuilder sb = new StringBuilder(255);
-                Env.GetEnv("FACTORY", "fac_cd", sb);
-                // The factory code comes from the FACTORY settings, and the line comes from the
-                // line combo. The shift comes from the parameter.
-                var sdwk = sl.GetWorkOrder(sb.ToString(), ((ComboBoxEditItem)cbLine.SelectedItem).Tag.ToString(), strJuya);
+                // Factory, line and shift come from the parameters, which the callers read from
+                // the combos. The dates are not a filter: every open order is listed.
+                var sdwk = sl.GetWorkOrder(strFactory, strLine, strJuya);
                 // A null result and an empty list both show the same notice. Only a non-empty list
                 // is bound to the grid.
                 if (sdwk != null)
@@ -389,12 +389,13 @@ namespace SOLMERIO.Contents.WorkOrder
                 }
                 else
                 {
-                    // Any exception while opening the dialog is swallowed, so a failure here shows
-                    // nothing to the operator.
                     DXMessageBox.Show("생산중인 항목만 선택하세요!", "알림", MessageBoxButton.OK, MessageBoxImage.Question);
                 }
             }
-            catch { }
+            catch (Exception err)
+            {
+                DXMessageBox.Show("[RecordBad ERROR] " + err.Message, "알림", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
         }
 
         // 비가동 입력 클릭
@@ -424,7 +425,10 @@ namespace SOLMERIO.Contents.WorkOrder
                     DXMessageBox.Show("생산중인 항목만 선택하세요!", "알림", MessageBoxButton.OK, MessageBoxImage.Question);
                 }
             }
-            catch { }
+            catch (Exception err)
+            {
+                DXMessageBox.Show("[RecordStop ERROR] " + err.Message, "알림", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
         }
 
         // 비상 정지 버튼 클릭

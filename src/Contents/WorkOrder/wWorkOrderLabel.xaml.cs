@@ -58,9 +58,9 @@ namespace SOLMERIO.Contents.WorkOrder
             // replacing the previous contents.
             StringBuilder sbData = new StringBuilder();
             Env.GetEnv("PRINT_SETTING", "PrintCount", sbData);
-            // ToString on a StringBuilder never returns null, so the fallback values 10, 123456789
-            // and 25 are never used here.
-            if (sbData.ToString() != null)
+            // A key not stored yet reads as "", which takes the fallback values 10, 123456789
+            // and 25.
+            if (sbData.ToString() != "")
             {
                 g_strPrintCount = sbData.ToString();
                 tePrintCount.Content = g_strPrintCount;
@@ -71,7 +71,7 @@ namespace SOLMERIO.Contents.WorkOrder
                 tePrintCount.Content = g_strPrintCount;
             }
             Env.GetEnv("PRINT_SETTING", "PrintLotNum", sbData);
-            if (sbData.ToString() != null)
+            if (sbData.ToString() != "")
             {
                 g_strLot = sbData.ToString();
                 teLotNo.Content = g_strLot;
@@ -82,7 +82,7 @@ namespace SOLMERIO.Contents.WorkOrder
                 teLotNo.Content = g_strLot;
             }
             Env.GetEnv("PRINT_SETTING", "PrintQty", sbData);
-            if (sbData.ToString() != null)
+            if (sbData.ToString() != "")
             {
                 g_strQty = sbData.ToString();
                 teQt.Content = g_strQty;
@@ -134,8 +134,8 @@ namespace SOLMERIO.Contents.WorkOrder
                     else
                     {
 
-                        // PortName is assigned before the open check; setting PortName on a port
-                        // that is already open throws.
+                        // PortName is assigned before the open check; the port is closed after
+                        // every job, also a failed one, so it is not open here.
                         Serial.PortName = _sComPort;
 
                         if (!Serial.IsOpen)
@@ -174,10 +174,9 @@ namespace SOLMERIO.Contents.WorkOrder
 
                         Thread.Sleep(100);
                         // PRINT 1,N prints N copies of the label, so a print count of 10 gives ten
-                        // labels.
+                        // labels, and nothing more is printed.
                         Serial.Write("\r\nPRINT 1," + g_strPrintCount);  // 인쇄매수를 1로 지정했으므로 PRINT 1,
                         //                            // Labelmanager에서 1*5로 입력하면  PRINT 1,5 5매가 출력됩니다.
-                        Serial.Write("\r\nPRINT 1"); // 인쇄시킵니다.
                         // Closing after each job frees the port for the settings dialog's test
                         // print.
                         Serial.Close();
@@ -200,6 +199,10 @@ namespace SOLMERIO.Contents.WorkOrder
                 /* Other Exception */
 
                 DXMessageBox.Show("ERROR: " + ex.Message + "\nType: " + ex.GetType().ToString(), "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            finally
+            {
+                if (Serial.IsOpen) Serial.Close();
             }
         }
 

@@ -72,10 +72,10 @@ namespace SOLMERIO.Contents.WorkOrder
                 port = cb_COM.Text;
             Serial.PortName = port;
             // No check for an open port and no exception handling, so a missing or busy port
-            // throws straight to the caller.
+            // throws straight to the caller; a failed write still closes the port.
             Serial.Open();
-            Serial.Write(str);
-            Serial.Close();
+            try { Serial.Write(str); }
+            finally { Serial.Close(); }
         }
     }
 }
