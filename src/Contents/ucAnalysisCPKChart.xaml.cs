@@ -77,9 +77,9 @@ namespace SOLMERIO.Contents
         // SPC CPK 생성
         private void DrawChart(SPCCPK cpk)
         {
-            // The catch below has no body, so any exception stops drawing without a message. A
-            // case is SIGRangeBegin with fewer than 6 entries, or the bin arrays with fewer than
-            // 25. Labels set before the failure keep their new values.
+            // Any exception stops drawing and is shown. A case is SIGRangeBegin with fewer than 6
+            // entries, or the bin arrays with fewer than 25. Labels set before the failure keep
+            // their new values.
             try
             {
                 cpk_count.Content = cpk.COUNT.ToString();
@@ -145,9 +145,9 @@ namespace SOLMERIO.Contents
                 // stay a List<SPCList>.
                 _grid.ItemsSource = spcData;
             }
-            catch
+            catch (Exception ex)
             {
-
+                DXMessageBox.Show($"차트 표시에 실패하였습니다.\nERROR MSG: {ex.Message}", "ERROR", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
 
@@ -278,7 +278,7 @@ namespace SOLMERIO.Contents
             try
             {
                 // Only SPC_Idx is sent, and the first returned row is shown. An empty result
-                // throws on spec[0], and the boxes keep their earlier values.
+                // throws on spec[0], and the boxes are cleared.
                 var param = new XPCSPEC { SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx };
                 var spec = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, param);
 
@@ -290,7 +290,9 @@ namespace SOLMERIO.Contents
             }
             catch
             {
-
+                // No spec selected or no row for it: the boxes are cleared rather than keep another
+                // spec's limits.
+                txtSPC_Standard.Text = txtSPC_LCL.Text = txtSPC_LSL.Text = txtSPC_UCL.Text = txtSPC_USL.Text = "";
             }
         }
     }

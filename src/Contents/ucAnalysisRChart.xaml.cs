@@ -102,8 +102,8 @@ namespace SOLMERIO.Contents
         /// </summary>
         private void DrawChart(List<XPCDATA_RCHART> ret)
         {
-            // An empty list makes Max() throw InvalidOperationException, which the empty catch
-            // swallows, so the grid keeps its previous rows.
+            // An empty list makes Max() throw InvalidOperationException, which the catch shows;
+            // the grid keeps its previous rows.
             try
             {
                 // Each record becomes one point whose argument is its 1-based position as text,
@@ -140,7 +140,10 @@ namespace SOLMERIO.Contents
                 // it back from ItemsSource.
                 this._grid.ItemsSource = ret;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show($"차트 표시에 실패하였습니다.\nERROR MSG: {ex.Message}", "ERROR", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
         }
 
         private void btnExportToExcel_Click(object sender, EventArgs e)
@@ -278,8 +281,7 @@ namespace SOLMERIO.Contents
                 entity.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
                 List<XPCSPEC> ret = LIB.XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, entity);
 
-                // An empty result makes ret[0] throw, and the catch then keeps whatever limits
-                // were shown before.
+                // An empty result makes ret[0] throw, and the catch then clears the limits.
                 this.txtSPC_Standard.Text = ret[0].SPC_Standard.ToString();
                 this.txtSPC_LCL.Text = ret[0].SPC_LCL.ToString();
                 this.txtSPC_LSL.Text = ret[0].SPC_LSL.ToString();
@@ -288,7 +290,9 @@ namespace SOLMERIO.Contents
             }
             catch
             {
-                
+                // No spec selected or no row for it: the boxes are cleared rather than keep another
+                // spec's limits.
+                txtSPC_Standard.Text = txtSPC_LCL.Text = txtSPC_LSL.Text = txtSPC_UCL.Text = txtSPC_USL.Text = "";
             }
         }
         #endregion

@@ -113,7 +113,10 @@ namespace SOLMERIO.Contents
                 // has been filled.
                 _grid.ItemsSource = list;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show($"차트 표시에 실패하였습니다.\nERROR MSG: {ex.Message}", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void btnExportToExcel_Click(object sender, EventArgs e)
@@ -155,7 +158,7 @@ namespace SOLMERIO.Contents
         }
 
         /// <summary>
-        /// Loads processes for the selected line, filtering by both its LIN_Idx and LIN_Name.
+        /// Loads the processes of the selected line, filtered by its LIN_Idx.
         /// </summary>
         private void GetComboBoxListProcess()
         {
@@ -164,10 +167,9 @@ namespace SOLMERIO.Contents
                 // Clearing first means that a failed query leaves the box empty rather than
                 // showing the previous line's processes.
                 cbProcess.ItemsSource = null;
-                cbProcess.ItemsSource = XProc.GetProc<XPCLINE>(eSP.XPCLINE_GET, new XPCLINE()
+                cbProcess.ItemsSource = XProc.GetProc<XPCPROCESS>(eSP.XPCPROCESS_GET, new XPCPROCESS()
                 {
-                    LIN_Idx = (cbLine.SelectedItem as XPCLINE).LIN_Idx,
-                    LIN_Name = (cbLine.SelectedItem as XPCLINE).LIN_Name
+                    LIN_Idx = (cbLine.SelectedItem as XPCLINE).LIN_Idx
                 });
                 cbProcess.SelectedIndex = 0;
             }
@@ -256,7 +258,7 @@ namespace SOLMERIO.Contents
                 System.Collections.Generic.List<XPCSPEC> list = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, xSPEC);
 
                 // Only the first returned row is used; an empty result throws, and the text boxes
-                // keep their previous values.
+                // are cleared.
                 txtSPC_Standard.Text = list[0].SPC_Standard.ToString();
                 txtSPC_LCL.Text = list[0].SPC_LCL.ToString();
                 txtSPC_LSL.Text = list[0].SPC_LSL.ToString();
@@ -265,7 +267,9 @@ namespace SOLMERIO.Contents
             }
             catch
             {
-
+                // No spec selected or no row for it: the boxes are cleared rather than keep another
+                // spec's limits.
+                txtSPC_Standard.Text = txtSPC_LCL.Text = txtSPC_LSL.Text = txtSPC_UCL.Text = txtSPC_USL.Text = "";
             }
         }
     }

@@ -107,9 +107,9 @@ namespace SOLMERIO.Contents
 
                 _gridX.ItemsSource = ret;
             }
-            catch
+            catch (Exception ex)
             {
-
+                DevExpress.Xpf.Core.DXMessageBox.Show($"차트 표시에 실패하였습니다.\nERROR MSG: {ex.Message}", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -134,9 +134,9 @@ namespace SOLMERIO.Contents
 
                 _gridR.ItemsSource = ret;
             }
-            catch
+            catch (Exception ex)
             {
-
+                DevExpress.Xpf.Core.DXMessageBox.Show($"차트 표시에 실패하였습니다.\nERROR MSG: {ex.Message}", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -279,7 +279,7 @@ namespace SOLMERIO.Contents
         /// <summary>
         /// Queries again by SPC_Idx alone and copies the first row's standard, control and spec
         /// limits into the text boxes. No selection or an empty result throws before any box
-        /// changes, so the boxes keep their previous values.
+        /// changes, and the boxes are cleared.
         /// </summary>
         private void cbSpec_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
@@ -298,7 +298,9 @@ namespace SOLMERIO.Contents
             }
             catch
             {
-
+                // No spec selected or no row for it: the boxes are cleared rather than keep another
+                // spec's limits.
+                txtSPC_Standard.Text = txtSPC_LCL.Text = txtSPC_LSL.Text = txtSPC_UCL.Text = txtSPC_USL.Text = "";
             }
         }
 

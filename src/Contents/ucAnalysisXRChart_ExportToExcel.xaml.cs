@@ -1,10 +1,10 @@
 /*
- * Builds a new spreadsheet document in the hosted SpreadsheetControl from two lists handed over by
- * the chart screen. It writes a yellow seven-column header row and then one row per entry. The
- * ribbon buttons, bound in markup to SpreadsheetUICommand, then act on that document for save,
- * open and print. The header definitions in _header1 supply labels, widths and alignment for both
- * passes. Any exception while building is shown in a message box, and whatever was already written
- * remains.
+ * Builds a new spreadsheet document in the hosted SpreadsheetControl from the X and R lists handed
+ * over by the chart screen, one sheet each. Each sheet gets a yellow three-column header row, as in
+ * the screen's grids, and then one row per entry. The ribbon buttons, bound in markup to
+ * SpreadsheetUICommand, then act on that document for save, open and print. The header definitions
+ * in _header1 supply labels, widths and alignment for both passes. Any exception while building is
+ * shown in a message box, and whatever was already written remains.
  */
 using System;
 using System.Windows;
@@ -31,8 +31,8 @@ namespace SOLMERIO.Contents
         }
 
         /// <summary>
-        /// obj and obj1 must be List&lt;SPCList&gt;; anything else casts to null, and the first
-        /// Count access throws into the catch below.
+        /// obj and obj1 must be List&lt;XRList&gt;, the X and R grids' rows; anything else casts to
+        /// null, and the first Count access throws into the catch below.
         /// </summary>
         public ucAnalysisXRChart_ExportToExcel(object obj, object obj1)
         {
@@ -40,18 +40,14 @@ namespace SOLMERIO.Contents
 
             try
             {
-                List<SPCList> l_ret1 = obj as List<SPCList>;
+                List<XRList> l_ret1 = obj as List<XRList>;
 
                 // Each entry pairs a column letter with a width in characters, centred alignment
                 // and a header label. List order must match the cell indexes the data loops use,
-                // A=0 through G=6.
-                List<ColumnOptions> _header1 = new List<ColumnOptions>() { new ColumnOptions() { Cell = "A", Width = 10, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "구간" }
-                                                                        , new ColumnOptions() { Cell = "B", Width = 18, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "구간 시작" }
-                                                                        , new ColumnOptions() { Cell = "C", Width = 18, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "중간 값" }
-                                                                        , new ColumnOptions() { Cell = "D", Width = 18, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "구간 끝" }
-                                                                        , new ColumnOptions() { Cell = "E", Width = 18, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "정규분포" }
-                                                                        , new ColumnOptions() { Cell = "F", Width = 18, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "구간 도수" }
-                                                                        , new ColumnOptions() { Cell = "G", Width = 18, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "구간 도수 백분율" } };
+                // A=0 through C=2.
+                List<ColumnOptions> _header1 = new List<ColumnOptions>() { new ColumnOptions() { Cell = "A", Width = 10, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "No" }
+                                                                        , new ColumnOptions() { Cell = "B", Width = 18, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "구간" }
+                                                                        , new ColumnOptions() { Cell = "C", Width = 18, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "값" } };
 
                 // CreateNewDocument replaces any current content, so ActiveWorksheet below is the
                 // new document's first sheet.
@@ -65,7 +61,7 @@ namespace SOLMERIO.Contents
                 // Freezes the first row so the header stays visible while scrolling.
                 _worksheet.FreezeRows(0);
 
-                // The address is built from the first and last header letters, giving A1:G1, so
+                // The address is built from the first and last header letters, giving A1:C1, so
                 // adding a column to _header1 widens the yellow band with it.
                 string merageHeader = _header1[0].Cell + "1" + ":" + _header1[_header1.Count - 1].Cell + "1";
                 _spreadsheetControl.Document.Range[merageHeader].FillColor = DXColor.Yellow;
@@ -80,28 +76,25 @@ namespace SOLMERIO.Contents
                 }
 
                 // Data starts at row index 1, under the header, and each entry fills columns A to
-                // G in header order.
+                // C in header order.
                 for (int i = 0; i < l_ret1.Count; i++)
                 {
                     _row[i + 1][0].SetValue(l_ret1[i].No);
-                    _row[i + 1][1].SetValue(l_ret1[i].GuganBegin);
-                    _row[i + 1][2].SetValue(l_ret1[i].GuganCenter);
-                    _row[i + 1][3].SetValue(l_ret1[i].GuganEnd);
-                    _row[i + 1][4].SetValue(l_ret1[i].NormalDist);
-                    _row[i + 1][5].SetValue(l_ret1[i].HistoCnt);
-                    _row[i + 1][6].SetValue(l_ret1[i].HistoPer);
+                    _row[i + 1][1].SetValue(l_ret1[i].Argument);
+                    _row[i + 1][2].SetValue(l_ret1[i].Value);
                 }
 
-                List<SPCList> l_ret2 = obj1 as List<SPCList>;
+                List<XRList> l_ret2 = obj1 as List<XRList>;
 
-                Worksheet _worksheet2 = _spreadsheetControl.ActiveWorksheet;
-                RowCollection _row2 = _worksheet.Rows;
+                // The R pass goes to a second sheet, so the X data stay on the first.
+                Worksheet _worksheet2 = _spreadsheetControl.Document.Worksheets.Add();
+                RowCollection _row2 = _worksheet2.Rows;
 
                 _worksheet2.Name = string.Format("SPC-R-CHART_{0}", DateTime.Now.ToString("yyyy-MM-dd"));
                 _worksheet2.FreezeRows(0);
 
                 string merageHeader2 = _header1[0].Cell + "1" + ":" + _header1[_header1.Count - 1].Cell + "1";
-                _spreadsheetControl.Document.Range[merageHeader2].FillColor = DXColor.Yellow;
+                _worksheet2.Range[merageHeader2].FillColor = DXColor.Yellow;
 
                 for (int i = 0; i < _header1.Count; i++)
                 {
@@ -113,12 +106,8 @@ namespace SOLMERIO.Contents
                 for (int i = 0; i < l_ret2.Count; i++)
                 {
                     _row2[i + 1][0].SetValue(l_ret2[i].No);
-                    _row2[i + 1][1].SetValue(l_ret2[i].GuganBegin);
-                    _row2[i + 1][2].SetValue(l_ret2[i].GuganCenter);
-                    _row2[i + 1][3].SetValue(l_ret2[i].GuganEnd);
-                    _row2[i + 1][4].SetValue(l_ret2[i].NormalDist);
-                    _row2[i + 1][5].SetValue(l_ret2[i].HistoCnt);
-                    _row2[i + 1][6].SetValue(l_ret2[i].HistoPer);
+                    _row2[i + 1][1].SetValue(l_ret2[i].Argument);
+                    _row2[i + 1][2].SetValue(l_ret2[i].Value);
                 }
             }
             catch(Exception ex)

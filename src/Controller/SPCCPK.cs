@@ -170,8 +170,7 @@ namespace SOLMERIO.Controller
 
         public void SetData(List<double> dataList, List<object> etcList)
         {
-            // The caller's lists are kept by reference, so CalcCPK clamping values later changes
-            // the caller's list too.
+            // The caller's lists are kept by reference; CalcCPK reads them without changing them.
             this.ListData = dataList;
             this.ListEtc = etcList;
 
@@ -293,21 +292,21 @@ namespace SOLMERIO.Controller
 
             for (int i = 0; i < Total; i++)
             {
-                // Outliers are written back into ListData as the edge bin centre, so the stored
-                // data is changed after the call.
-                if (ListData[i] < G_BEGIN[0])
+                // Outliers are counted in the edge bin, as its centre; ListData keeps the value.
+                double value = ListData[i];
+                if (value < G_BEGIN[0])
                 {
-                    ListData[i] = G_CENTER[0];
+                    value = G_CENTER[0];
                 }
-                else if (ListData[i] >= G_END[24])
+                else if (value >= G_END[24])
                 {
-                    ListData[i] = G_CENTER[24];
+                    value = G_CENTER[24];
                 }
                 // Bins are half-open [begin, end); a value equal to a bin's end is counted in the
                 // next bin.
                 for (int j = 0; j < 25; j++)
                 {
-                    if ((ListData[i] >= G_BEGIN[j]) && (ListData[i] < G_END[j]))
+                    if ((value >= G_BEGIN[j]) && (value < G_END[j]))
                     {
                         GI_CNT[j] = GI_CNT[j] + 1;
                         break;
@@ -394,9 +393,8 @@ namespace SOLMERIO.Controller
                     CP = (USL - LSL) / (6 * SIG);
 
 
-                // Only K >= 1 is clamped; a K at or below -1 makes (1-|K|) zero or negative and
-                // Cpk can go negative.
-                if (K >= 1.0)
+                // A mean at or beyond either limit (|K| >= 1) gives Cpk 0, as with one limit.
+                if (Math.Abs(K) >= 1.0)
                 {
                     CPK = 0.0;
                 }

@@ -15,18 +15,28 @@ namespace DevExpress.Spreadsheet
 
         internal Workbook(XLWorkbook book) { Book = book; }
 
-        public CellRangeCollection Range { get { return new CellRangeCollection(this); } }
+        public CellRangeCollection Range { get { return new CellRangeCollection(Book.Worksheet(1)); } }
+        public WorksheetCollection Worksheets { get { return new WorksheetCollection(Book); } }
 
         public void SaveDocument(string path) { Book.SaveAs(path); }
     }
 
+    public class WorksheetCollection
+    {
+        readonly XLWorkbook book;
+        internal WorksheetCollection(XLWorkbook book) { this.book = book; }
+
+        /// <summary>Appends a new sheet after the last one.</summary>
+        public Worksheet Add() { return new Worksheet(book.AddWorksheet("Sheet" + (book.Worksheets.Count + 1))); }
+    }
+
     public class CellRangeCollection
     {
-        readonly Workbook workbook;
-        internal CellRangeCollection(Workbook workbook) { this.workbook = workbook; }
+        readonly IXLWorksheet sheet;
+        internal CellRangeCollection(IXLWorksheet sheet) { this.sheet = sheet; }
 
-        /// <summary>An address such as "A1:K1" on the first worksheet.</summary>
-        public CellRange this[string address] { get { return new CellRange(workbook.Book.Worksheet(1).Range(address)); } }
+        /// <summary>An address such as "A1:K1" on the workbook's first worksheet, or on the worksheet it came from.</summary>
+        public CellRange this[string address] { get { return new CellRange(sheet.Range(address)); } }
     }
 
     public class CellRange
@@ -44,6 +54,7 @@ namespace DevExpress.Spreadsheet
 
         public string Name { get { return sheet.Name; } set { sheet.Name = value; } }
         public RowCollection Rows { get; private set; }
+        public CellRangeCollection Range { get { return new CellRangeCollection(sheet); } }
 
         /// <summary>Freezes the rows from the top through the row at the zero-based offset.</summary>
         public void FreezeRows(int rowOffset) { sheet.SheetView.FreezeRows(rowOffset + 1); }

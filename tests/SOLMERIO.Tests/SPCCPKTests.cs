@@ -56,5 +56,23 @@ namespace SOLMERIO.Tests
             Assert.Equal(6.6 / 3.6, lslOnly.CPK, 9);
             Assert.Equal("2 등급", lslOnly.CPKClass);
         }
+
+        [Fact]
+        public void MeanAboveTheUpperLimitGivesCpkZeroAndKeepsTheData()
+        {
+            // LSL 0, USL 20: 30 values at 30 lie past the last bin (22.5) and count in it, mean 22.
+            List<double> data = new List<double>();
+            for (int i = 0; i < 30; i++) data.Add(30);
+            SPCCPK cpk = new SPCCPK();
+            cpk.SetData(data, new List<object>());
+            cpk.CalcCPK(true, true, 20, 0);
+
+            Assert.Equal(22, cpk.XBAR, 9);
+            Assert.Equal(0, cpk.CPK);
+            Assert.Equal(30, cpk.HistoCnt[24]);
+            // The caller's values are not replaced by the bin centre.
+            Assert.Equal(30, data[0]);
+            Assert.Equal(30, cpk.MAX);
+        }
     }
 }
