@@ -253,8 +253,10 @@ namespace SOLMERIO.Contents.WorkOrder
                 var sl = new FMyTMs();
 
                 // Factory, line and shift come from the parameters, which the callers read from
-                // the combos. The dates are not a filter: every open order is listed.
-                var sdwk = sl.GetWorkOrder(strFactory, strLine, strJuya);
+                // the combos; the order date (wo_dt) must lie in the chosen range, both days
+                // included.
+                DateTime from = DateTime.Parse(strStartDate), to = DateTime.Parse(strEndDate);
+                var sdwk = sl.GetWorkOrder(strFactory, strLine, strJuya)?.FindAll(o => !DateTime.TryParse(o.wo_dt, out DateTime d) || (d.Date >= from && d.Date <= to));
                 // A null result and an empty list both show the same notice. Only a non-empty list
                 // is bound to the grid.
                 if (sdwk != null)
