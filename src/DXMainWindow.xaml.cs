@@ -154,7 +154,7 @@ namespace SOLMERIO
         */
         private bool IsUpdate()
         {
-            StringBuilder sbDt = new StringBuilder();
+            StringBuilder sbDt = new StringBuilder(255);
             Env.GetEnv("IS_UPDATE", "DATE", sbDt);
             // The stored date is compared as plain "yyyy-MM-dd" text. An empty or differently
             // formatted value never matches, so it is overwritten with today.

@@ -192,7 +192,7 @@ namespace SOLMERIO.Contents
         /// </summary>
         private void SubMenu_Setting_Database_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            StringBuilder s = new StringBuilder(100);
+            StringBuilder s = new StringBuilder(255);
             Env.GetEnv("MES_DB", "IP", s);
             if (s.ToString() == "")
             {

@@ -17,9 +17,9 @@ namespace SOLMERIO.LIB
 
         public static void GetEnv(string section, string key, StringBuilder temp)
         {
-            // Reads at most 255 characters into temp; a missing key or file leaves an empty
-            // string.
-            GetPrivateProfileString(section, key, "", temp, 255, FilePath);
+            // Reads what fits in temp's capacity (at most Capacity - 1 characters); a missing key
+            // or file leaves an empty string.
+            GetPrivateProfileString(section, key, "", temp, temp.Capacity, FilePath);
         }
 
         public static void SetEnv(string section, string key, string temp)

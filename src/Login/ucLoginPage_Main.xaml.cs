@@ -97,7 +97,8 @@ namespace SOLMERIO.Login
 
         private void UcLoginPage_Main_Loaded(object sender, RoutedEventArgs e)
         {
-            StringBuilder s = new StringBuilder(255);
+            // Room for the encrypted password, which is longer than 255 characters.
+            StringBuilder s = new StringBuilder(1024);
             Env.GetEnv("AUTOLOGIN", "IsAuto", s);
             if (s.ToString() == "1")
             {

@@ -37,7 +37,7 @@ namespace SOLMERIO.Contents.WorkOrder
             lbLoginName.Content = UserInfo.ID.ToString();
             GetInitDbinfo();
             SetTimer();
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(255);
             
             Env.GetEnv("FACTORY", "fac_nm", sb);
             fac_nm.Content = sb.ToString();
@@ -538,7 +538,7 @@ namespace SOLMERIO.Contents.WorkOrder
                         string check = wtm.GetAlreadyWork(item.wo_no);
                         if (check == "200")
                         {
-                            StringBuilder sb = new StringBuilder(100);
+                            StringBuilder sb = new StringBuilder(255);
                             Env.GetEnv("FACTORY", "wc_cd", sb);
 
                             // The work-center code from the FACTORY settings picks the finish

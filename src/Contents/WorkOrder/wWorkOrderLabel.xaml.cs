@@ -25,7 +25,7 @@ namespace SOLMERIO.Contents.WorkOrder
         {
             get
             {
-                StringBuilder sbData = new StringBuilder();
+                StringBuilder sbData = new StringBuilder(255);
                 Env.GetEnv("PRINT_SETTING", "PORT", sbData);
                 return sbData.ToString();
             }
@@ -56,7 +56,7 @@ namespace SOLMERIO.Contents.WorkOrder
 
             // The same builder is reused for all three keys, so each value depends on GetEnv
             // replacing the previous contents.
-            StringBuilder sbData = new StringBuilder();
+            StringBuilder sbData = new StringBuilder(255);
             Env.GetEnv("PRINT_SETTING", "PrintCount", sbData);
             // A key not stored yet reads as "", which takes the fallback values 10, 123456789
             // and 25.

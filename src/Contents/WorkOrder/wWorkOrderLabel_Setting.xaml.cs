@@ -30,7 +30,7 @@ namespace SOLMERIO.Contents.WorkOrder
         /// </summary>
         private void SubMenu_Setting_Database_Loaded(object sender, RoutedEventArgs e)
         {
-            StringBuilder sbData = new StringBuilder(100);
+            StringBuilder sbData = new StringBuilder(255);
             Env.GetEnv("PRINT_SETTING", "PORT", sbData);
             if (sbData.ToString() != "")
             {
