@@ -304,7 +304,9 @@ namespace SOLMERIO.Contents.WorkOrder
                     if (item.stat_bc == "100")
                     {
                         var wtm = new FMyTMs();
-                        wtm.SetWorkStart(item.wo_no);
+                        // An order that already has an open result row is not started again.
+                        if (!wtm.SetWorkStart(item.wo_no))
+                            DXMessageBox.Show("이미 시작된 작업지시입니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                     else
                     {
