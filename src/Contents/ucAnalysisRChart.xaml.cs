@@ -107,8 +107,9 @@ namespace SOLMERIO.Contents
             try
             {
                 // Each record becomes one point whose argument is its 1-based position as text,
-                // e.g. the third record plots at "3" with its Gugan_R. Points are appended to
-                // whatever the series already holds.
+                // e.g. the third record plots at "3" with its Gugan_R. The points of an earlier
+                // drawing are dropped first.
+                _series.Points.Clear();
                 for (int i = 0; i < ret.Count; i++)
                 {
                     var point = new SeriesPoint();

@@ -82,6 +82,8 @@ namespace SOLMERIO.Contents
         {
             try
             {
+                // The points of an earlier drawing are dropped first.
+                _series.Points.Clear();
                 for (int i = 0; i < list.Count; i++)
                 {
                     SeriesPoint sp = new SeriesPoint();

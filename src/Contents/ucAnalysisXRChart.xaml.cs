@@ -93,7 +93,8 @@ namespace SOLMERIO.Contents
         {
             try
             {
-                // Points are appended to whatever the series already holds.
+                // The points of an earlier drawing are dropped first.
+                _seriesX.Points.Clear();
                 for (int i = 0; i < ret.Count; i++)
                 {
                     DevExpress.Xpf.Charts.SeriesPoint sp = new DevExpress.Xpf.Charts.SeriesPoint();
@@ -121,6 +122,7 @@ namespace SOLMERIO.Contents
         {
             try
             {
+                _seriesR.Points.Clear();
                 for (int i = 0; i < ret.Count; i++)
                 {
                     DevExpress.Xpf.Charts.SeriesPoint sp = new DevExpress.Xpf.Charts.SeriesPoint();

@@ -151,7 +151,11 @@ namespace SOLMERIO.Login
                     isFirst = false;
                 }
 
-                if (txtID.Text == "Administrator" && txtPassword.Password == "admin")
+                // The built-in administrator's password is the setting ADMIN/PWD of Env.ini; without
+                // it this login is closed.
+                StringBuilder _adminPwd = new StringBuilder(255);
+                Env.GetEnv("ADMIN", "PWD", _adminPwd);
+                if (txtID.Text == "Administrator" && _adminPwd.ToString() != "" && txtPassword.Password == _adminPwd.ToString())
                 {
                     DXMainWindow _dx = new DXMainWindow(isFirst);
                     UserInfo.Idx = 0;

@@ -35,8 +35,9 @@ namespace SOLMERIO.Contents.WorkOrder
         {
             InitializeComponent();
             GetStopCode();
-            deStartTime.Text = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
-            deEndTime.Text = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
+            // The row starts and ends at the given date and time.
+            deStartTime.Text = Convert.ToDateTime(strDate).ToString("yyyy-MM-dd HH:mm");
+            deEndTime.Text = Convert.ToDateTime(strDate).ToString("yyyy-MM-dd HH:mm");
         }
 
         private void btnDelete_Click(object sender, EventArgs e)

@@ -225,7 +225,7 @@ namespace SOLMERIO.Contents.WorkOrder
 
         /// <summary>
         /// Sets g_strLine to the chosen line name and refills cb_Item with that line's item codes,
-        /// selecting the first one; an empty result list leaves SelectedItem null and throws.
+        /// selecting the first one; with no rows, or a first row without a code, g_strItem is empty.
         /// </summary>
         private void GetItem(string strName)
         {
@@ -249,7 +249,7 @@ namespace SOLMERIO.Contents.WorkOrder
                     cb_Item.Items.Add(item.ITM_sCode);
                 }
                 cb_Item.SelectedIndex = 0;
-                g_strItem = cb_Item.SelectedItem.ToString();
+                g_strItem = cb_Item.SelectedItem?.ToString() ?? string.Empty;
             }
             else
             {
