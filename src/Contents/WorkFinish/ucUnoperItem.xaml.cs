@@ -46,8 +46,8 @@ namespace SOLMERIO.Contents.WorkFinish
                 cbUnoperItems.Items.Clear();
 
             /* 비가동사유 */
-            List<XPCCODE> lstIteml = _fms.GetCommonCd("cNonWork");
-            foreach (XPCCODE item in lstIteml)
+            List<XPCCODE> lstItem = _fms.GetCommonCd("cNonWork");
+            foreach (XPCCODE item in lstItem)
             {
                 ComboBoxEditItem ComboItem = new ComboBoxEditItem();
                 ComboItem.Tag = item.COM_Code;

@@ -41,7 +41,7 @@ namespace SOLMERIO.Contents.WorkFinish
             lbGoalQty.Content = _resOrder.wo_qty.ToString( );
             lbRemainQty.Content = _resOrder.rem_qty.ToString( );
             lbPwNo.Content = _resOrder.sPwNo.ToString( );
-            deRegDate.Text = DateTime.Now.ToString( "yyyy-MM-dd" ).ToString( );
+            deRegDate.Text = DateTime.Now.ToString( "yyyy-MM-dd" );
             lbRegWorkId.Content = UserInfo.ID;
             // The collected count seeds both the editable count and the good count. CalcCount
             // later reads lbUpdateCount, so this must come first.
@@ -53,7 +53,7 @@ namespace SOLMERIO.Contents.WorkFinish
             GetInitInfo( );
             CalcCount( );
 
-            lbRegDate.Content = deRegDate.Text.ToString( );
+            lbRegDate.Content = deRegDate.Text;
             lbRegId.Content = UserInfo.ID;
             lbRegItemCd.Content = _resOrder.itm_id.ToString( );
         }
@@ -130,7 +130,7 @@ namespace SOLMERIO.Contents.WorkFinish
             catch { }
         }
 
-        private void GetBadInof()
+        private void GetBadInfo()
         {
             // Both the list and the panel are cleared; otherwise a reload would show every row
             // twice.
@@ -146,7 +146,7 @@ namespace SOLMERIO.Contents.WorkFinish
                     ucBadItem uc = new ucBadItem( );
                     uc.lbNo.Content = (badList.Count + 1).ToString( );
                     uc.cbBadItems.Text = item.XBD_Name;
-                    uc.lbBadCount.Content = (item.XBD_Qty).ToString( );
+                    uc.lbBadCount.Content = item.XBD_Qty.ToString( );
                     // Rows are inserted at the top, so the last loaded row shows first while
                     // carrying the highest number.
                     _spBad.Children.Insert( 0, uc );
@@ -172,7 +172,7 @@ namespace SOLMERIO.Contents.WorkFinish
                     {
                         cbProdPerson.Items.Add( new ComboBoxEditItem( ) { Content = item.XEP_Name, Tag = item.XEP_Cd } );
                     }
-                    GetBadInof( );
+                    GetBadInfo( );
                     GetStopInfo( );
                 }
             }
@@ -186,12 +186,9 @@ namespace SOLMERIO.Contents.WorkFinish
             {
                 if(DevExpress.Xpf.Core.DXMessageBox.Show( "저장하시겠습니까?", "알림", MessageBoxButton.YesNo, MessageBoxImage.Question ) == MessageBoxResult.Yes )
                 {
-                    string pw_no = string.Empty;
-                    pw_no = _resOrder.sPwNo;
-                
                     XMESPRODUCTRESULT _prInput = new XMESPRODUCTRESULT( )
                     {
-                        p_pw_no = pw_no,
+                        p_pw_no = _resOrder.sPwNo,
                         p_pw_grp_no = "",
                         p_wrk_dt = DateTime.Now.ToString( "yyyy-MM-dd" ),
                         p_wo_no = lbOrderNum.Content.ToString( ),
@@ -230,21 +227,18 @@ namespace SOLMERIO.Contents.WorkFinish
             {
                 // Any exception is shown with the "[수불에러1]" prefix, which tells this save apart
                 // from the force-complete path and its "[수불에러2]".
-                MessageBox.Show( "[수불에러1] " +ex.Message.ToString( ) );
+                MessageBox.Show( "[수불에러1] " +ex.Message );
             }
         }
-        private void SubulSave2()
+        private void SubulSaveForceComplete()
         {
             try
             {
                 if (DevExpress.Xpf.Core.DXMessageBox.Show( "강제완료 처리 하시겠습니까?\n완료 후에는 재작업 할 수 없습니다.", "알림", MessageBoxButton.YesNo, MessageBoxImage.Question ) == MessageBoxResult.Yes)
                 {
-                    string pw_no = string.Empty;
-                    pw_no = _resOrder.sPwNo;
-
                     XMESPRODUCTRESULT _prInput = new XMESPRODUCTRESULT( )
                     {
-                        p_pw_no = pw_no,
+                        p_pw_no = _resOrder.sPwNo,
                         p_pw_grp_no = "",
                         p_wrk_dt = DateTime.Now.ToString( "yyyy-MM-dd" ),
                         p_wo_no = lbOrderNum.Content.ToString( ),
@@ -273,7 +267,7 @@ namespace SOLMERIO.Contents.WorkFinish
             }
             catch (Exception ex)
             {
-                MessageBox.Show( "[수불에러2] " + ex.Message.ToString( ) );
+                MessageBox.Show( "[수불에러2] " + ex.Message );
             }
         }
 
@@ -319,8 +313,8 @@ namespace SOLMERIO.Contents.WorkFinish
         private void deRegDate_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
             // A cleared or unparsable date leaves the label as it was.
-            if (DateTime.TryParse( deRegDate.Text, out DateTime sudt ))
-                lbRegDate.Content = sudt.ToString( "yyyy-MM-dd" );
+            if (DateTime.TryParse( deRegDate.Text, out DateTime regDate ))
+                lbRegDate.Content = regDate.ToString( "yyyy-MM-dd" );
         }
 
         private void btnShowTouchPad_Click(object sender, RoutedEventArgs e)
@@ -396,7 +390,7 @@ namespace SOLMERIO.Contents.WorkFinish
                     {
                         if (!item.bDeleted)
                         {
-                            TimeSpan ts = (item.deEndTime.DateTime) - (item.deStartTime.DateTime);
+                            TimeSpan ts = item.deEndTime.DateTime - item.deStartTime.DateTime;
                             int diffMin = (int)ts.TotalMinutes;
                             if (diffMin < 0)
                             {
@@ -406,9 +400,9 @@ namespace SOLMERIO.Contents.WorkFinish
                             XPCUNOPER uop = new XPCUNOPER( )
                             {
                                 UOP_StopCd = "",
-                                UOP_StopCdName = item.cbUnoperItems.Text.ToString( ),
-                                UOP_StartDt = _util.lorratixDateTime( (item.deStartTime.DateTime) ),
-                                UOP_EndDt = _util.lorratixDateTime( (item.deEndTime.DateTime) ),
+                                UOP_StopCdName = item.cbUnoperItems.Text,
+                                UOP_StartDt = _util.lorratixDateTime( item.deStartTime.DateTime ),
+                                UOP_EndDt = _util.lorratixDateTime( item.deEndTime.DateTime ),
                                 UOP_WcCd = _resOrder.wc_cd,
                                 UOP_FacCd = _resOrder.fac_cd,
                                 UOP_DnBc = _resOrder.dn_bc,
@@ -495,7 +489,7 @@ namespace SOLMERIO.Contents.WorkFinish
                     }
                     // Reloading and recounting makes the good count reflect the bad quantities
                     // just saved.
-                    GetBadInof( );
+                    GetBadInfo( );
                     CalcCount( );
                 }
                 else
@@ -537,15 +531,15 @@ namespace SOLMERIO.Contents.WorkFinish
                 {
                     foreach (var item in unoperList)
                     {
-                        TimeSpan ts = (item.deEndTime.DateTime) - (item.deStartTime.DateTime);
+                        TimeSpan ts = item.deEndTime.DateTime - item.deStartTime.DateTime;
                         // Minutes are truncated, so an 89.9-minute stop is stored as 89.
                         int diffMin = (int)ts.TotalMinutes;
                         if (!item.bDeleted)
                         {
                             XPCUNOPER uop = new XPCUNOPER( )
                             {
-                                UOP_StartDt = _util.lorratixDateTime( (item.deStartTime.DateTime) ),
-                                UOP_EndDt = _util.lorratixDateTime( ( item.deEndTime.DateTime ) ),
+                                UOP_StartDt = _util.lorratixDateTime( item.deStartTime.DateTime ),
+                                UOP_EndDt = _util.lorratixDateTime( item.deEndTime.DateTime ),
                                 UOP_StopMin = diffMin,
                                 UOP_StopCdName = (item.cbUnoperItems.SelectedItem as ComboBoxEditItem).Content.ToString( ),
                                 UOP_StopCd = (item.cbUnoperItems.SelectedItem as ComboBoxEditItem).Tag.ToString( ),
@@ -580,7 +574,7 @@ namespace SOLMERIO.Contents.WorkFinish
 
         private void btnSaveAll_Click(object sender, RoutedEventArgs e)
         {
-            SubulSave2( );
+            SubulSaveForceComplete( );
         }
 
         private void btnPRdSave_Click(object sender, RoutedEventArgs e)

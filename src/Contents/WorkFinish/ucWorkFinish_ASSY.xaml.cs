@@ -18,7 +18,7 @@ namespace SOLMERIO.Contents.WorkFinish
     public partial class ucWorkFinish_ASSY : UserControl
     {
 
-        SOLMERIO.Entities.XMESWORKORDER _resOrder;
+        XMESWORKORDER _resOrder;
 
         List<ucBadItem> badList = new List<ucBadItem>();
         List<ucUnoperItem> unoperList = new List<ucUnoperItem>();
@@ -39,7 +39,7 @@ namespace SOLMERIO.Contents.WorkFinish
         /// is converted with ToString and nothing catches the error here, so a null makes
         /// construction fail.
         /// </summary>
-        public ucWorkFinish_ASSY(SOLMERIO.Entities.XMESWORKORDER resOrder)
+        public ucWorkFinish_ASSY(XMESWORKORDER resOrder)
         {
             InitializeComponent();
 
@@ -51,8 +51,8 @@ namespace SOLMERIO.Contents.WorkFinish
             lbRemainQty.Content = _resOrder.rem_qty.ToString();
             lbPwNo.Content = _resOrder.sPwNo.ToString();
 
-            deRegDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
-            lbRegWorkId.Content = SOLMERIO.Entities.UserInfo.ID;
+            deRegDate.Text = DateTime.Now.ToString("yyyy-MM-dd");
+            lbRegWorkId.Content = UserInfo.ID;
 
             lbUpdateCount.Content = lbGatheringCount.Content;
             lbOkqty.Content = lbGatheringCount.Content;
@@ -66,8 +66,8 @@ namespace SOLMERIO.Contents.WorkFinish
 
             // This copies the date set above. Later edits reach it through
             // deRegDate_EditValueChanged.
-            lbRegDate.Content = deRegDate.Text.ToString();
-            lbRegId.Content = SOLMERIO.Entities.UserInfo.ID;
+            lbRegDate.Content = deRegDate.Text;
+            lbRegId.Content = UserInfo.ID;
             lbRegItemCd.Content = _resOrder.itm_id.ToString();
 
 
@@ -125,7 +125,7 @@ namespace SOLMERIO.Contents.WorkFinish
         /// <summary>
         /// 불량정보 조회
         /// </summary>
-        private void GetBadInof()
+        private void GetBadInfo()
         {
             // There is no try here. An exception goes to the caller's handler: GetInitInfo
             // swallows it and btnBadSave_Click shows it.
@@ -183,7 +183,7 @@ namespace SOLMERIO.Contents.WorkFinish
                         { Content = _pt.XEP_Name, Tag = _pt.XEP_Cd });
                     }
 
-                    GetBadInof();
+                    GetBadInfo();
                     GetStopInfo();
                 }
             }
@@ -215,22 +215,20 @@ namespace SOLMERIO.Contents.WorkFinish
 
 
 
-                    string _pwNo = string.Empty;
-                    _pwNo = _resOrder.sPwNo;
 
                     // p_wrk_dt is always today's date, not the date picked in deRegDate.
                     // p_worker_id comes from the first worker row. With no rows, Nodes[0] throws
                     // and the save ends in the error message below without writing anything.
                     XMESPRODUCTRESULT _pr = new XMESPRODUCTRESULT
                     {
-                        p_pw_no = _pwNo,
+                        p_pw_no = _resOrder.sPwNo,
                         p_pw_grp_no = "",
                         p_wrk_dt = DateTime.Now.ToString("yyyy-MM-dd"),
                         p_wo_no = lbOrderNum.Content.ToString(),
                         p_itm_id = lbRegItemCd.Content.ToString(),
                         p_ok_qty = lbRegOkCnt.Content.ToString(),
                         p_bad_qty = lbRegBadCnt.Content.ToString(),
-                        p_worker_id = (((TreeListNode)_tv.Nodes[0]).Content as
+                        p_worker_id = (_tv.Nodes[0].Content as
                             XPCWORKER).worker_id,
                         p_worker_cnt = Convert.ToInt32(lbRegWorkCnt.Content.ToString()),
                         rl_wc_cd = _resOrder.wc_cd,
@@ -265,13 +263,13 @@ namespace SOLMERIO.Contents.WorkFinish
             }
             catch (Exception ex)
             {
-                MessageBox.Show("[수불에러] " + ex.Message.ToString());
+                MessageBox.Show("[수불에러] " + ex.Message);
             }
         }
         /// <summary>
         /// 저장 후 강제 완료 처리(삭제처리)
         /// </summary>
-        private void SubulSave2()
+        private void SubulSaveForceComplete()
         {
             try
             {
@@ -286,19 +284,17 @@ namespace SOLMERIO.Contents.WorkFinish
                         return;
 
                     }
-                    string _pwNo = string.Empty;
-                    _pwNo = _resOrder.sPwNo;
 
                     XMESPRODUCTRESULT _pr = new XMESPRODUCTRESULT
                     {
-                        p_pw_no = _pwNo,
+                        p_pw_no = _resOrder.sPwNo,
                         p_pw_grp_no = "",
                         p_wrk_dt = DateTime.Now.ToString("yyyy-MM-dd"),
                         p_wo_no = lbOrderNum.Content.ToString(),
                         p_itm_id = lbRegItemCd.Content.ToString(),
                         p_ok_qty = lbRegOkCnt.Content.ToString(),
                         p_bad_qty = lbRegBadCnt.Content.ToString(),
-                        p_worker_id = (((TreeListNode)_tv.Nodes[0]).Content as
+                        p_worker_id = (_tv.Nodes[0].Content as
                             XPCWORKER).worker_id,
                         p_worker_cnt = Convert.ToInt32(lbRegWorkCnt.Content.ToString()),
                         rl_wc_cd = _resOrder.wc_cd,
@@ -324,7 +320,7 @@ namespace SOLMERIO.Contents.WorkFinish
             }
             catch (Exception ex)
             {
-                MessageBox.Show("[수불에러2] " + ex.Message.ToString());
+                MessageBox.Show("[수불에러2] " + ex.Message);
             }
         }
         /// <summary>
@@ -337,12 +333,11 @@ namespace SOLMERIO.Contents.WorkFinish
             // workers.
             for (int i = 0; i < _tv.Nodes.Count; i++)
             {
-                string _sqlSt = string.Empty;
-                XPCWORKER _wk = (_tv.Nodes[i] as TreeListNode).Content as XPCWORKER;
+                XPCWORKER _wk = _tv.Nodes[i].Content as XPCWORKER;
                 // pw_sq follows the tree row order, starting at 1. Quotes are doubled so
                 // values with apostrophes stay inside the SQL string literals. worker_qty is
                 // an int and goes in unquoted.
-                _sqlSt = string.Format(@"insert into PPC150(pw_no, pw_sq, worker_id, worker_qty, bUsable) values ('{0}',{1},'{2}',{3},1)",
+                string _sqlSt = string.Format(@"insert into PPC150(pw_no, pw_sq, worker_id, worker_qty, bUsable) values ('{0}',{1},'{2}',{3},1)",
                                     lbPwNo.Content.ToString().Replace("'", "''"), (i + 1).ToString(),
                                     (_wk.worker_id ?? string.Empty).Replace("'", "''"), _wk.worker_qty);
                 if (!_fmt.SetWorkers(_sqlSt))
@@ -407,12 +402,12 @@ namespace SOLMERIO.Contents.WorkFinish
                 foreach (XPCUNOPER _pt in _resRst)
                 {
                     _seq++;
-                    string _dt_1 = Convert.ToDateTime(_pt.UOP_StartDt).ToString("yyyy-MM-dd HH:mm");
-                    string _dt_2 = Convert.ToDateTime(_pt.UOP_EndDt).ToString("yyyy-MM-dd HH:mm");
-                    string _dt_3 = Convert.ToDateTime(_pt.UOP_StopDt).ToString("yyyy-MM-dd HH:mm");
+                    string _sttime = Convert.ToDateTime(_pt.UOP_StartDt).ToString("yyyy-MM-dd HH:mm");
+                    string _entime = Convert.ToDateTime(_pt.UOP_EndDt).ToString("yyyy-MM-dd HH:mm");
+                    string _stdate = Convert.ToDateTime(_pt.UOP_StopDt).ToString("yyyy-MM-dd HH:mm");
                     //정지저장
                     string _preSq = _fmt.SetResultStop(_pr.p_pw_no, _seq,
-                        _pt.UOP_StopCd, _pt.UOP_StopMin, _dt_1, _dt_2);
+                        _pt.UOP_StopCd, _pt.UOP_StopMin, _sttime, _entime);
                     if (_preSq != "")
                     {
                         _fms.SetStopResult(_pt.UOP_SeqCd, _preSq,
@@ -431,8 +426,8 @@ namespace SOLMERIO.Contents.WorkFinish
         {
             // This date is for display only. The saved result uses today's date. A cleared or
             // unparsable date leaves the label as it was.
-            if (DateTime.TryParse(deRegDate.Text, out DateTime _rg))
-                lbRegDate.Content = _rg.ToString("yyyy-MM-dd");
+            if (DateTime.TryParse(deRegDate.Text, out DateTime regDate))
+                lbRegDate.Content = regDate.ToString("yyyy-MM-dd");
         }
 
         private void btnShowTouchPad_Click(object sender, RoutedEventArgs e)
@@ -490,14 +485,14 @@ namespace SOLMERIO.Contents.WorkFinish
             int _getOK = 0;
             for (int i = 0; i < _tv.Nodes.Count; i++)
             {
-                XPCWORKER _t = (_tv.Nodes[i] as TreeListNode).Content as XPCWORKER;
-                _getOK += _t.worker_qty;
+                XPCWORKER worker = _tv.Nodes[i].Content as XPCWORKER;
+                _getOK += worker.worker_qty;
             }
             g_OkCnt = _getOK;
             g_BadCnt = 0;
-            foreach (ucBadItem _tt in badList)
+            foreach (ucBadItem badItem in badList)
             {
-                g_BadCnt += Convert.ToInt32(_tt.lbBadCount.Content.ToString());
+                g_BadCnt += Convert.ToInt32(badItem.lbBadCount.Content.ToString());
             }
             lbGatheringCount.Content = g_OkCnt.ToString();
             lbBadqty.Content = g_BadCnt.ToString();
@@ -550,7 +545,7 @@ namespace SOLMERIO.Contents.WorkFinish
 
         private void btnSaveAll_Click(object sender, RoutedEventArgs e)
         {
-            SubulSave2();
+            SubulSaveForceComplete();
 
         }
 
@@ -575,7 +570,7 @@ namespace SOLMERIO.Contents.WorkFinish
                 // repeated rows are summed.
                 if (cbProdPerson.SelectedItem is ComboBoxEditItem)
                 {
-                    _xp.worker_id = ((cbProdPerson.SelectedItem as ComboBoxEditItem) as FrameworkElement).Tag.ToString();
+                    _xp.worker_id = (cbProdPerson.SelectedItem as ComboBoxEditItem).Tag.ToString();
                     _xp.worker_nm = cbProdPerson.Text;
                     // If the label is not a whole number, Convert.ToInt32 throws. The catch
                     // reports it and no row is added.
@@ -652,17 +647,17 @@ namespace SOLMERIO.Contents.WorkFinish
                 _fms.DelBad(lbOrderNum.Content.ToString(), _resOrder.sPwNo);
                 if (badList.Count > 0)
                 {
-                    foreach (ucBadItem _resRst in badList)
+                    foreach (ucBadItem badItem in badList)
                     {
-                        if (_resRst.bDeleted == false)
+                        if (badItem.bDeleted == false)
                         {
                             _fms.SetBad(_resOrder.wo_no, DateTime.Now.ToString("yyyy-MM-dd"),
-                                (((_resRst.cbBadItems.SelectedItem) as ComboBoxEditItem).Content).ToString(),
-                                (((_resRst.cbBadItems.SelectedItem) as ComboBoxEditItem).Tag).ToString(), Convert.ToInt32(_resRst.lbBadCount.Content.ToString()),
+                                (((badItem.cbBadItems.SelectedItem) as ComboBoxEditItem).Content).ToString(),
+                                (((badItem.cbBadItems.SelectedItem) as ComboBoxEditItem).Tag).ToString(), Convert.ToInt32(badItem.lbBadCount.Content.ToString()),
                                 _resOrder.fac_cd, _resOrder.wc_cd, _resOrder.sPwNo);
                         }
                     }
-                    GetBadInof();
+                    GetBadInfo();
                     CalcCount();
 
 
@@ -687,14 +682,14 @@ namespace SOLMERIO.Contents.WorkFinish
             //기존 항목은 지우고
             // Every kept row is checked before DelStop, so a negative span or a row without a
             // stop type leaves the saved stops in place.
-            foreach (ucUnoperItem _resRst in unoperList)
+            foreach (ucUnoperItem unoperItem in unoperList)
             {
-                if (_resRst.bDeleted == false && (int)(_resRst.deEndTime.DateTime - _resRst.deStartTime.DateTime).TotalMinutes < 0)
+                if (unoperItem.bDeleted == false && (int)(unoperItem.deEndTime.DateTime - unoperItem.deStartTime.DateTime).TotalMinutes < 0)
                 {
                     DevExpress.Xpf.Core.DXMessageBox.Show("시작시간과 종료시간을 잘못기입하였습니다.?\n다시 넣어주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
-                if (_resRst.bDeleted == false && !(_resRst.cbUnoperItems.SelectedItem is ComboBoxEditItem))
+                if (unoperItem.bDeleted == false && !(unoperItem.cbUnoperItems.SelectedItem is ComboBoxEditItem))
                 {
                     DevExpress.Xpf.Core.DXMessageBox.Show("비가동유형을 선택하여 주시기 바랍니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;
@@ -707,30 +702,30 @@ namespace SOLMERIO.Contents.WorkFinish
                 _fms.DelStop(_resOrder.wo_no, _resOrder.sPwNo);
                 if (unoperList.Count > 0)
                 {
-                    foreach (ucUnoperItem _resRst in unoperList)
+                    foreach (ucUnoperItem unoperItem in unoperList)
                     {
                         //삭제된건 삭제
-                        if (_resRst.bDeleted == false)
+                        if (unoperItem.bDeleted == false)
                         {
-                            TimeSpan _ts = _resRst.deEndTime.DateTime - _resRst.deStartTime.DateTime;
+                            TimeSpan _ts = unoperItem.deEndTime.DateTime - unoperItem.deStartTime.DateTime;
                             // Minutes are whole and truncated. 09:00 to 10:30 gives 90, and a span
                             // under one minute gives 0.
                             int _minute = (int)_ts.TotalMinutes;
 
                             XPCUNOPER _pc = new XPCUNOPER
                             {
-                                UOP_StartDt = _util.lorratixDateTime(_resRst.deStartTime.DateTime),
-                                UOP_EndDt = _util.lorratixDateTime(_resRst.deEndTime.DateTime),
+                                UOP_StartDt = _util.lorratixDateTime(unoperItem.deStartTime.DateTime),
+                                UOP_EndDt = _util.lorratixDateTime(unoperItem.deEndTime.DateTime),
                                 UOP_StopMin = _minute,
-                                UOP_StopCdName = ((_resRst.cbUnoperItems.SelectedItem) as ComboBoxEditItem).Content.ToString(),
-                                UOP_StopCd = ((_resRst.cbUnoperItems.SelectedItem) as ComboBoxEditItem).Tag.ToString(),
+                                UOP_StopCdName = ((unoperItem.cbUnoperItems.SelectedItem) as ComboBoxEditItem).Content.ToString(),
+                                UOP_StopCd = ((unoperItem.cbUnoperItems.SelectedItem) as ComboBoxEditItem).Tag.ToString(),
                                 UOP_WcCd = _resOrder.wc_cd,
                                 UOP_FacCd = _resOrder.fac_cd,
                                 UOP_DnBc = _resOrder.dn_bc,
                                 UOP_WoNo = _resOrder.wo_no,
                                 UOP_PwNo = _resOrder.sPwNo,
                                 UOP_StopDt = _util.lorratixDate(DateTime.Now.ToString()),
-                                UOP_RegID = SOLMERIO.Entities.UserInfo.ID
+                                UOP_RegID = UserInfo.ID
 
                             };
                             _fms.SetStop(_pc);
