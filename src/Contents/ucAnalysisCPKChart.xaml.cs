@@ -42,7 +42,7 @@ namespace SOLMERIO.Contents
                 // cbModel_EditValueChanged and loads the item list straight away.
                 cbModel.SelectedIndex = 0;
             }
-            catch (System.Exception e)
+            catch (Exception e)
             {
                 // Either query can fail here. The pickers after the failing call are then left
                 // empty, and only the exception message is shown.
@@ -114,18 +114,18 @@ namespace SOLMERIO.Contents
                 for (int r = 0; r < 25; r++)
                 {
 
-                    SeriesPoint pointA = new SeriesPoint();
-                    pointA.Argument = (r - 12).ToString();
-                    pointA.Value = cpk.HistoPer[r];
+                    SeriesPoint barPoint = new SeriesPoint();
+                    barPoint.Argument = (r - 12).ToString();
+                    barPoint.Value = cpk.HistoPer[r];
 
-                    SeriesPoint pointB = new SeriesPoint();
-                    pointB.Argument = (r - 12).ToString();
+                    SeriesPoint linePoint = new SeriesPoint();
+                    linePoint.Argument = (r - 12).ToString();
                     // The normal-distribution line is bound in XAML to the secondary axis axisy0,
                     // so its scale is independent of the percentage bars.
-                    pointB.Value = Convert.ToDouble(cpk.NormalDist[r]);
+                    linePoint.Value = cpk.NormalDist[r];
 
-                    _seriesBar.Points.Add(pointA);
-                    _seriesLine.Points.Add(pointB);
+                    _seriesBar.Points.Add(barPoint);
+                    _seriesLine.Points.Add(linePoint);
 
                     // Each grid row carries the same bin label and values as the chart point,
                     // which keeps the table and chart aligned row for row.
@@ -135,7 +135,7 @@ namespace SOLMERIO.Contents
                         GuganBegin = cpk.GuganBegin[r],
                         GuganCenter = cpk.GuganCenter[r],
                         GuganEnd = cpk.GuganEnd[r],
-                        NormalDist = Convert.ToDouble(cpk.NormalDist[r]),
+                        NormalDist = cpk.NormalDist[r],
                         HistoCnt = cpk.HistoCnt[r],
                         HistoPer = cpk.HistoPer[r]
                     });
@@ -183,7 +183,7 @@ namespace SOLMERIO.Contents
                     WindowStartupLocation = WindowStartupLocation.CenterScreen,
                 }.Show();
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 DXMessageBox.Show($"Exception : {ex.Message}");
             }

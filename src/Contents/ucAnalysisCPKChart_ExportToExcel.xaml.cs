@@ -58,10 +58,10 @@ namespace SOLMERIO.Contents
                 worksheet.FreezeRows(0);
 
                 // worksheet header title color
-                var text = $"{options[0].Cell}1:{options[options.Count - 1].Cell}1";
+                var headerRange = $"{options[0].Cell}1:{options[options.Count - 1].Cell}1";
                 // With the first and last letters being A and G, the range is "A1:G1", so exactly
                 // the seven header cells are filled yellow.
-                _spreadsheetControl.Document.Range[text].FillColor = DevExpress.Utils.DXColor.Yellow;
+                _spreadsheetControl.Document.Range[headerRange].FillColor = DevExpress.Utils.DXColor.Yellow;
 
                 for (int c = 0; c < options.Count; ++c)
                 {

@@ -260,7 +260,7 @@ namespace SOLMERIO.Contents
         {
             GetComboBoxListProcess();
         }
-        private void cbProcess_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
+        private void cbProcess_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
             GetComboBoxListEquip();
         }
@@ -280,7 +280,7 @@ namespace SOLMERIO.Contents
                 // The spec is fetched again by its own SPC_Idx, and only the first returned row
                 // fills the five read-only limit boxes.
                 entity.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
-                List<XPCSPEC> ret = LIB.XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, entity);
+                List<XPCSPEC> ret = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, entity);
 
                 // An empty result makes ret[0] throw, and the catch then clears the limits.
                 this.txtSPC_Standard.Text = ret[0].SPC_Standard.ToString();

@@ -52,15 +52,15 @@ namespace SOLMERIO.Contents
                 // Creating a new document gives an empty active worksheet to write into.
                 this._spreadsheetControl.CreateNewDocument();
 
-                DevExpress.Spreadsheet.Worksheet wsheet = this._spreadsheetControl.ActiveWorksheet;
+                Worksheet wsheet = this._spreadsheetControl.ActiveWorksheet;
                 var rows = wsheet.Rows;
 
                 // The sheet name carries today's date, e.g. R-CPK-CHART_ followed by yyyy-MM-dd.
                 wsheet.Name = $"R-CPK-CHART_{DateTime.Now.ToString("yyyy-MM-dd")}";
                 wsheet.FreezeRows(0);
 
-                string CellChar = $"{cols[0].Cell}1:{cols[(cols.Count - 1)].Cell}1";
-                this._spreadsheetControl.Document.Range[CellChar].FillColor = DXColor.Yellow;
+                string headerRange = $"{cols[0].Cell}1:{cols[cols.Count - 1].Cell}1";
+                this._spreadsheetControl.Document.Range[headerRange].FillColor = DXColor.Yellow;
 
                 // Header cells are addressed by list position, so entry i must describe column i.
                 // Setting the width on a header cell sizes its whole column.

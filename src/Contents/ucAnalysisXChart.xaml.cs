@@ -12,6 +12,7 @@ using DevExpress.Xpf.Core;
 using SOLMERIO.Entities;
 using SOLMERIO.LIB;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -78,7 +79,7 @@ namespace SOLMERIO.Contents
         /// Plots each measurement's DAT_Value1 as a point and stretches the Y axis past the LSL/USL
         /// lines when needed, then binds the list to the grid.
         /// </summary>
-        private void DrawChart(System.Collections.Generic.List<XPCDATA_CHART> list)
+        private void DrawChart(List<XPCDATA_CHART> list)
         {
             try
             {
@@ -132,7 +133,7 @@ namespace SOLMERIO.Contents
                 }
 
                 // The cast recovers the list that DrawChart bound.
-                System.Collections.Generic.List<XPCDATA_CHART> list = _grid.ItemsSource as System.Collections.Generic.List<XPCDATA_CHART>;
+                List<XPCDATA_CHART> list = _grid.ItemsSource as List<XPCDATA_CHART>;
 
                 if (list.Count == 0)
                 {
@@ -257,7 +258,7 @@ namespace SOLMERIO.Contents
                 // The spec is re-queried by SPC_Idx alone to get its full set of limits.
                 xSPEC.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
 
-                System.Collections.Generic.List<XPCSPEC> list = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, xSPEC);
+                List<XPCSPEC> list = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, xSPEC);
 
                 // Only the first returned row is used; an empty result throws, and the text boxes
                 // are cleared.

@@ -69,8 +69,8 @@ namespace SOLMERIO.Contents
 
                 // The range is built from the first and last column letters, giving "A1:K1", so
                 // the yellow fill follows the table if a column is appended.
-                string col = $"{columnOptions[0].Cell}{1}:{columnOptions[columnOptions.Count - 1].Cell}{1}";
-                _spreadsheetControl.Document.Range[col].FillColor = DXColor.Yellow;
+                string headerRange = $"{columnOptions[0].Cell}1:{columnOptions[columnOptions.Count - 1].Cell}1";
+                _spreadsheetControl.Document.Range[headerRange].FillColor = DXColor.Yellow;
 
                 // 헤더 구성
                 for (int i = 0; i < columnOptions.Count; i++)

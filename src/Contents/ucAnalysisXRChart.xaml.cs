@@ -29,8 +29,8 @@ namespace SOLMERIO.Contents
         {
             InitializeComponent();
 
-            deStart_DateTime.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
-            deEnd_DateTime.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
+            deStart_DateTime.Text = DateTime.Now.ToString("yyyy-MM-dd");
+            deEnd_DateTime.Text = DateTime.Now.ToString("yyyy-MM-dd");
 
             // If either query throws, the error text is shown and the constructor returns, so a
             // failed line query also leaves the model list unloaded.
@@ -103,8 +103,8 @@ namespace SOLMERIO.Contents
                     _seriesX.Points.Add(sp);
                 }
 
-                if (Convert.ToDouble(ret.Select(m => m.Value).Max()) > Convert.ToDouble(USLValue.Value)) { RangeValue.MaxValue = ret.Select(m => m.Value).Max(); }
-                if (Convert.ToDouble(ret.Select(m => m.Value).Min()) < Convert.ToDouble(LSLValue.Value)) { RangeValue.MinValue = ret.Select(m => m.Value).Min(); }
+                if (ret.Select(m => m.Value).Max() > Convert.ToDouble(USLValue.Value)) { RangeValue.MaxValue = ret.Select(m => m.Value).Max(); }
+                if (ret.Select(m => m.Value).Min() < Convert.ToDouble(LSLValue.Value)) { RangeValue.MinValue = ret.Select(m => m.Value).Min(); }
 
                 _gridX.ItemsSource = ret;
             }
@@ -131,8 +131,8 @@ namespace SOLMERIO.Contents
                     _seriesR.Points.Add(sp);
                 }
 
-                if (Convert.ToDouble(ret.Select(m => m.Value).Max()) > Convert.ToDouble(USLValueR.Value)) { RangeValueR.MaxValue = ret.Select(m => m.Value).Max(); }
-                if (Convert.ToDouble(ret.Select(m => m.Value).Min()) < Convert.ToDouble(LSLValueR.Value)) { RangeValueR.MinValue = ret.Select(m => m.Value).Min(); }
+                if (ret.Select(m => m.Value).Max() > Convert.ToDouble(USLValueR.Value)) { RangeValueR.MaxValue = ret.Select(m => m.Value).Max(); }
+                if (ret.Select(m => m.Value).Min() < Convert.ToDouble(LSLValueR.Value)) { RangeValueR.MinValue = ret.Select(m => m.Value).Min(); }
 
                 _gridR.ItemsSource = ret;
             }
@@ -158,25 +158,25 @@ namespace SOLMERIO.Contents
 
                 // The as-casts give null for any other source type, and the Count check below then
                 // throws into the catch.
-                List<XRList> l_ret1 = _gridX.ItemsSource as List<XRList>;
-                List<XRList> l_ret2 = _gridR.ItemsSource as List<XRList>;
+                List<XRList> listX = _gridX.ItemsSource as List<XRList>;
+                List<XRList> listR = _gridR.ItemsSource as List<XRList>;
 
-                if (l_ret1.Count == 0 || l_ret2.Count == 0)
+                if (listX.Count == 0 || listR.Count == 0)
                 {
                     DevExpress.Xpf.Core.DXMessageBox.Show("데이터가 존재하지 않습니다.\n데이터를 생성한 후에 다시 시도하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
                 }
 
-                DevExpress.Xpf.Core.DXWindow w = new DevExpress.Xpf.Core.DXWindow()
+                DevExpress.Xpf.Core.DXWindow window = new DevExpress.Xpf.Core.DXWindow()
                 {
                     Width = 1024,
                     Height = 768,
                     Title = "SPC X Bar R Chart - 엑셀 내보내기",
-                    Content = new ucAnalysisXRChart_ExportToExcel(l_ret1, l_ret2),
+                    Content = new ucAnalysisXRChart_ExportToExcel(listX, listR),
                     WindowStartupLocation = WindowStartupLocation.CenterScreen,
                 };
 
-                w.Show();
+                window.Show();
             }
             catch (Exception ex)
             {

@@ -31,16 +31,16 @@ namespace SOLMERIO.Contents
         }
 
         /// <summary>
-        /// obj and obj1 must be List&lt;XRList&gt;, the X and R grids' rows; anything else casts to
+        /// xRows and rRows must be List&lt;XRList&gt;, the X and R grids' rows; anything else casts to
         /// null, and the first Count access throws into the catch below.
         /// </summary>
-        public ucAnalysisXRChart_ExportToExcel(object obj, object obj1)
+        public ucAnalysisXRChart_ExportToExcel(object xRows, object rRows)
         {
             InitializeComponent();
 
             try
             {
-                List<XRList> l_ret1 = obj as List<XRList>;
+                List<XRList> listX = xRows as List<XRList>;
 
                 // Each entry pairs a column letter with a width in characters, centred alignment
                 // and a header label. List order must match the cell indexes the data loops use,
@@ -63,8 +63,8 @@ namespace SOLMERIO.Contents
 
                 // The address is built from the first and last header letters, giving A1:C1, so
                 // adding a column to _header1 widens the yellow band with it.
-                string merageHeader = _header1[0].Cell + "1" + ":" + _header1[_header1.Count - 1].Cell + "1";
-                _spreadsheetControl.Document.Range[merageHeader].FillColor = DXColor.Yellow;
+                string headerRange = _header1[0].Cell + "1" + ":" + _header1[_header1.Count - 1].Cell + "1";
+                _spreadsheetControl.Document.Range[headerRange].FillColor = DXColor.Yellow;
 
                 for (int i = 0; i < _header1.Count; i++)
                 {
@@ -77,14 +77,14 @@ namespace SOLMERIO.Contents
 
                 // Data starts at row index 1, under the header, and each entry fills columns A to
                 // C in header order.
-                for (int i = 0; i < l_ret1.Count; i++)
+                for (int i = 0; i < listX.Count; i++)
                 {
-                    _row[i + 1][0].SetValue(l_ret1[i].No);
-                    _row[i + 1][1].SetValue(l_ret1[i].Argument);
-                    _row[i + 1][2].SetValue(l_ret1[i].Value);
+                    _row[i + 1][0].SetValue(listX[i].No);
+                    _row[i + 1][1].SetValue(listX[i].Argument);
+                    _row[i + 1][2].SetValue(listX[i].Value);
                 }
 
-                List<XRList> l_ret2 = obj1 as List<XRList>;
+                List<XRList> listR = rRows as List<XRList>;
 
                 // The R pass goes to a second sheet, so the X data stay on the first.
                 Worksheet _worksheet2 = _spreadsheetControl.Document.Worksheets.Add();
@@ -93,8 +93,8 @@ namespace SOLMERIO.Contents
                 _worksheet2.Name = string.Format("SPC-R-CHART_{0}", DateTime.Now.ToString("yyyy-MM-dd"));
                 _worksheet2.FreezeRows(0);
 
-                string merageHeader2 = _header1[0].Cell + "1" + ":" + _header1[_header1.Count - 1].Cell + "1";
-                _worksheet2.Range[merageHeader2].FillColor = DXColor.Yellow;
+                string headerRange2 = _header1[0].Cell + "1" + ":" + _header1[_header1.Count - 1].Cell + "1";
+                _worksheet2.Range[headerRange2].FillColor = DXColor.Yellow;
 
                 for (int i = 0; i < _header1.Count; i++)
                 {
@@ -103,11 +103,11 @@ namespace SOLMERIO.Contents
                     _row2[0][i].Alignment.Horizontal = _header1[i].Alignment;
                 }
 
-                for (int i = 0; i < l_ret2.Count; i++)
+                for (int i = 0; i < listR.Count; i++)
                 {
-                    _row2[i + 1][0].SetValue(l_ret2[i].No);
-                    _row2[i + 1][1].SetValue(l_ret2[i].Argument);
-                    _row2[i + 1][2].SetValue(l_ret2[i].Value);
+                    _row2[i + 1][0].SetValue(listR[i].No);
+                    _row2[i + 1][1].SetValue(listR[i].Argument);
+                    _row2[i + 1][2].SetValue(listR[i].Value);
                 }
             }
             catch(Exception ex)

@@ -384,7 +384,7 @@ namespace SOLMERIO.Controller
             {
                 // 위치차이 (Cpk 보정용)
                 if(USL - LSL!=0)
-                    K = ((double)Center - XBAR) / ((USL - LSL) / 2);
+                    K = (Center - XBAR) / ((USL - LSL) / 2);
 
                 // 0.1 프로세스 산포:폭 (6σ 분포 폭) (P=USL-LSL가 공정능력(품질의 요구조건) 통계,사양,필요 --> 1.33이상) 
                 if (SIG == 0.0)
@@ -408,15 +408,8 @@ namespace SOLMERIO.Controller
             if (CPK > MaxCpkValue)
             {
                 CPK = MaxCpkValue;
-
-                if(CPK==0)
-                    CPK = MaxCpkValue;
-
             }
 
-            U_SIG = 0.0;
-            L_SIG = 0.0;
-            Sig_Sum = 0.0;
             U_SIG = (USL - XBAR) / SIG;
             L_SIG = (LSL - XBAR) / SIG;
 
@@ -453,7 +446,7 @@ namespace SOLMERIO.Controller
             else if (dCpk <=0.33)
                 CPKClass = "7 등급";
 
-            SPCCPK.Statistics statistics = new SPCCPK.Statistics();
+            Statistics statistics = new Statistics();
             // CalcPPM returns one million when CP is 0, which includes every run under 30 samples.
             double dParts = statistics.CalcPPM(CP, CPK, K);
             // Side counts are shown only for limits that are enabled.
@@ -469,18 +462,17 @@ namespace SOLMERIO.Controller
             double[]	REGION = new double[25], NORMAL_DIST = new double[25];
             double[]	SIGRANGE_BEGIN = new double[6], SIGRANGE_END = new double[6];
            
-            double mSig = SIG;
             for (int i = 0; i < 6; ++i)
             {
                 // Bands at 1 to 6 sigma around the mean for the chart.
-                SIGRANGE_BEGIN[i] = XBAR - mSig * (i + 1);
-                SIGRANGE_END[i] = XBAR + mSig *(i + 1);
+                SIGRANGE_BEGIN[i] = XBAR - SIG * (i + 1);
+                SIGRANGE_END[i] = XBAR + SIG * (i + 1);
             }
 
             for (int i = 0; i < 25; ++i)
             {
                 // Standard normal density at each bin centre; the values are not scaled to counts.
-                REGION[i] = ((double)G_CENTER[i] - XBAR) / mSig;										//	정규화	구간
+                REGION[i] = (G_CENTER[i] - XBAR) / SIG;										//	정규화	구간
                 NORMAL_DIST[i] = (1.0 / (Math.Sqrt(2.0 * Math.PI))) * Math.Exp(-1.0 * ((REGION[i] * REGION[i]) / 2.0));	//	표준정규분포
             }
 
@@ -561,16 +553,13 @@ namespace SOLMERIO.Controller
                 // Rebuilds the offset from Cpk = (1-|K|)Cp, giving |K| = 1 - Cpk/Cp; the sign
                 // comes from K.
                 double x = 1 - CPK / CP;
-                double x1 = 0.0;
-                double x2 = 0.0;
-
                 if (K > 0)
                 {
                     x = -x;
                 }
 
-                x1 = (1 - x) * CP;
-                x2 = (1 + x) * CP;
+                double x1 = (1 - x) * CP;
+                double x2 = (1 + x) * CP;
 
                 // Limit distances in sigma units. Example: Cp 1, K 0 gives ±3 sigma, about 1350
                 // ppm per side.
