@@ -97,9 +97,3 @@ namespace DevExpress.Utils
         public static System.Drawing.Color Yellow { get { return System.Drawing.Color.Yellow; } }
     }
 }
-
-namespace DevExpress.Mvvm.UI
-{
-    // Only the namespace is named by the program (ucSettingDatabase); nothing in it is used.
-    internal static class NamespaceHolder { }
-}

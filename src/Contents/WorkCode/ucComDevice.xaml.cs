@@ -52,10 +52,9 @@ namespace SOLMERIO.Contents.WorkCode
         {
             try
             {
-                List<Entities.XPCIOT> list = new List<Entities.XPCIOT>();
                 _grid.ItemsSource = null;
 
-                list = LIB.XProc.GetProc<Entities.XPCIOT>(eSP.XPCIOT_GET, new Entities.XPCIOT());
+                List<Entities.XPCIOT> list = LIB.XProc.GetProc<Entities.XPCIOT>(eSP.XPCIOT_GET, new Entities.XPCIOT());
 
                 _grid.ItemsSource = list;
 
@@ -82,7 +81,7 @@ namespace SOLMERIO.Contents.WorkCode
         /// <param name="e"></param>
         private void txtSearch_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            _tv.SearchString = txtSearch.Text.ToString();
+            _tv.SearchString = txtSearch.Text;
         }
 
         private void btnSearch_Click(object sender, EventArgs e)
@@ -105,8 +104,7 @@ namespace SOLMERIO.Contents.WorkCode
                 bool failed = false;
                 if (_tv.Nodes.Count > 0)
                 {
-                    Entities.XPCIOT ss = new Entities.XPCIOT();
-                    LIB.XProc.SetProc<Entities.XPCIOT>(eSP.XPCIOT_DEL, ss);
+                    LIB.XProc.SetProc<Entities.XPCIOT>(eSP.XPCIOT_DEL, new Entities.XPCIOT());
                 }
 
                 for (int i = 0; i < _tv.Nodes.Count; i++)
@@ -118,7 +116,7 @@ namespace SOLMERIO.Contents.WorkCode
                     if (LIB.XProc.SetProc<Entities.XPCIOT>(eSP.XPCIOT_SET, item) == 0)
                     {
                         failed = true;
-                    };
+                    }
                 }
                 if (failed)
                     DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);

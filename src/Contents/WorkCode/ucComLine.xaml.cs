@@ -74,7 +74,7 @@ namespace SOLMERIO.Contents.WorkCode
         private void txtSearch_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             // Search filters the rows already loaded. No query is run.
-            _tv.SearchString = txtSearch.Text.ToString();
+            _tv.SearchString = txtSearch.Text;
         }
     }
 }

@@ -74,7 +74,7 @@ namespace SOLMERIO.Contents.WorkCode.Images
         /// <param name="e"></param>
         private void txtSearch_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            _tvLine.SearchString = txtSearch.Text.ToString();
+            _tvLine.SearchString = txtSearch.Text;
         }
 
         //설비 조회

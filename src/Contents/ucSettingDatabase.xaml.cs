@@ -1,5 +1,4 @@
 using System;
-using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using System.Windows.Controls;
@@ -20,7 +19,7 @@ namespace SOLMERIO.Contents
         public ucSettingDatabase()
         {
             InitializeComponent();
-            this.Loaded += SubMenu_Setting_Database_Loaded;
+            this.Loaded += ucSettingDatabase_Loaded;
 
             // Each pair of handlers copies the text both ways, so whichever box is visible shows
             // the current password.
@@ -35,7 +34,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return (txtPOPIP1.Text + "." + txtPOPIP2.Text + "." + txtPOPIP3.Text + "." + txtPOPIP4.Text).ToString();
+                return (txtPOPIP1.Text + "." + txtPOPIP2.Text + "." + txtPOPIP3.Text + "." + txtPOPIP4.Text);
             }
             set
             {
@@ -63,7 +62,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return this.txtPOPPort.Text.ToString();
+                return this.txtPOPPort.Text;
             }
             set
             {
@@ -75,7 +74,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return this.txtPOPID.Text.ToString();
+                return this.txtPOPID.Text;
             }
             set
             {
@@ -90,7 +89,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return this.txtPOPPWD.Password.ToString();
+                return this.txtPOPPWD.Password;
             }
             set
             {
@@ -102,7 +101,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return this.txtPOPName.Text.ToString();
+                return this.txtPOPName.Text;
             }
             set
             {
@@ -116,7 +115,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return (txtMESIP1.Text + "." + txtMESIP2.Text + "." + txtMESIP3.Text + "." + txtMESIP4.Text).ToString();
+                return (txtMESIP1.Text + "." + txtMESIP2.Text + "." + txtMESIP3.Text + "." + txtMESIP4.Text);
             }
             set
             {
@@ -141,7 +140,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return this.txtMESPort.Text.ToString();
+                return this.txtMESPort.Text;
             }
             set
             {
@@ -153,7 +152,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return this.txtMESID.Text.ToString();
+                return this.txtMESID.Text;
             }
             set
             {
@@ -165,7 +164,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return this.txtMESPWD.Password.ToString();
+                return this.txtMESPWD.Password;
             }
 
             set
@@ -178,7 +177,7 @@ namespace SOLMERIO.Contents
         {
             get
             {
-                return this.txtMESName.Text.ToString();
+                return this.txtMESName.Text;
             }
             set
             {
@@ -190,7 +189,7 @@ namespace SOLMERIO.Contents
         /// Runs on every Loaded event, so it overwrites unsaved edits. A key that reads as empty
         /// gets a fixed default, which is shown but not stored until a save.
         /// </summary>
-        private void SubMenu_Setting_Database_Loaded(object sender, System.Windows.RoutedEventArgs e)
+        private void ucSettingDatabase_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
             StringBuilder s = new StringBuilder(255);
             Env.GetEnv("MES_DB", "IP", s);
@@ -299,7 +298,7 @@ namespace SOLMERIO.Contents
         /// <summary>
         /// Writes only the MES keys. The message shows before DBMySQL gets the new values.
         /// </summary>
-        private void btnSave_Click(object sender, EventArgs e)
+        private void btnMESSave_Click(object sender, EventArgs e)
         {
             try
             {
@@ -322,7 +321,7 @@ namespace SOLMERIO.Contents
         /// which is not empty, so the next load splits it into four empty boxes instead of using
         /// the default.
         /// </summary>
-        private void btnReset_Click(object sender, EventArgs e)
+        private void btnMESReset_Click(object sender, EventArgs e)
         {
             try
             {
@@ -343,13 +342,13 @@ namespace SOLMERIO.Contents
         {
             if(this.cbMESShowPassword.IsChecked == true)
             {
-                (txtMESPWD.Parent as System.Windows.Controls.Border).Visibility = System.Windows.Visibility.Hidden;
-                (txtMESPWD2.Parent as System.Windows.Controls.Border).Visibility = System.Windows.Visibility.Visible;
+                (txtMESPWD.Parent as Border).Visibility = System.Windows.Visibility.Hidden;
+                (txtMESPWD2.Parent as Border).Visibility = System.Windows.Visibility.Visible;
             }
             else
             {
-                (txtMESPWD.Parent as System.Windows.Controls.Border).Visibility = System.Windows.Visibility.Visible;
-                (txtMESPWD2.Parent as System.Windows.Controls.Border).Visibility = System.Windows.Visibility.Hidden;
+                (txtMESPWD.Parent as Border).Visibility = System.Windows.Visibility.Visible;
+                (txtMESPWD2.Parent as Border).Visibility = System.Windows.Visibility.Hidden;
             }
         }
         
@@ -411,20 +410,20 @@ namespace SOLMERIO.Contents
         {
             if (this.cbPOPShowPassword.IsChecked == true)
             {
-                (txtPOPPWD.Parent as System.Windows.Controls.Border).Visibility = System.Windows.Visibility.Hidden;
-                (txtPOPPWD2.Parent as System.Windows.Controls.Border).Visibility = System.Windows.Visibility.Visible;
+                (txtPOPPWD.Parent as Border).Visibility = System.Windows.Visibility.Hidden;
+                (txtPOPPWD2.Parent as Border).Visibility = System.Windows.Visibility.Visible;
             }
             else
             {
-                (txtPOPPWD.Parent as System.Windows.Controls.Border).Visibility = System.Windows.Visibility.Visible;
-                (txtPOPPWD2.Parent as System.Windows.Controls.Border).Visibility = System.Windows.Visibility.Hidden;
+                (txtPOPPWD.Parent as Border).Visibility = System.Windows.Visibility.Visible;
+                (txtPOPPWD2.Parent as Border).Visibility = System.Windows.Visibility.Hidden;
             }
         }
 
         /// <summary>
         /// Same steps as btnPOPSave_Click, with a single message after both groups are stored.
         /// </summary>
-        private void btnSave_Click_1(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             try
             {

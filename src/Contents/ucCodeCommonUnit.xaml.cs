@@ -53,7 +53,7 @@ namespace SOLMERIO.Contents
         /// <summary>
         /// Filters the tree already loaded on each change of the text, without reloading.
         /// </summary>
-        private void txtSearch_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e) { _tv.SearchString = this.txtSearch.Text.ToString(); }
+        private void txtSearch_EditValueChanged(object sender, EditValueChangedEventArgs e) { _tv.SearchString = this.txtSearch.Text; }
 
         private void GetData()
         {
@@ -109,10 +109,10 @@ namespace SOLMERIO.Contents
                     {
                         if((_tv.Nodes[i].Content as XPCCODE).COM_Idx != 0)
                         {
-                            XPCCODE x = _tv.Nodes[i].Content as XPCCODE;
+                            XPCCODE code = _tv.Nodes[i].Content as XPCCODE;
                             // A result of 0 stops the loop at the first failure, and deletes
                             // already done stay done.
-                            if (XProc.SetProc<XPCCODE>(eSP.XPCCODE_DEL, x) == 0)
+                            if (XProc.SetProc<XPCCODE>(eSP.XPCCODE_DEL, code) == 0)
                             {
                                 DXMessageBox.Show(DialogMessage.DeleteErrorMsg, DialogCaption.DeleteCaption, MessageBoxButton.OK, MessageBoxImage.Hand);
                                 bConfirm = false;

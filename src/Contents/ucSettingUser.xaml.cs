@@ -11,9 +11,9 @@ using SOLMERIO.LIB;
 namespace SOLMERIO.Contents
 {
     /// <summary>
-    /// UCSettingUser.xaml에 대한 상호 작용 논리
+    /// ucSettingUser.xaml에 대한 상호 작용 논리
     /// </summary>
-    public partial class ucSettingUser : System.Windows.Controls.UserControl
+    public partial class ucSettingUser : UserControl
     {
 
         BackgroundWorker bw;
@@ -24,7 +24,7 @@ namespace SOLMERIO.Contents
             bw = new BackgroundWorker();
             bw.DoWork += Bw_DoWork;
             bw.RunWorkerCompleted += Bw_RunWorkerCompleted;
-            this.Loaded += SubMenu_Setting_Users_Loaded;
+            this.Loaded += ucSettingUser_Loaded;
         }
 
         private void Bw_DoWork(object sender, DoWorkEventArgs e)
@@ -37,8 +37,7 @@ namespace SOLMERIO.Contents
             try
             {
                 //사용자 정보 조회
-                XPCUSER XUser = new XPCUSER();
-                List<XPCUSER> XUserList = XProc.GetProc<XPCUSER>(eSP.XPCUSER_GET, XUser);
+                List<XPCUSER> XUserList = XProc.GetProc<XPCUSER>(eSP.XPCUSER_GET, new XPCUSER());
                 for (int i = 0; i < XUserList.Count; i++)
                 {
                     XUserList[i].No = (i + 1).ToString();
@@ -57,14 +56,14 @@ namespace SOLMERIO.Contents
             }
         }
 
-        private void SubMenu_Setting_Users_Loaded(object sender, RoutedEventArgs e)
+        private void ucSettingUser_Loaded(object sender, RoutedEventArgs e)
         {
             GetData();
         }
 
         private void txtSearch_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            _tv.SearchString = txtSearch.Text.ToString();
+            _tv.SearchString = txtSearch.Text;
         }
 
         #region toolbar
@@ -88,14 +87,14 @@ namespace SOLMERIO.Contents
         {
             try
             {
-                TreeListNode r = new TreeListNode();
+                TreeListNode node = new TreeListNode();
 
-                r.IsChecked = true;
-                r.Content = new XPCUSER()
+                node.IsChecked = true;
+                node.Content = new XPCUSER()
                 {
                     No = (_tv.Nodes.Count + 1).ToString()
                 };
-                _tv.Nodes.Insert(0, r);
+                _tv.Nodes.Insert(0, node);
             }
             catch
             {
