@@ -16,14 +16,14 @@ namespace SOLMERIO.Contents
     {
         private XMESWORKORDER workOrder = null;
 
-        private List<ucKIOSKRecordBad_Item> ucBadItem = new List<ucKIOSKRecordBad_Item>();
+        private List<ucKIOSKRecordBad_Item> badItems = new List<ucKIOSKRecordBad_Item>();
         private FromMs _fms = new FromMs();
 
         public ucKIOSKRecordBad()
         {
             InitializeComponent();
 
-            deDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
+            deDate.Text = DateTime.Now.ToString("yyyy-MM-dd");
 
             GetBadInfo();
         }
@@ -32,7 +32,7 @@ namespace SOLMERIO.Contents
         {
             InitializeComponent();
 
-            deDate.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
+            deDate.Text = DateTime.Now.ToString("yyyy-MM-dd");
 
             workOrder = _workOrder;
             lbWoNo.Content = _workOrder.wo_no;
@@ -58,13 +58,13 @@ namespace SOLMERIO.Contents
             {
                 foreach (XPCBAD item in badList)
                 {
-                    ucKIOSKRecordBad_Item item2 = new ucKIOSKRecordBad_Item(workOrder);
-                    item2.lbNo.Content = (ucBadItem.Count + 1).ToString();
-                    item2.cbBadItem.Text = item.XBD_Name;
-                    item2.lbBadCount.Content = item.XBD_Qty.ToString();
-                    _sp.Children.Insert(0, item2);
+                    ucKIOSKRecordBad_Item row = new ucKIOSKRecordBad_Item(workOrder);
+                    row.lbNo.Content = (badItems.Count + 1).ToString();
+                    row.cbBadItem.Text = item.XBD_Name;
+                    row.lbBadCount.Content = item.XBD_Qty.ToString();
+                    _sp.Children.Insert(0, row);
 
-                    ucBadItem.Add(item2);
+                    badItems.Add(row);
                 }
             }
         }
@@ -72,10 +72,10 @@ namespace SOLMERIO.Contents
         private void AddItem()
         {
             ucKIOSKRecordBad_Item item = new ucKIOSKRecordBad_Item(workOrder);
-            item.lbNo.Content = (ucBadItem.Count + 1).ToString();
+            item.lbNo.Content = (badItems.Count + 1).ToString();
             _sp.Children.Insert(0, item);
 
-            ucBadItem.Add(item);
+            badItems.Add(item);
         }
 
         private void btnAddItem_Click(object sender, EventArgs e)
@@ -85,7 +85,7 @@ namespace SOLMERIO.Contents
 
         private void btnClose_Click(object sender, MouseButtonEventArgs e)
         {
-            if (DevExpress.Xpf.Core.DXMessageBox.Show("창을 닫으시겠습니까?\n입력한 정보는 저장되지 않습니다.", "알림",
+            if (DXMessageBox.Show("창을 닫으시겠습니까?\n입력한 정보는 저장되지 않습니다.", "알림",
                 MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 Window.GetWindow(this).Close();
@@ -97,20 +97,20 @@ namespace SOLMERIO.Contents
         {
             // Every kept row is checked before the stored rows are deleted, so a row without a
             // bad code leaves them in place.
-            if (ucBadItem.Exists(i => !i.bDeleted && !(i.cbBadItem.SelectedItem is ComboBoxEditItem)))
+            if (badItems.Exists(i => !i.bDeleted && !(i.cbBadItem.SelectedItem is ComboBoxEditItem)))
             {
-                DevExpress.Xpf.Core.DXMessageBox.Show("불량 항목을 선택하여 주시기 바랍니다.", "알림",
+                DXMessageBox.Show("불량 항목을 선택하여 주시기 바랍니다.", "알림",
                                                       MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
             try
             {
-                if (ucBadItem.Count > 0)
+                if (badItems.Count > 0)
                 {
                     //삭제 후 저장
                     _fms.DelBad(lbWoNo.Content.ToString(), workOrder.sPwNo);
 
-                    foreach (ucKIOSKRecordBad_Item item in ucBadItem)
+                    foreach (ucKIOSKRecordBad_Item item in badItems)
                     {
                         if (item.bDeleted == false)
                         {
@@ -122,20 +122,20 @@ namespace SOLMERIO.Contents
                                         workOrder.fac_cd, workOrder.wc_cd, workOrder.sPwNo);
                         }
                     }
-                    DevExpress.Xpf.Core.DXMessageBox.Show("저장하였습니다.", "알림",
+                    DXMessageBox.Show("저장하였습니다.", "알림",
                                                           MessageBoxButton.OK, MessageBoxImage.Question);
                     
                 }
                 else
                 {
-                    DevExpress.Xpf.Core.DXMessageBox.Show("추가할 항목이 없습니다.?\n" +
+                    DXMessageBox.Show("추가할 항목이 없습니다.?\n" +
                                                           "불량내역을 추가후 저장을 누르세요.", "알림",
                                                           MessageBoxButton.OK, MessageBoxImage.Question);
                 }
             }
             catch (Exception)
             {
-                DevExpress.Xpf.Core.DXMessageBox.Show("[SAVE ERROR]", "알림",
+                DXMessageBox.Show("[SAVE ERROR]", "알림",
                                                       MessageBoxButton.OK, MessageBoxImage.Warning);
 
             }
@@ -144,7 +144,7 @@ namespace SOLMERIO.Contents
                 // The list is cleared with the panel, also after a failure, so the reload does
                 // not list rows twice.
                 _sp.Children.Clear();
-                ucBadItem.Clear();
+                badItems.Clear();
                 GetBadInfo();
             }
         }

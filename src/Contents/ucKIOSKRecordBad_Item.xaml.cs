@@ -33,7 +33,7 @@ namespace SOLMERIO.Contents
 
         private void btnDelete_Click(object sender, System.EventArgs e)
         {
-            if (DevExpress.Xpf.Core.DXMessageBox.Show("선택한 항목을 삭제하시겠습니까?", "알림",
+            if (DXMessageBox.Show("선택한 항목을 삭제하시겠습니까?", "알림",
                 MessageBoxButton.YesNo, MessageBoxImage.Warning)
                 == MessageBoxResult.Yes)
             {
@@ -45,7 +45,7 @@ namespace SOLMERIO.Contents
         private void GetBadCode()
         {
             if (cbBadItem.Items.Count > 0)
-            { cbBadItem.Items.Clear(); };
+            { cbBadItem.Items.Clear(); }
 
             List<XPCCODE> badList = _fms.GetCommonCd("cBadCode");
             if (badList != null)

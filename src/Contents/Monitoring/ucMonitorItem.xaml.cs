@@ -46,24 +46,24 @@ namespace SOLMERIO.Contents.Monitoring
             {
                 //실적수량 조회
                 XPCCOUNT condPC = new XPCCOUNT() { DAT_IP = "", IOT_Code = _item.wc_cd, DAT_StartDT = DateTime.Parse(_item.start_dt) };//iot
-                List<XPCCOUNT> rstPrdCont = XProc.GetProc<XPCCOUNT>(eSP.XPCDATA_GET, condPC);
+                List<XPCCOUNT> prodCounts = XProc.GetProc<XPCCOUNT>(eSP.XPCDATA_GET, condPC);
                 // With no counter row, the produced count and rate stay as set from the item.
-                if (rstPrdCont == null || rstPrdCont.Count == 0) { return; }
+                if (prodCounts == null || prodCounts.Count == 0) { return; }
 
                 var dtCavity = DBMySQL.mGetDT("SELECT * FROM basic_item WHERE sName = '" + MySql.Data.MySqlClient.MySqlHelper.EscapeString(_item.sName) + "' AND bUsable = 1");
-                int CavityCount = 1;
+                int cavityCount = 1;
                 if (dtCavity != null)
                 {
                     var rst = DBMySQL.mDT2List<XMESCAVITY>(dtCavity);
                     // A cavity value of 0 is treated as 1, so the counter value is never
                     // multiplied to zero.
-                    if (rst.Count > 0) { if (rst[0].cvt == 0) { CavityCount = 1; } else { CavityCount = rst[0].cvt; } }
+                    if (rst.Count > 0) { if (rst[0].cvt == 0) { cavityCount = 1; } else { cavityCount = rst[0].cvt; } }
                 }
 
                 // Counter times cavities: for example, 120 cycles with 4 cavities shows 480, and
                 // against 1,000 ordered the rate is 48 %.
-                lbPCount.Content = string.Format("{0:#,##0}", rstPrdCont[0].count * CavityCount);
-                lbPRate.Content = (_item.wo_qty == 0 ? 0 : Math.Round((Convert.ToDouble(rstPrdCont[0].count * CavityCount) / Convert.ToDouble(_item.wo_qty)) * 100, 1)) + " %";
+                lbPCount.Content = string.Format("{0:#,##0}", prodCounts[0].count * cavityCount);
+                lbPRate.Content = (_item.wo_qty == 0 ? 0 : Math.Round((Convert.ToDouble(prodCounts[0].count * cavityCount) / Convert.ToDouble(_item.wo_qty)) * 100, 1)) + " %";
             }
             catch { }
         }

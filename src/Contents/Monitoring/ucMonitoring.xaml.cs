@@ -18,14 +18,14 @@ namespace SOLMERIO.Contents.Monitoring
     {
         List<ucMonitorItem> _mItem = new List<ucMonitorItem>();
         FMyTMs _fmt = new FMyTMs();
-        bool isThread;
+        bool isPolling;
         DispatcherTimer timer;
         public ucMonitoring()
         {
             InitializeComponent();
 
 
-            isThread = true;
+            isPolling = true;
             Thread thread = new Thread(RunMonitor);
             thread.Start();
             timer = new DispatcherTimer() { Interval = new TimeSpan(0, 0, 1) };
@@ -58,9 +58,9 @@ namespace SOLMERIO.Contents.Monitoring
             // The whole list is rebuilt on every poll rather than updated in place.
             if (_spMonitor.Children.Count > 0) _spMonitor.Children.Clear();
              
-            foreach(XMESREAL _da in _ltData)
+            foreach(XMESREAL real in _ltData)
             {
-                ucMonitorItem view = new ucMonitorItem(_da);
+                ucMonitorItem view = new ucMonitorItem(real);
                 view.Height = 100;
                 // Inserting at index 0 reverses the list order, so the last item returned appears
                 // on top.
@@ -70,7 +70,7 @@ namespace SOLMERIO.Contents.Monitoring
 
         private void RunMonitor()
         {
-            while(isThread)
+            while(isPolling)
             {
                 try
                 {
@@ -78,7 +78,7 @@ namespace SOLMERIO.Contents.Monitoring
                     // Runs on the polling thread, so the fetched list is handed to the UI
                     // dispatcher; touching _spMonitor directly here would throw a cross-thread
                     // exception.
-                    this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
+                    this.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                         new Action(() => {
                             if (ltRealData != null) ShowState(ltRealData);
                         }));  
@@ -91,7 +91,7 @@ namespace SOLMERIO.Contents.Monitoring
                 }
                 finally
                 {
-                    // Sets the five-second poll interval; the loop checks isThread only after this
+                    // Sets the five-second poll interval; the loop checks isPolling only after this
                     // sleep, so polling can run one more round after closing.
                     Thread.Sleep(5000);
                 }
@@ -106,7 +106,7 @@ namespace SOLMERIO.Contents.Monitoring
         private void DXWindow_Closing(object sender, CancelEventArgs e)
         {
             // Ends the polling loop at its next check; the thread is not joined.
-            isThread = false;
+            isPolling = false;
         }
     }
 }

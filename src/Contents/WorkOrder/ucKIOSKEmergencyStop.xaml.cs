@@ -11,7 +11,7 @@ namespace SOLMERIO.Contents.WorkOrder
     /// <summary>
     /// ucKIOSKEmergencyStop.xaml에 대한 상호 작용 논리
     /// </summary>
-    public partial class ucKIOSKEmergencyStop : System.Windows.Controls.UserControl
+    public partial class ucKIOSKEmergencyStop : UserControl
     {
        
         public ucKIOSKEmergencyStop()
@@ -29,11 +29,11 @@ namespace SOLMERIO.Contents.WorkOrder
         private void btnClose_Click(object sender, MouseButtonEventArgs e)
         {
             // Only a Yes answer closes the window; choosing No keeps the panel open.
-            if (DXMessageBox.Show("창을 닫으시겠습니까?", "알림", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
+            if (DXMessageBox.Show("창을 닫으시겠습니까?", "알림", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 // This assumes the control sits inside a Window, because GetWindow returns null
                 // when it is not hosted in one.
-                System.Windows.Window.GetWindow(this).Close();
+                Window.GetWindow(this).Close();
             }
         }
     }

@@ -58,15 +58,15 @@ namespace SOLMERIO.Contents.WorkOrder
                 cbStopItem.Items.Clear();
             }
 
-            List<Entities.XPCNONWORK> d = _fms.GetNonWorkInfo();
-            if (d != null)
+            List<Entities.XPCNONWORK> nonWorkList = _fms.GetNonWorkInfo();
+            if (nonWorkList != null)
             {
-                foreach (Entities.XPCNONWORK right in d)
+                foreach (Entities.XPCNONWORK nonWork in nonWorkList)
                 {
                     ComboBoxEditItem item = new ComboBoxEditItem()
                     {
-                        Tag = right.XNW_CD,
-                        Content = right.XNW_NM,
+                        Tag = nonWork.XNW_CD,
+                        Content = nonWork.XNW_NM,
                     };
                     cbStopItem.Items.Add(item);
                 }

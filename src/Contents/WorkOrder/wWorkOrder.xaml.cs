@@ -20,7 +20,7 @@ namespace SOLMERIO.Contents.WorkOrder
     public partial class wWorkOrder : DXWindow
     {
         FromMs _lDb = new FromMs();
-        DispatcherTimer t;
+        DispatcherTimer timer;
         string g_factory = string.Empty;
 
         public wWorkOrder()
@@ -31,7 +31,7 @@ namespace SOLMERIO.Contents.WorkOrder
             // it.
             this.Closed += (s, e) =>
             {
-                if (t.IsEnabled) t.Stop();
+                if (timer.IsEnabled) timer.Stop();
             };
             // The login name shown is the current user ID held in UserInfo.
             lbLoginName.Content = UserInfo.ID.ToString();
@@ -183,7 +183,7 @@ namespace SOLMERIO.Contents.WorkOrder
                 // The default search range runs from one month before today to today, both as
                 // yyyy-MM-dd.
                 this.deStart.Text = DateTime.Now.AddMonths(-1).ToString("yyyy-MM-dd");
-                this.deEnd.Text = DateTime.Now.ToString("yyyy-MM-dd").ToString();
+                this.deEnd.Text = DateTime.Now.ToString("yyyy-MM-dd");
             }
             catch(Exception err) { MessageBox.Show(err.Message); }
         }
@@ -192,9 +192,9 @@ namespace SOLMERIO.Contents.WorkOrder
         {
             // The timer runs on the UI dispatcher and refreshes the date and clock labels once per
             // second.
-            t = new DispatcherTimer();
-            t.Interval = new TimeSpan(0, 0, 1);
-            t.Tick += (s, e) =>
+            timer = new DispatcherTimer();
+            timer.Interval = new TimeSpan(0, 0, 1);
+            timer.Tick += (s, e) =>
             {
                 try
                 {
@@ -208,11 +208,11 @@ namespace SOLMERIO.Contents.WorkOrder
                 {
                     // If updating the labels throws, the timer is stopped and restarted, so the
                     // clock keeps ticking after a failed tick.
-                    t.Stop();
-                    t.Start();
+                    timer.Stop();
+                    timer.Start();
                 }
             };
-            t.Start();
+            timer.Start();
         }
 
         /// <summary>
@@ -250,20 +250,20 @@ namespace SOLMERIO.Contents.WorkOrder
                 // The grid is cleared first so that an empty or failed result never leaves old
                 // rows on screen.
                 _grid.ItemsSource = null;
-                var sl = new FMyTMs();
+                var mes = new FMyTMs();
 
                 // Factory, line and shift come from the parameters, which the callers read from
                 // the combos; the order date (wo_dt) must lie in the chosen range, both days
                 // included.
                 DateTime from = DateTime.Parse(strStartDate), to = DateTime.Parse(strEndDate);
-                var sdwk = sl.GetWorkOrder(strFactory, strLine, strJuya)?.FindAll(o => !DateTime.TryParse(o.wo_dt, out DateTime d) || (d.Date >= from && d.Date <= to));
+                var orders = mes.GetWorkOrder(strFactory, strLine, strJuya)?.FindAll(o => !DateTime.TryParse(o.wo_dt, out DateTime d) || (d.Date >= from && d.Date <= to));
                 // A null result and an empty list both show the same notice. Only a non-empty list
                 // is bound to the grid.
-                if (sdwk != null)
+                if (orders != null)
                 {
-                    if (sdwk.Count > 0)
+                    if (orders.Count > 0)
                     {
-                        _grid.ItemsSource = sdwk;
+                        _grid.ItemsSource = orders;
                     }
                     else
                     {
@@ -465,7 +465,7 @@ namespace SOLMERIO.Contents.WorkOrder
             {
                 // The wo_dt column is cut to its first 10 characters, the date part. For example,
                 // "yyyy-MM-dd HH:mm:ss" text shows as "yyyy-MM-dd". Shorter text is left as is.
-                string dtVal = e.DisplayText.ToString();
+                string dtVal = e.DisplayText;
                 if (dtVal.Length > 10)
                     dtVal = dtVal.Substring(0, 10);
                 e.DisplayText = dtVal;
@@ -491,8 +491,7 @@ namespace SOLMERIO.Contents.WorkOrder
                     // swallowed.
                     if (sr != null && item.wo_no != sr.wo_no && item.stat_bc == "300")
                     {
-                        var tm2 = new FMyTMs();
-                        var sr2 = tm2.GetProductResult(item.sPwNo);
+                        var sr2 = tm.GetProductResult(item.sPwNo);
                         if (sr2 != null)
                         {
                             foreach (var data in sr2)

@@ -194,7 +194,7 @@ namespace SOLMERIO.Contents.WorkOrder
                 }
 
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 /* Other Exception */
 
@@ -230,12 +230,12 @@ namespace SOLMERIO.Contents.WorkOrder
         private void GetItem(string strName)
         {
             
-            XPCITEM xpg = new XPCITEM();         
-            xpg.ITM_Idx = 0;
-            xpg.ITM_sName = strName;
+            XPCITEM itemFilter = new XPCITEM();
+            itemFilter.ITM_Idx = 0;
+            itemFilter.ITM_sName = strName;
             g_strLine = strName;
 
-            List<XPCITEM> lstItem = XProc.GetProc<XPCITEM>(eSP.XPCITEM_GET, xpg);
+            List<XPCITEM> lstItem = XProc.GetProc<XPCITEM>(eSP.XPCITEM_GET, itemFilter);
            
             
             if (lstItem != null)
@@ -261,9 +261,9 @@ namespace SOLMERIO.Contents.WorkOrder
        
         private void Setting_click(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Window wdow = new wWorkOrderLabel_Setting();
-            wdow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-            wdow.ShowDialog();
+            Window window = new wWorkOrderLabel_Setting();
+            window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            window.ShowDialog();
         }
 
         /// <summary>

@@ -22,13 +22,13 @@ namespace SOLMERIO.Contents.WorkOrder
             InitializeComponent();
 
             
-            this.Loaded += SubMenu_Setting_Database_Loaded;
+            this.Loaded += wWorkOrderLabel_Setting_Loaded;
         }
         /// <summary>
         /// A saved port is shown first; the loop then lists every port on the machine, leaving port
         /// set to the last one found.
         /// </summary>
-        private void SubMenu_Setting_Database_Loaded(object sender, RoutedEventArgs e)
+        private void wWorkOrderLabel_Setting_Loaded(object sender, RoutedEventArgs e)
         {
             StringBuilder sbData = new StringBuilder(255);
             Env.GetEnv("PRINT_SETTING", "PORT", sbData);
@@ -37,8 +37,8 @@ namespace SOLMERIO.Contents.WorkOrder
                 port = sbData.ToString();
                 cb_COM.Text = port;
             }
-            string[] strPortName = SerialPort.GetPortNames();
-            foreach (string item in strPortName)
+            string[] portNames = SerialPort.GetPortNames();
+            foreach (string item in portNames)
             {
                 port = item;
                 cb_COM.Items.Add(item);
@@ -49,7 +49,7 @@ namespace SOLMERIO.Contents.WorkOrder
         /// Typed or chosen text takes priority; with an empty box the saved port or the last
         /// detected port is stored.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void btnSave_Click(object sender, RoutedEventArgs e)
         {
             if (!string.IsNullOrEmpty(cb_COM.Text))
                 port = cb_COM.Text;
@@ -63,10 +63,10 @@ namespace SOLMERIO.Contents.WorkOrder
         /// </summary>
         private void TestSend_Click(object sender, RoutedEventArgs e)
         {
-            string str = "CLS";
-            str = str + "\r\n" + "CLS";  // 현재 출력버퍼에 있는 데이터를 전부 지웁니다.
-            str = str + "\r\n" + "PRINT 1"; // 인쇄시킵니다.
-            str = str + "\r\n" + "PRINT 1"; // 인쇄시킵니다.
+            string command = "CLS";
+            command = command + "\r\n" + "CLS";  // 현재 출력버퍼에 있는 데이터를 전부 지웁니다.
+            command = command + "\r\n" + "PRINT 1"; // 인쇄시킵니다.
+            command = command + "\r\n" + "PRINT 1"; // 인쇄시킵니다.
                                             // Labelmanager에서 1*5로 입력하면  PRINT 1,5 5매가 출력됩니다.
             if (!string.IsNullOrEmpty(cb_COM.Text))
                 port = cb_COM.Text;
@@ -74,7 +74,7 @@ namespace SOLMERIO.Contents.WorkOrder
             // No check for an open port and no exception handling, so a missing or busy port
             // throws straight to the caller; a failed write still closes the port.
             Serial.Open();
-            try { Serial.Write(str); }
+            try { Serial.Write(command); }
             finally { Serial.Close(); }
         }
     }

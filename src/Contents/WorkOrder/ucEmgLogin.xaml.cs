@@ -39,20 +39,20 @@ namespace SOLMERIO.Contents.WorkOrder
                     }
                     else
                     {
-                        DevExpress.Xpf.Core.DXMessageBox.Show("입력하신 암호가 틀렸습니다?", "알림",
+                        DXMessageBox.Show("입력하신 암호가 틀렸습니다?", "알림",
                                               MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
                 else
                 {
-                    DevExpress.Xpf.Core.DXMessageBox.Show("암호를 입력하세요", "알림",
+                    DXMessageBox.Show("암호를 입력하세요", "알림",
                                               MessageBoxButton.OK, MessageBoxImage.Warning);
 
                 }
             }
             catch (System.Exception ex)
             {
-                DevExpress.Xpf.Core.DXMessageBox.Show("[EmgLogin ERROR] " + ex.Message, "알림",
+                DXMessageBox.Show("[EmgLogin ERROR] " + ex.Message, "알림",
                                       MessageBoxButton.OK, MessageBoxImage.Warning);
             }
 
