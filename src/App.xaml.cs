@@ -1,4 +1,6 @@
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 
 using DevExpress.Xpf.Core;
 
@@ -18,29 +20,29 @@ namespace SOLMERIO
             ApplicationThemeHelper.UpdateApplicationThemeName();
         }
 
-        private void navHeader_Click(object s, System.Windows.Input.MouseButtonEventArgs e)
+        private void navHeader_Click(object s, MouseButtonEventArgs e)
         {
-            System.Windows.Controls.Border nav = s as System.Windows.Controls.Border;
+            Border nav = s as Border;
             // The sender is the Border carrying the navHeader style, and each click flips that
             // header between open and closed.
             if (XNavControl.IsOpen(nav) == true) XNavControl.Close(nav); else XNavControl.Open(nav);
         }
 
-        private void navContent_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        private void navContent_MouseEnter(object sender, MouseEventArgs e)
         {
             // Bold labels are left alone, so hovering never clears a bold weight; only other
             // labels switch between SemiBold and Normal.
-            if ((sender as System.Windows.Controls.Label).FontWeight != System.Windows.FontWeights.Bold)
+            if ((sender as Label).FontWeight != FontWeights.Bold)
             {
-                (sender as System.Windows.Controls.Label).FontWeight = System.Windows.FontWeights.SemiBold;
+                (sender as Label).FontWeight = FontWeights.SemiBold;
             }
         }
 
-        private void navContent_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        private void navContent_MouseLeave(object sender, MouseEventArgs e)
         {
-            if ((sender as System.Windows.Controls.Label).FontWeight != System.Windows.FontWeights.Bold)
+            if ((sender as Label).FontWeight != FontWeights.Bold)
             {
-                (sender as System.Windows.Controls.Label).FontWeight = System.Windows.FontWeights.Normal;
+                (sender as Label).FontWeight = FontWeights.Normal;
             }
         }
     }

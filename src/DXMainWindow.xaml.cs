@@ -20,7 +20,7 @@ namespace SOLMERIO
     /// <summary>
     /// DXMainWindow.xaml에 대한 상호 작용 논리
     /// </summary>
-    public partial class DXMainWindow : DevExpress.Xpf.Core.DXWindow
+    public partial class DXMainWindow : DXWindow
     {
         #region 전역변수 (Variables)
         /// <summary>
@@ -95,8 +95,7 @@ namespace SOLMERIO
             _loadingPanel = this.loadingPanel;
             XNavControl.SetBackgroundWorker();
             var worker = new BackgroundWorker();
-            DevExpress.Utils.Localization.XtraLocalizer<DevExpress.Xpf.Core.DXMessageBoxStringId>.Active =
-    new SOLMERIO.Controller.MyDXMessageBoxLocalizer();
+            DevExpress.Utils.Localization.XtraLocalizer<DXMessageBoxStringId>.Active = new MyDXMessageBoxLocalizer();
             _menuButtonList = new List<Border>(){
                 btnCode,
                 btnAnalysis,
@@ -144,7 +143,7 @@ namespace SOLMERIO
                 _fmm.GetFacilityInfo();
                 _fmm.GetNWorkInfo();
                 _fmm.GetFactoryInfo();
-                _fmm.GetSystmeUser();
+                _fmm.GetSystemUser();
             }
         }
 

@@ -34,17 +34,17 @@ namespace SOLMERIO.CommonComponent
 
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)68, (byte)186, (byte)220));  // 연한 파란색
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(68, 186, 220));  // 연한 파란색
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)48, (byte)146, (byte)200));  // 연한 파란색에서 살짝 진한 파란색
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(48, 146, 200));  // 연한 파란색에서 살짝 진한 파란색
         }
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)68, (byte)186, (byte)220));  // 연한 파란색
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(68, 186, 220));  // 연한 파란색
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace SOLMERIO.CommonComponent
         /// </summary>
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)88, (byte)206, (byte)240));  // 하늘색
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(88, 206, 240));  // 하늘색
         }
     }
 }

@@ -34,17 +34,17 @@ namespace SOLMERIO.CommonComponent
 
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)250, (byte)70, (byte)70));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(250, 70, 70));
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)230, (byte)50, (byte)50));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(230, 50, 50));
         }
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)250, (byte)70, (byte)70));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(250, 70, 70));
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace SOLMERIO.CommonComponent
         /// </summary>
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)255, (byte)90, (byte)90));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(255, 90, 90));
         }
     }
 }

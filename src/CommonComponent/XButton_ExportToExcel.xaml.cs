@@ -34,17 +34,17 @@ namespace SOLMERIO.CommonComponent
 
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)10, (byte)100, (byte)50));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(10, 100, 50));
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)0, (byte)80, (byte)30));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(0, 80, 30));
         }
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)10, (byte)100, (byte)50));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(10, 100, 50));
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace SOLMERIO.CommonComponent
         /// </summary>
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)30, (byte)120, (byte)70));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(30, 120, 70));
         }
     }
 }

@@ -32,17 +32,17 @@ namespace SOLMERIO.CommonComponent
 
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)229, (byte)168, (byte)20));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(229, 168, 20));
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)209, (byte)148, (byte)0));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(209, 148, 0));
         }
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)229, (byte)168, (byte)20));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(229, 168, 20));
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace SOLMERIO.CommonComponent
         /// </summary>
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)249, (byte)188, (byte)40));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(249, 188, 40));
         }
     }
 }

@@ -34,17 +34,17 @@ namespace SOLMERIO.CommonComponent
 
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)80, (byte)90, (byte)100));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(80, 90, 100));
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)60, (byte)70, (byte)80));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(60, 70, 80));
         }
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)80, (byte)90, (byte)100));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(80, 90, 100));
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace SOLMERIO.CommonComponent
         /// </summary>
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)100, (byte)110, (byte)120));
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(100, 110, 120));
         }
     }
 }

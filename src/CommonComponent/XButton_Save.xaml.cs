@@ -34,17 +34,17 @@ namespace SOLMERIO.CommonComponent
 
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)54, (byte)136, (byte)252));  // 연한 파란색
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(54, 136, 252));  // 연한 파란색
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)34, (byte)116, (byte)232));  // 연한 파란색에서 살짝 진한 파란색
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(34, 116, 232));  // 연한 파란색에서 살짝 진한 파란색
         }
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)54, (byte)136, (byte)252));  // 연한 파란색
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(54, 136, 252));  // 연한 파란색
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace SOLMERIO.CommonComponent
         /// </summary>
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
-            thisButton.Background = new SolidColorBrush(Color.FromRgb((byte)74, (byte)156, (byte)255));  // 하늘색
+            thisButton.Background = new SolidColorBrush(Color.FromRgb(74, 156, 255));  // 하늘색
         }
     }
 }

@@ -16,14 +16,14 @@ namespace SOLMERIO.Controller
         {
             try
             {
-                double ScreenWidth = System.Windows.SystemParameters.PrimaryScreenWidth;
-                double ScreenHeight = System.Windows.SystemParameters.PrimaryScreenHeight;
+                double ScreenWidth = SystemParameters.PrimaryScreenWidth;
+                double ScreenHeight = SystemParameters.PrimaryScreenHeight;
 
                 XTouchPad xUserControl = new XTouchPad();
                 var dxWindow = new DXWindow
                 {
                     Title = "값 입력 터치패드",
-                    WindowStyle = System.Windows.WindowStyle.SingleBorderWindow,
+                    WindowStyle = WindowStyle.SingleBorderWindow,
                     WindowStartupLocation = WindowStartupLocation.Manual,
                     Left = ScreenWidth / 2,
                     Top = ScreenHeight / 3,

@@ -438,7 +438,7 @@ namespace SOLMERIO.Entities
         /// 사용자 계정 정보 가져 오기
         /// </summary>
         /// <returns></returns>
-        public bool GetSystmeUser()
+        public bool GetSystemUser()
         {
             try
             {
@@ -890,7 +890,7 @@ namespace SOLMERIO.Entities
         /// </summary>
         /// <param name="strName"></param>
         /// <returns></returns>
-        public List<XPCSYSTEMUSER> GetSysUsernfo(string strName)
+        public List<XPCSYSTEMUSER> GetSysUserInfo(string strName)
         {
             XPCSYSTEMUSER _sy = new XPCSYSTEMUSER();
             _sy.SYS_Name = strName;
@@ -964,7 +964,7 @@ namespace SOLMERIO.Entities
         /// 공장코드
         /// </summary>
         /// <returns></returns>
-        public List<XPCFACTORY> GetFactroy()
+        public List<XPCFACTORY> GetFactory()
         {
             XPCFACTORY _fa = new XPCFACTORY();
             _fa.FAC_Idx = 0;
@@ -1081,10 +1081,10 @@ namespace SOLMERIO.Entities
         /// <summary>
         /// 비가동 결과 저장
         /// </summary>
-        public int SetStopResult(int strSeqCd, string strStopNo,string strPwno,string strStCd)
+        public int SetStopResult(int seqCd, string strStopNo,string strPwno,string strStCd)
         {
             XPCUNOPER _uo = new XPCUNOPER();
-            _uo.UOP_SeqCd = strSeqCd;
+            _uo.UOP_SeqCd = seqCd;
             _uo.UOP_StopNo = strStopNo;
             _uo.UOP_PwNo = strPwno;
             _uo.UOP_StopCd = strStCd;

@@ -113,15 +113,15 @@ namespace SOLMERIO.LIB
                 }
             }
 
-            var outputPram = new System.Data.SqlClient.SqlParameter("@TotalQuery",SqlDbType.Int);
-            outputPram.Direction = ParameterDirection.Output;
+            var totalQueryParam = new System.Data.SqlClient.SqlParameter("@TotalQuery",SqlDbType.Int);
+            totalQueryParam.Direction = ParameterDirection.Output;
 
             
-            System.Data.SqlClient.SqlParameter _pParam = new System.Data.SqlClient.SqlParameter("@sVal", SqlDbType.VarChar, 200);
-            _pParam.Direction = ParameterDirection.Output;
+            System.Data.SqlClient.SqlParameter sValParam = new System.Data.SqlClient.SqlParameter("@sVal", SqlDbType.VarChar, 200);
+            sValParam.Direction = ParameterDirection.Output;
 
-            rList.Add(outputPram);
-            rList.Add(_pParam);
+            rList.Add(totalQueryParam);
+            rList.Add(sValParam);
 
             return rList;
         }
@@ -139,18 +139,18 @@ namespace SOLMERIO.LIB
             }
         }
 
-        public static List<T> mDT2List<T>(System.Data.DataTable dt)
+        public static List<T> mDT2List<T>(DataTable dt)
         {
             try
             {
                 _mSqlErrorMsg = "";
                 List<T> rList = new List<T>();
 
-                foreach (System.Data.DataRow dr in dt.Rows)
+                foreach (DataRow dr in dt.Rows)
                 {
                     T s = GetNewObject<T>();
 
-                    foreach (System.Reflection.PropertyInfo prop in s.GetType().GetProperties())
+                    foreach (PropertyInfo prop in s.GetType().GetProperties())
                     {
                         string PropName = prop.Name;
 
@@ -169,7 +169,7 @@ namespace SOLMERIO.LIB
                                     pType = prop.PropertyType;
                                 }
 
-                                prop.SetValue(s, System.Convert.ChangeType(dr[PropName], pType), null);
+                                prop.SetValue(s, Convert.ChangeType(dr[PropName], pType), null);
                             }
                         }
                     }

@@ -164,8 +164,7 @@ namespace SOLMERIO.LIB
 
                 MySqlCommand CMD = new MySqlCommand(qry, CON);
 
-                object obj = CMD.ExecuteScalar();
-                return obj;
+                return CMD.ExecuteScalar();
             }
             catch (Exception ex)
             {
@@ -313,7 +312,7 @@ namespace SOLMERIO.LIB
                 _mSqlErrorMsg = "";
                 CON.ConnectionString = _mConString;
                 CON.Open();
-                dynamic ADPT = new MySqlDataAdapter(qry, CON);
+                MySqlDataAdapter ADPT = new MySqlDataAdapter(qry, CON);
 
                 DataSet tmpds = new DataSet();
 
@@ -335,7 +334,7 @@ namespace SOLMERIO.LIB
 
         public static DataTable mGetDT(string qry)
         {
-            dynamic ds = mGetDS(qry);
+            DataSet ds = mGetDS(qry);
 
             if (ds == null)
             {
@@ -363,27 +362,24 @@ namespace SOLMERIO.LIB
 
                 cmd.Connection = myConnection;//내가 지정한 데이터 베이스랑 연동시키기
 
-                cmd.CommandType = System.Data.CommandType.StoredProcedure;
+                cmd.CommandType = CommandType.StoredProcedure;
                 cmd.CommandText = strCmd;//내가 지정한 프로시저로 등록
 
                 List<MySqlParameter> listParam = setProcParam(ModelField);
-                string serchParam = string.Empty;
-
                 foreach (MySqlParameter param in listParam)
                 {
-                    serchParam = param.ParameterName;
+                    string paramName = param.ParameterName;
                     // These two names get explicit types so the server sees a date and an integer
                     // instead of the type inferred from the value.
-                    if (serchParam == "$p_wrk_dt")
+                    if (paramName == "$p_wrk_dt")
                     {
-                        param.DbType = System.Data.DbType.Date;
+                        param.DbType = DbType.Date;
                     }
-                    else if (serchParam == "$p_worker_cnt")
+                    else if (paramName == "$p_worker_cnt")
                     {
-                        param.DbType = System.Data.DbType.Int32;
+                        param.DbType = DbType.Int32;
                     }
                     cmd.Parameters.Add(param);
-                    serchParam = string.Empty; 
                 }
 
                 // 스토어드 프로시저 실행
@@ -411,13 +407,12 @@ namespace SOLMERIO.LIB
             MySqlConnection myConnection = new MySqlConnection();
             try
             {
-                MySqlCommand Cmd = new MySqlCommand();
                 myConnection.ConnectionString = _mConString;
 
                 myConnection.Open();
 
                 var adpt = new MySqlDataAdapter(strCmd, myConnection);
-                adpt.SelectCommand.CommandType = System.Data.CommandType.StoredProcedure;
+                adpt.SelectCommand.CommandType = CommandType.StoredProcedure;
                 // Only a non-null property named startDate is passed as a parameter; every other
                 // model property is ignored.
                 foreach (MySqlParameter param in setProcParamOut(ModelField))

@@ -34,7 +34,7 @@ namespace SOLMERIO.LIB
         /// </summary>
         public Byte GetBCC(Byte[] inputStream)
         {
-            Byte bbc = 0;
+            Byte bcc = 0;
             if (inputStream != null)
             {
                 //STX를 제외한 BCC
@@ -42,11 +42,11 @@ namespace SOLMERIO.LIB
                 {
                     for (int i = 1; i < inputStream.Length; i++)
                     {
-                        bbc ^= inputStream[i];
+                        bcc ^= inputStream[i];
                     }
                 }
             }
-            return bbc;
+            return bcc;
         }
     }
 

@@ -84,7 +84,7 @@ namespace SOLMERIO.Login
                 {
                     isFirst = false;
                     GetDBConnectInfo();
-                    _fmt.GetSystmeUser();
+                    _fmt.GetSystemUser();
                     Env.SetEnv("FIRST_LOGIN", "USER", "1");
                     txtID.Text = "Administrator";
                 }
@@ -118,9 +118,9 @@ namespace SOLMERIO.Login
 
             Env.GetEnv("IS_MONITOR", "SHOW", s);
             if(s.ToString() == "1")
-                cbMornitor.IsChecked = true;
+                cbMonitor.IsChecked = true;
             else
-                cbMornitor.IsChecked = false;
+                cbMonitor.IsChecked = false;
         }
 
         private void btnLogin_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -132,18 +132,18 @@ namespace SOLMERIO.Login
         {
             try
             {
-                if (cbMornitor.IsChecked == true)
+                if (cbMonitor.IsChecked == true)
                 {
-                    LIB.Env.SetEnv("IS_MONITOR", "SHOW", "1");
+                    Env.SetEnv("IS_MONITOR", "SHOW", "1");
                 }
                 else
                 {
-                    LIB.Env.SetEnv("IS_MONITOR", "SHOW", "0");
+                    Env.SetEnv("IS_MONITOR", "SHOW", "0");
                 }
 
                 if (cbIsUpdate.IsChecked == true)
                 {
-                    LIB.Env.SetEnv("IS_UPDATE", "DATE", " ");
+                    Env.SetEnv("IS_UPDATE", "DATE", " ");
                 }
 
                 if (cbFirstLogin.IsChecked == true)
@@ -183,13 +183,12 @@ namespace SOLMERIO.Login
 
                 if (txtID.Text != "")
                 {
-                    FromMs _z = new FromMs();
-                    List<XPCSYSTEMUSER> _dt = _z.GetSysUsernfo(txtID.Text);
-                    if (_dt != null && _dt.Count > 0)
+                    List<XPCSYSTEMUSER> users = new FromMs().GetSysUserInfo(txtID.Text);
+                    if (users != null && users.Count > 0)
                     {
-                        foreach (XPCSYSTEMUSER _dRow in _dt)
+                        foreach (XPCSYSTEMUSER user in users)
                         {
-                            if(txtPassword.Text == _dRow.SYS_Cd)
+                            if(txtPassword.Text == user.SYS_Cd)
                             {
                                 bLogin = true;
                             }
@@ -222,7 +221,7 @@ namespace SOLMERIO.Login
                             return;
                         }
                     }
-                    else if (_dt == null)
+                    else if (users == null)
                     {
                         DXMessageBox.Show("데이터베이스 정보가 입력되어있지 않거나 네트워크 상태가 원활하지 않습니다.\n관리자에게 문의하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
                         txtID.Text = "Administrator";
@@ -258,8 +257,8 @@ namespace SOLMERIO.Login
                 bt1.Background = new SolidColorBrush(Color.FromRgb(60, 150, 250));
                 bt2.Background = Brushes.LightGray;
 
-                LIB.Env.SetEnv("FACTORY", "fac_cd", "H10");
-                LIB.Env.SetEnv("FACTORY", "fac_nm", "1공장");
+                Env.SetEnv("FACTORY", "fac_cd", "H10");
+                Env.SetEnv("FACTORY", "fac_nm", "1공장");
 
                 prc1.Visibility = Visibility.Visible;
                 prc2.Visibility = Visibility.Collapsed;
@@ -269,8 +268,8 @@ namespace SOLMERIO.Login
                 bt1.Background = Brushes.LightGray;
                 bt2.Background = new SolidColorBrush(Color.FromRgb(60, 150, 250));
 
-                LIB.Env.SetEnv("FACTORY", "fac_cd", "H20");
-                LIB.Env.SetEnv("FACTORY", "fac_nm", "2공장");
+                Env.SetEnv("FACTORY", "fac_cd", "H20");
+                Env.SetEnv("FACTORY", "fac_nm", "2공장");
 
                 prc1.Visibility = Visibility.Collapsed;
                 prc2.Visibility = Visibility.Visible;
@@ -285,28 +284,28 @@ namespace SOLMERIO.Login
             {
                 case 1:
                     bt11.Background = new SolidColorBrush(Color.FromRgb(60, 150, 250));
-                    LIB.Env.SetEnv("FACTORY", "wc_cd", "EJT01");
-                    LIB.Env.SetEnv("FACTORY", "wc_nm", "사출");
+                    Env.SetEnv("FACTORY", "wc_cd", "EJT01");
+                    Env.SetEnv("FACTORY", "wc_nm", "사출");
                     break;
                 case 2:
                     bt12.Background = new SolidColorBrush(Color.FromRgb(60, 150, 250));
-                    LIB.Env.SetEnv("FACTORY", "wc_cd", "PNT01");
-                    LIB.Env.SetEnv("FACTORY", "wc_nm", "도장");
+                    Env.SetEnv("FACTORY", "wc_cd", "PNT01");
+                    Env.SetEnv("FACTORY", "wc_nm", "도장");
                     break;
                 case 3:
                     bt13.Background = new SolidColorBrush(Color.FromRgb(60, 150, 250));
-                    LIB.Env.SetEnv("FACTORY", "wc_cd", "ASY01");
-                    LIB.Env.SetEnv("FACTORY", "wc_nm", "조립");
+                    Env.SetEnv("FACTORY", "wc_cd", "ASY01");
+                    Env.SetEnv("FACTORY", "wc_nm", "조립");
                     break;
                 case 4:
                     bt21.Background = new SolidColorBrush(Color.FromRgb(60, 150, 250));
-                    LIB.Env.SetEnv("FACTORY", "wc_cd", "PRS01");
-                    LIB.Env.SetEnv("FACTORY", "wc_nm", "프레스");
+                    Env.SetEnv("FACTORY", "wc_cd", "PRS01");
+                    Env.SetEnv("FACTORY", "wc_nm", "프레스");
                     break;
                 case 5:
                     bt22.Background = new SolidColorBrush(Color.FromRgb(60, 150, 250));
-                    LIB.Env.SetEnv("FACTORY", "wc_cd", "WLD01");
-                    LIB.Env.SetEnv("FACTORY", "wc_nm", "용접");
+                    Env.SetEnv("FACTORY", "wc_cd", "WLD01");
+                    Env.SetEnv("FACTORY", "wc_nm", "용접");
                     break;
             }
        }
@@ -354,19 +353,19 @@ namespace SOLMERIO.Login
                 Env.GetEnv("FACTORY", "wc_cd", _param);
 
                 string wc_cd = _param.ToString();
-                string fac_cd = wc_cd.Length >= 3 ? wc_cd.Substring(0, 3) : wc_cd;
+                string process = wc_cd.Length >= 3 ? wc_cd.Substring(0, 3) : wc_cd;
 
-                if (fac_cd != "")
+                if (process != "")
                 {
-                    if (fac_cd == "EJT")
+                    if (process == "EJT")
                         SetProcessColor(1);
-                    else if (fac_cd == "PNT")
+                    else if (process == "PNT")
                         SetProcessColor(2);
-                    else if (fac_cd == "ASY")
+                    else if (process == "ASY")
                         SetProcessColor(3);
-                    else if (fac_cd == "PRS")
+                    else if (process == "PRS")
                         SetProcessColor(4);
-                    else if (fac_cd == "WLD")
+                    else if (process == "WLD")
                         SetProcessColor(5);
                 }
                 else

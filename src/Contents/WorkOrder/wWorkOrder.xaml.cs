@@ -139,7 +139,7 @@ namespace SOLMERIO.Contents.WorkOrder
                 if (cbFactory.Items.Count > 0)
                     cbFactory.Items.Clear();
 
-                var sl = _lDb.GetFactroy();
+                var sl = _lDb.GetFactory();
                 if(sl != null)
                 {
                     foreach (var a in sl)
