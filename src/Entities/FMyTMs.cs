@@ -378,7 +378,7 @@ namespace SOLMERIO.Entities
 
                 return strRetVal;
             }
-            return strRetVal = "";
+            return "";
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace SOLMERIO.Entities
 
                 return strRetVal;
             }
-            return strRetVal = "";
+            return "";
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace SOLMERIO.Entities
         public string GetBadNo()
         {
             // The day is sent as yyyy-MM-dd using the client clock, not the database clock.
-            string strRetVal = "SELECT $iCode('PPC130','" + System.DateTime.Now.ToString("yyyy-MM-dd") + "','',1) AS BADNO";
+            string strRetVal = "SELECT $iCode('PPC130','" + DateTime.Now.ToString("yyyy-MM-dd") + "','',1) AS BADNO";
             DataTable dt = DBMySQL.mGetDT(strRetVal);
             if (dt != null)
             {
@@ -422,7 +422,7 @@ namespace SOLMERIO.Entities
 
                 return strRetVal;
             }
-            return strRetVal = "";
+            return "";
         }
 
         public string SetResultBad(string bad_pw_no, int bad_seq, string bad_cd, int bad_qty)
@@ -559,7 +559,7 @@ namespace SOLMERIO.Entities
         /// <returns></returns>
         public string GetStopNo()
         {
-            string strRetVal = "SELECT $iCode('PPC140','" + System.DateTime.Now.ToString("yyyy-MM-dd") + "','',1) AS StopNo";
+            string strRetVal = "SELECT $iCode('PPC140','" + DateTime.Now.ToString("yyyy-MM-dd") + "','',1) AS StopNo";
             DataTable dt = DBMySQL.mGetDT(strRetVal);
             if (dt != null)
             {
@@ -570,7 +570,7 @@ namespace SOLMERIO.Entities
 
                 return strRetVal;
             }
-            return strRetVal = "";
+            return "";
         }
 
         /// <summary>
@@ -630,7 +630,7 @@ namespace SOLMERIO.Entities
                 // The method returns true even when no row matched and nothing was started.
                 if ((int)DBMySQL.mDML("UPDATE PPB100 SET stat_bc='200' WHERE wo_no='" + Esc(strWono) + "';",false,"")==1)
                 {
-                    StartOrder(System.DateTime.Now.ToString("yyyy-MM-dd"), strWono);
+                    StartOrder(DateTime.Now.ToString("yyyy-MM-dd"), strWono);
                 }
                 return true;
             }
@@ -894,13 +894,7 @@ namespace SOLMERIO.Entities
         {
             XPCSYSTEMUSER _sy = new XPCSYSTEMUSER();
             _sy.SYS_Name = strName;
-            List<XPCSYSTEMUSER> _itm = XProc.GetProc<XPCSYSTEMUSER>(eSP.XPCSYS_GET, _sy);
-
-            if (_itm == null)
-            {
-                return null;
-            }
-            return _itm;
+            return XProc.GetProc<XPCSYSTEMUSER>(eSP.XPCSYS_GET, _sy);
         }
         /// <summary>
         /// 라인정보
@@ -910,13 +904,13 @@ namespace SOLMERIO.Entities
         {
             // The value is read through Env into a 255-character buffer. The first three
             // characters are used as the line code; a shorter value is used whole.
-            StringBuilder strFactoryCD = new StringBuilder(255);
+            StringBuilder lineCode = new StringBuilder(255);
                                                                             //STR 저장 장소, INI 위치, 입력할 곳  순서
-            Env.GetEnv("FACTORY", "wc_cd", strFactoryCD); //공장코드 가져오기   
+            Env.GetEnv("FACTORY", "wc_cd", lineCode); //공장코드 가져오기   
             
             XPCLINE _xpcLine = new XPCLINE();
             _xpcLine.LIN_Idx = 0;
-            _xpcLine.LIN_Cd = strFactoryCD.Length >= 3 ? strFactoryCD.ToString().Substring(0, 3) : strFactoryCD.ToString();
+            _xpcLine.LIN_Cd = lineCode.Length >= 3 ? lineCode.ToString().Substring(0, 3) : lineCode.ToString();
             return XProc.GetProc<XPCLINE>(eSP.XPCLINE_GET, _xpcLine);
         }
 

@@ -30,7 +30,7 @@ namespace SOLMERIO.LIB
             catch (Exception ex)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show("EXCEPTION:" + ex.Message,
-                             "ERROR", System.Windows.MessageBoxButton.OK, MessageBoxImage.Error);
+                             "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
                 return null;
             }
         }
